@@ -42,7 +42,7 @@ public class CheerHistoryManager : MonoBehaviour {
 		
 		// When the scene is run directly with no caller, it registers itself as the current scene
 		// so later scene calls have a current scene.
-		if( SceneManager.GetCurrentSceneInfo() == SCENE_INFO.UNKNOWN){		
+		if( SceneManager.GetCurrentSceneInfo() == SCENE_INFO.NONE){		
 			SceneManager.SetCurrentScene(SCENE_INFO.CHEERHISTORY, null);
 			SceneManager.SetData(SCENE_INFO.CHEERHISTORY, "testData" );
 		}	

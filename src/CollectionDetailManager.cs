@@ -39,7 +39,7 @@ public class CollectionDetailManager : MonoBehaviour {
 		
 		// This scene can be opened without a registered scene entry, so it registers itself and
 		// uses fixed data, leaving the screen usable on its own.
-		if(SceneManager.GetCurrentSceneInfo() == SCENE_INFO.NOT_Regist) {
+		if(SceneManager.GetCurrentSceneInfo() == SCENE_INFO.NONE) {
 			SceneManager.SetCurrentScene(SCENE_INFO.COLLECTION_DETAIL);
 			SceneManager.SetData(SCENE_INFO.COLLECTION_DETAIL, "testData", "8001");
 		}

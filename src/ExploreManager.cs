@@ -333,7 +333,7 @@ public class ExploreManager : MonoBehaviour {
 		}else if(gainType == ExploreGetType.SOUL){
 			TextList = ExploreRunTextDataList.FindAll(obj => obj.type == ExploreRunTextType.SoulRecover 
 				&& obj.char_idx == QueryDataManager.exploreRunSceneData.charinfo.index);
-		}else if(gainType == ExploreGetType.STAMINA){
+		}else if(gainType == ExploreGetType.STMINA){
 			TextList = ExploreRunTextDataList.FindAll(obj => obj.type == ExploreRunTextType.StminaRecover 
 				&& obj.char_idx == QueryDataManager.exploreRunSceneData.charinfo.index);
 		}
@@ -521,7 +521,7 @@ public class ExploreManager : MonoBehaviour {
 		// 정상적으로 응답 메세지가 도착하였을 때
 		if(MsgCode == 100){
 			
-			if(DevSetting.serverType == ServerType.CLIENT_ZALDATEC)	{
+			if(DevSetting.serverType == ServerType.CLIENT_ONNY)	{
 				
 				// In client test mode the result types cycle through 0 to 7, one per step.
 				if(TestExploreOutValue >= 8){
@@ -895,7 +895,7 @@ public class ExploreManager : MonoBehaviour {
 			AudioController.PlayEx(SoundNameExtern.get_item_c);
 		}else{
 			data.SetExploreGoldWithExp(1000,100);
-			if(gainType == ExploreGetType.STAMINA){
+			if(gainType == ExploreGetType.STMINA){
 				data.SetExploreRunData(gainType,0,2800,testExploreRate,0,true,false,false,0,0);
 				AudioController.PlayEx(SoundNameExtern.get_item_b);
 				
@@ -1313,7 +1313,7 @@ public class ExploreManager : MonoBehaviour {
 			BasePrefabs = "Prefabs/ExploreUI/Explore_GainExp";
 		}
 		
-		if(gainType == ExploreGetType.STAMINA){
+		if(gainType == ExploreGetType.STMINA){
 			AudioController.PlayEx(SoundNameExtern.get_item_b); 
 			BasePrefabs = "Prefabs/ExploreUI/Explore_GainSta";
 		}else if(gainType == ExploreGetType.SOUL){

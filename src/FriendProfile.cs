@@ -259,7 +259,7 @@ public class FriendProfile : MonoBehaviour
 
         // The spirit model is only loaded when a type is set and its info exists; otherwise the
         // anchor stays empty.
-        if (friendProfileData.SpiriteActiveType != SpiritType.NONE)
+        if (friendProfileData.SpiriteActiveType != SpiritType.None)
         {
             if (friendProfileData.spiriteInfo != null)
             {

@@ -312,7 +312,7 @@ public static class GPlayer  {
 			{
 				// On this server type each row holds all 13 columns in field order. If a table has
 				// several data rows, each one overwrites the last, so the final row wins.
-				if(DevSetting.serverType == ServerType.CLIENT_ZALDATEC)
+				if(DevSetting.serverType == ServerType.CLIENT_ONNY)
 				{
 					playerBasicInfoValue.StminaTimeRule = System.Convert.ToInt32(temp[index++]);
 					playerBasicInfoValue.StminaChargeValue = System.Convert.ToInt32(temp[index++]);

@@ -75,7 +75,7 @@ public class ItemShopManager : MonoBehaviour
 
 	void MakeDataItem(ShopViewType viewType)
     {
-        if(viewType == ShopViewType.item_shop)
+        if(viewType == ShopViewType.Item_shop)
         {
             MakeItemShopData();
         }else if(viewType == ShopViewType.hunter_coin_shop)
@@ -233,7 +233,7 @@ public class ItemShopManager : MonoBehaviour
         shopViewType = _type;
         UIElementDic["cur_coin"].GetComponent<UILabel>().text = Extensions.MakeNumberComma(QueryDataManager.itemShopSceneData.HaveHunterCoinCount);
 
-        if (shopViewType == ShopViewType.item_shop)
+        if (shopViewType == ShopViewType.Item_shop)
         {
             UIElementDic["Anchor_CoinShop_Bot_BT"].SetActive(false);
             UIElementDic["Anchor_ItemShop_Bot_BT"].SetActive(true);

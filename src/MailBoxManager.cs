@@ -47,7 +47,7 @@ public class MailBoxManager : MonoBehaviour
 
         // With no current scene info, the scene registers itself with test data, so it can be
         // started on its own.
-        if (SceneManager.GetCurrentSceneInfo() == SCENE_INFO.NONE_INFO)
+        if (SceneManager.GetCurrentSceneInfo() == SCENE_INFO.NONE)
         {
             SceneManager.SetCurrentScene(SCENE_INFO.MAIL_SCENE, null);
             SceneManager.SetData(SCENE_INFO.MAIL_SCENE, "testData");

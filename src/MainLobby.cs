@@ -24,7 +24,7 @@ public class MainLobby : MonoBehaviour {
 	private	GameObject		BT_ActionBannerBackGround; //Action Banner Skip Button
 	private	TweenScale		BtnTweenScale;		//Button Tween to Banner
 	
-	private	SpiritType		PlayerSpiriteType = SpiritType.FIRE;
+	private	SpiritType		PlayerSpiriteType = SpiritType.Fire;
 	private	GameObject		PlayerSpirite;				//player Spirite
 	private	TweenPosition	PlayerSpiriteTween; 		//UI Anchor Tween
 	private	Vector3			PlayerSpiriteAnchorPos = Vector3.zero;

@@ -41,7 +41,7 @@ public class MonBattleHistoryManager : MonoBehaviour
 		
 		// When the scene is opened with no current scene set, it registers itself with placeholder
 		// data.
-		if(SceneManager.GetCurrentSceneInfo() == SCENE_INFO.None)
+		if(SceneManager.GetCurrentSceneInfo() == SCENE_INFO.NONE)
 		{
 			SceneManager.SetCurrentScene(SCENE_INFO.MON_BATTLE_HISTORY);
 			SceneManager.SetData(SCENE_INFO.MON_BATTLE_HISTORY,"testData");

@@ -82,7 +82,7 @@ public class MsgPop : MonoBehaviour {
 		if (_type == MSG_POP_TYPE.error) {
 
 
-		}else if (_type == MSG_POP_TYPE.warring) {
+		}else if (_type == MSG_POP_TYPE.Warning) {
 			AudioController.PlayEx(SoundNameExtern.get_item_c);
 		}else if (_type == MSG_POP_TYPE.info) {
 			
@@ -236,7 +236,7 @@ public class MsgPop : MonoBehaviour {
 		// named slots.
 		Transform[] childs = RewardPop.GetComponentsInChildren<Transform>();
 
-		if (reward.RewardType == MonClearRewardType.wep_upgrade) {
+		if (reward.RewardType == MonClearRewardType.battle_help) {
 			foreach (Transform tr in childs) {
 				if(tr.name.Equals("Center")){
 					Extensions.SetWepIcon(reward.WeaponInfo_1, tr.gameObject, false, false, true, true, false, 1, reward.isLegendryWep_1);

@@ -108,7 +108,7 @@ public class NumberCountingAni : MonoBehaviour {
 		
 		//최종적으로 변경한 숫자가 실제 숫자랑 같다면 종료~
 		if ( EndNumber == (int) FloatShowNum) {
-			AniState = NumAniState.stop;
+			AniState = NumAniState.Finsh;
 			
 			// 이벤트 메소드 등록 되어 있으면 이벤트 메소드 실행하고!
 			if (eventReceiver != null && callWhenFinished != null) {
@@ -124,7 +124,7 @@ public class NumberCountingAni : MonoBehaviour {
 		if (FirstStartTime > 0 && Time.time >= FirstStartTime + delay) {
 			
 			//현재 상태 커지는 상태가 아니라면 함수 종료
-			if ( AniState != NumAniState.large && AniState != NumAniState.run) {
+			if ( AniState != NumAniState.Playing) {
 				return;
 			}
 			

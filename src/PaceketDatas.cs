@@ -201,9 +201,9 @@ public class MonsterClearReward
 
         RewardType = _rewardType;
 
-        // battle fills only the first weapon and battle_mon_clear fills both; for any other type
+        // battle_help fills only the first weapon and battle_mon_clear fills both; for any other type
         // both stay as before, while the legendary flags are always overwritten.
-        if (RewardType == MonClearRewardType.battle)
+        if (RewardType == MonClearRewardType.battle_help)
         {
             WeaponInfo_1 = WeaponManager.Instance.getWeaponInfo(_wep_idx_1);
 
@@ -870,9 +870,9 @@ public class ExploreRunData
         {
             RevItem.SetCommmonItem(ItemTypeIdx.GameItem, _gainItemIdx, _ItemCount);          // 획득한 아이템
         }
-        else if (getType == ExploreGetType.HUPON)
+        else if (getType == ExploreGetType.STMINA)
         {
-            // For HUPON the count is the stamina refilled, not an item count.
+            // For STMINA the count is the stamina refilled, not an item count.
             StminaFillCount = _ItemCount;
         }
         else if (getType == ExploreGetType.SOUL)

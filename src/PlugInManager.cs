@@ -110,8 +110,8 @@ public class PlugInManager : MonoBehaviour
 		string strQACheck = string.Empty;
 
 		// An unlisted page type leaves this null, which concatenates as an empty field, the same
-		// as PAGE_MAIN.
-		if(Sdk_Type == YD_SDK_PageType.PAGE_MAIN)
+		// as None.
+		if(Sdk_Type == YD_SDK_PageType.None)
 		{
 			strTypePageCheck = string.Empty;
 		}else if(Sdk_Type == YD_SDK_PageType.CS){

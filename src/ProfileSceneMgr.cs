@@ -94,7 +94,7 @@ public class ProfileSceneMgr : MonoBehaviour {
     }
     void SetPlayerSpirite()
     {
-        if (profileData.SpiriteActiveType != SpiritType.SPIRITE_NONE && profileData.spiriteInfo !=null)
+        if (profileData.SpiriteActiveType != SpiritType.None && profileData.spiriteInfo !=null)
         {
             var orbName = Extensions.GetSpiriteNameByType(profileData.SpiriteActiveType, profileData.spiriteInfo);
             var pivot = GameObject.Find("Anchor_Player_Spirits");

@@ -26,7 +26,7 @@ public class RaidMonsterListManager : MonoBehaviour {
 				Extensions.SetScreenAndAudioController ();
             // Launching this scene directly means no scene info was set, so it is registered as
             // the monster list scene.
-            if(SceneManager.GetCurrentSceneInfo() == SCENE_INFO.START)
+            if(SceneManager.GetCurrentSceneInfo() == SCENE_INFO.NONE)
             {
                 SceneManager.SetCurrentScene(SCENE_INFO.SELECTMONSTER, null);
                 SceneManager.SetData(SCENE_INFO.SELECTMONSTER, "testData");

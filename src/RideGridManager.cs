@@ -870,7 +870,7 @@ public class RideGridManager : MonoBehaviour {
 							}
 							AudioController.PlayEx(SoundNameExtern.click_equip4);
 						}
-						else if (gridScene == GridScene.sell_select)
+						else if (gridScene == GridScene.Sell)
 						{
 							SelectCardProc(hitSeq);
 
@@ -891,7 +891,7 @@ public class RideGridManager : MonoBehaviour {
 							StuffSelectProc(seq);
 							AudioController.PlayEx(SoundNameExtern.click_equip4);
 						}
-						else if (gridScene == GridScene.sell_select)
+						else if (gridScene == GridScene.Sell)
 						{
 							SelectCardProc(seq);
 							AudioController.PlayEx(SoundNameExtern.click_equip4);

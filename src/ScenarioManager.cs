@@ -281,7 +281,7 @@ public class ScenarioManager : MonoBehaviour {
 		// every row is an effect, RunCount reaches DataList.Count and the next read throws.
 		for (int i=0;i<DataList.Count;i++) 
 		{
-			if (DataList [RunCount].effect == ScenarioEffect.NONE) {
+			if (DataList [RunCount].effect == ScenarioEffect.Empty) {
 				ScenarioTextTyper.SetText (DataList [RunCount].Text);
 				
 				if (sourceVoice == null) {
@@ -380,7 +380,7 @@ public class ScenarioManager : MonoBehaviour {
 		{
 			ScenarioTerm preCommand = (ScenarioTerm)DataList [PreViewCounter].FinshTerm;
 			
-			if(DataList[PreViewCounter].effect == ScenarioEffect.NONE 
+			if(DataList[PreViewCounter].effect == ScenarioEffect.Empty 
 			   && preCommand != ScenarioTerm.Receive_Req
 			   && preCommand != ScenarioTerm.Boss_Battle_Req) 
 			{
@@ -433,7 +433,7 @@ public class ScenarioManager : MonoBehaviour {
                     // and is handled on the next Update.
                     ScenarioTerm preCommand = (ScenarioTerm)DataList[RunCount].FinshTerm;
 				
-					if (DataList [RunCount].effect == ScenarioEffect.NONE
+					if (DataList [RunCount].effect == ScenarioEffect.Empty
 					    && preCommand != ScenarioTerm.Receive_Req
 					    && preCommand != ScenarioTerm.Boss_Battle_Req)
 					{

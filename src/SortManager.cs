@@ -61,7 +61,7 @@ public class SortManager : MonoBehaviour
         {
             path = GPlayer.stufff_SortTypeFileName;
         }
-        else if (GridManager.gridScene == GridScene.wep_Sellect )
+        else if (GridManager.gridScene == GridScene.Sell)
         {
             path = GPlayer.sell_SortTypeFileName;
         }
@@ -229,7 +229,7 @@ public class SortManager : MonoBehaviour
         {
             path = GPlayer.stufff_SortTypeFileName;
         }
-        else if (GridManager.gridScene == GridScene.wep_Sellect)
+        else if (GridManager.gridScene == GridScene.Sell)
         {
             path = GPlayer.sell_SortTypeFileName;
         }
