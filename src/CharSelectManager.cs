@@ -84,7 +84,7 @@ public class CharSelectManager : MonoBehaviour
 		touch_listener.OnEventDrag += OnEventDrag;	
 
 		/// 여기서 같은값 샤우팅 해야 함.
-		DataManager.LoadSayAndSndData(ref SayAndSndDataList, 0);
+		DataManager.LoadSayAndSndData(ref SayAndSndDataList, 0, true);
 		// cur_seq is 0 at this point, which is the equipped character after the sort. Find returns
 		// null if no voice entry matches, and the next line then throws.
 		int target_char_idx = QueryDataManager.charSelectScendData.CharDataList[cur_seq].charinfo.index;

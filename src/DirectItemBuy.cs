@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using UnityEngine;
-using DalreniaSDKUnity;
 using FiveRocksUnity;
-using P31RestKit;
 /// <summary>
 /// Direct purchases. A coin buy goes through the store, then server receipt checks, then analytics.
 /// Item buys and campaign rewards are server requests with the same status handling.
@@ -81,7 +79,7 @@ public class DirectItemBuy : MonoBehaviour
 		int revStatus = json.GetRevStatus();
 		// The current SKU is consumed whatever the server status was, including failures.
 		DirectPurchaseManager.consumeCurrentSkuAsync();
-        if (revStatus == InfoText.REV_100)//성공
+        if (revStatus == 100)//성공
         {
 			var language = DeviceUtil.GetLanguage();
 			// The list is rebuilt and added to on every success without being cleared, so it
@@ -145,7 +143,7 @@ public class DirectItemBuy : MonoBehaviour
         		onEventHandler.Invoke(arg);			
 			}
 		}
-		else if (revStatus == InfoText.REV_400)//400
+		else if (revStatus == 400)//400
         {
             Extensions.SetPopToSetMessage(InfoText.ITEMSHOP_BUY_FAIL, MSG_POP_TYPE.Warning);
         }
@@ -188,7 +186,7 @@ public class DirectItemBuy : MonoBehaviour
     {
 		var json = Extensions.GetJSJONData(wwwText);
 		int revStatus = json.GetRevStatus();
-        if (revStatus == InfoText.REV_100)//성공
+        if (revStatus == 100)//성공
         {
 			if(onEventHandler != null)
 			{
@@ -201,15 +199,15 @@ public class DirectItemBuy : MonoBehaviour
 
 			FiveRocks.TrackEvent("buyGameItem", itemInfo.Name, itemInfo.UnitCount);
         }
-        else if (revStatus == InfoText.REV_400)//인벤토리 부족
+        else if (revStatus == 400)//인벤토리 부족
         {
             Extensions.SetPopToSetMessage(InfoText.ITEMSHOP_INVEN_OVER_INFO, MSG_POP_TYPE.Warning);
         }
-        else if (revStatus == InfoText.REV_401)//헌터 코인 부족
+        else if (revStatus == 401)//헌터 코인 부족
         {
             Extensions.SetPopToSetMessage(InfoText.LABEL_ITEM_SHOP_ERR_HTCOID_NOT_ENOUGH, MSG_POP_TYPE.Warning);
         }
-        else if (revStatus == InfoText.REV_402)//구입 실패
+        else if (revStatus == 402)//구입 실패
         {
             Extensions.SetPopToSetMessage(InfoText.ITEMSHOP_BUY_FAIL, MSG_POP_TYPE.Warning);
         }
@@ -244,7 +242,7 @@ public class DirectItemBuy : MonoBehaviour
     {
 		var json = Extensions.GetJSJONData(wwwText);
 		int revStatus = json.GetRevStatus();
-        if (revStatus == InfoText.REV_100)//성공
+        if (revStatus == 100)//성공
         {
 			if(onEventHandler != null)
 			{
@@ -256,15 +254,15 @@ public class DirectItemBuy : MonoBehaviour
 			//해당 이벤트 서버에서 보상 처리후 5락 쪽에 알림
 			FiveRocks.TrackEvent("rewardGameItem", itemInfo.Name, 1);
         }
-        else if (revStatus == InfoText.REV_400)//인벤토리 부족
+        else if (revStatus == 400)//인벤토리 부족
         {
             Extensions.SetPopToSetMessage(InfoText.ITEMSHOP_INVEN_OVER_INFO, MSG_POP_TYPE.Warning);
         }
-        else if (revStatus == InfoText.REV_401)//이미 보상 받음
+        else if (revStatus == 401)//이미 보상 받음
         {
             Extensions.SetPopToSetMessage(InfoText.LABEL_COLLECT_ERR_REWARDED, MSG_POP_TYPE.Warning);
         }
-        else if (revStatus == InfoText.REV_402)//구입 실패
+        else if (revStatus == 402)//구입 실패
         {
             Extensions.SetPopToSetMessage(InfoText.ITEMSHOP_BUY_FAIL, MSG_POP_TYPE.Warning);
         }

@@ -24,7 +24,7 @@ public class EditMsgPopupMgr : MonoBehaviour {
 		this.BasicEditText = baseText;
 		this.editboxtype = _editboxtype;
 		
-		if( this.editboxtype == EditBoxType.Greetings_box ){
+		if( this.editboxtype == EditBoxType.Profile_box ){
 			GameObject.Find("Text_Limit_Notice").GetComponent<UILabel>().text = EtcTextManager.GetEtcText(InfoText.LABEL_GREETINGS);
 			GameObject.Find("Title").GetComponent<UILabel>().text = EtcTextManager.GetEtcText(InfoText.LABEL_EDIT_GREETINGS);
 		}else if(this.editboxtype == EditBoxType.Like_box) {

@@ -4,7 +4,6 @@ using SimpleJSON;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.SocialPlatforms;
-using CodeStage.AntiCheat.ObscuredTypes;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using FiveRocksUnity;
@@ -1044,7 +1043,7 @@ public class ExploreManager : MonoBehaviour {
 				}else{
 					SetActiveRunStop(false);
 				}
-			}else if(QueryDataManager.exploreRunData.getType == ExploreGetType.STAMINA){
+			}else if(QueryDataManager.exploreRunData.getType == ExploreGetType.STMINA){
 				if(TutorialManager.Instance.CheckOnceTutorial(TutorialDefine.explore_charge_stmina)){
 					StopExploreContinueRun();
 				}else{
@@ -1566,7 +1565,7 @@ public class ExploreManager : MonoBehaviour {
 		
 		// 경험치		
 		SetRunUI(data.ExploreRate,data.PlayerRemainExp);
-		if(getType == ExploreGetType.STAMINA){ //스터미나 회복
+		if(getType == ExploreGetType.STMINA){ //스터미나 회복
 			BtnObj["BT_Stamina"].GetComponent<StminaManager>().ReLoadStmina();
 			BtnObj["BT_Stamina"].GetComponent<StminaManager>().ChageStmina();
 			SetExploreRunText(getType, BtnObj["BT_Stamina"].GetComponent<StminaManager>().GetEffectRunTime());	

@@ -6,7 +6,6 @@ using SimpleJSON;
 
 
 #if UNITY_EDITOR
-using UnityEditor;
 #endif
 
 using System.Linq;

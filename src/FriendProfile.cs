@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using P31RestKit;
 using System;
 using SimpleJSON;
-using GooglePlayGames;
 using System.Linq;
 using System.Runtime.InteropServices;
 

@@ -50,7 +50,7 @@ public class GaChaRewardManager : MonoBehaviour {
 
 		// A draw type of None means the draw data was lost; fall back to the stuff type and set
 		// the CRAFTING_ONE scene data so the scene can still load.
-		if(QueryDataManager.gachaType == GachaType.Gacha_None){//timeOut Error
+		if(QueryDataManager.gachaType == GachaType.none){//timeOut Error
 			QueryDataManager.gachaType = GachaType.Gacha_Stuff;
 			SceneManager.SetData(SCENE_INFO.CRAFTING_ONE,"test");
 		}

@@ -6,9 +6,7 @@ using System.Collections.Generic;
 using SimpleJSON;
 
 using Facebook;
-using FiveRocks;
 
-using P31RestKit;
 
 /// <summary>
 /// The handler receives the JSON reply as SimpleJSON parsed it.

@@ -1,8 +1,5 @@
 using UnityEngine;
 using System;
-using ExitGames.Client.Photon.Lite;
-using ExitGames.Client.Photon;
-using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>
 /// Great Battle 입장권 (Entrance Ticket)

@@ -1,7 +1,4 @@
 using UnityEngine;
-using ExitGames.Client.Photon.Lite;
-using ExitGames.Client.Photon;
-using CodeStage.AntiCheat.ObscuredTypes;
 /// <summary>
 /// Great Battle Yes or No Popup (원화 예 또는 아니오 팝업)
 /// </summary>

@@ -310,7 +310,7 @@ public class ItemShopManager : MonoBehaviour
         }
         else if (go.name.Equals("BT_Shop_Banner"))
         {
-            PlugInManager.Instance.SetWebView(WebViewType.CoinShop_Info, QueryDataManager.itemShopSceneData.link_num);
+            PlugInManager.Instance.SetWebView(WebViewType.CoinShop_Info, QueryDataManager.itemShopSceneData.link_num, null);
         }
     }
 
@@ -318,7 +318,7 @@ public class ItemShopManager : MonoBehaviour
     {
          if (go.name.Equals("BT_Benepits"))
         {
-            PlugInManager.Instance.SetWebView(WebViewType.Vip_Info);
+            PlugInManager.Instance.SetWebView(WebViewType.Vip_Info, null);
         }
     }
     /// <summary>

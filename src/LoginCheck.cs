@@ -123,7 +123,7 @@ public class LoginCheck : MonoBehaviour
 		var rmJSON = this.GetJSJONData( wwwText );
 		int status = this.GetRevStatus(rmJSON);
 
-		if ( status == HttpProtocol.SUCCESS ){
+		if ( status == 100 ){
 			CheckAppReleaseVersion();
 		}
 		else{
@@ -171,12 +171,12 @@ public class LoginCheck : MonoBehaviour
         int status = this.GetRevStatus(rmJSON);
 		// Only SUCCESS goes on to the terms check and login. The other statuses either open the
 		// store or only log something, and they never go on.
-		if (status == HttpProtocol.SUCCESS)
+		if (status == 100)
         {
 			GPlayer.review_link = (string)rmJSON ["data"]["review_link"];
             ArgeeMentCheck();
         }
-		else if (status == HttpProtocol.AppVerErr_isDifVer )
+		else if (status == 400 /* AppVerErr_isDifVer */ )
         {
 			// The store link is kept in a field because the confirm callback takes no arguments
 			// and reads it later.
@@ -186,7 +186,7 @@ public class LoginCheck : MonoBehaviour
             msg_pop 		 = this.AddChildToParentTypeNGUI("Prefabs/Pops/ConfirmPop", PopUpSeq.seq_2, true);
 			msg_pop.GetComponent<ConfirmMsgPop> ().SetMsgPop (popTxt, EtcTextManager.GetEtcText ( InfoText.LABE_BTN_NAME_CONFIRM), OnComfirmAppUpdate  );
         }
-        else if (status == HttpProtocol.AppVerErr_InvalidClient && DevSetting.isONDebug)
+        else if (status == 401 /* AppVerErr_InvalidClient */ && DevSetting.isONDebug)
         {
             Debug.Log(status + ": 필요한 정보 누락");
         }
@@ -488,7 +488,7 @@ public class LoginCheck : MonoBehaviour
       
         var rmJSON = this.GetJSJONData(wwwText);
         int status = this.GetRevStatus(rmJSON);
-        if (status == HttpProtocol.SUCCESS)
+        if (status == 100)
         {
             if (DevSetting.isONDebug)
             {
@@ -518,7 +518,7 @@ public class LoginCheck : MonoBehaviour
 				CheckStartStep ();
             }
         }
-        else if (status == HttpProtocol.FAIL_USER_NOT_FOUND)
+        else if (status == 401 /* FAIL_USER_NOT_FOUND */)
         {   //로그인 하려는데 유저 정보가 없어 
             QuestionRecoverAccount();
         }
@@ -556,7 +556,7 @@ public class LoginCheck : MonoBehaviour
     {
         var rmJSON = this.GetJSJONData(wwwText);
         int status = this.GetRevStatus(rmJSON);
-        if (status == HttpProtocol.SUCCESS)
+        if (status == 100)
         {
             if (DevSetting.serverType == ServerType.CLIENT_ONNY)
             {
@@ -578,23 +578,23 @@ public class LoginCheck : MonoBehaviour
             // The popup is created for every failure status. A status not listed below leaves an
             // empty popup in place, and it only goes away through OnComfirmError.
             msg_pop = this.AddChildToParentTypeNGUI("Prefabs/Pops/MsgPopupWindow", PopUpSeq.seq_2, true);
-            if (status ==  HttpProtocol.FAIL_DUPLICATE_ID)
+            if (status ==  400 /* FAIL_DUPLICATE_ID */)
             {
                 msg_pop.GetComponent<MsgPop>().setMessageNotAutoDel(EtcTextManager.GetEtcText(InfoText.LABEL_SAME_ID_EXIST), OnComfirmError, MSG_POP_TYPE.Warning);
             }
-            else if (status == HttpProtocol.FAIL_WRONG_PWD)
+            else if (status == 401 /* FAIL_WRONG_PWD */)
             {
                 msg_pop.GetComponent<MsgPop>().setMessageNotAutoDel(EtcTextManager.GetEtcText(InfoText.LABEL_NOT_CORRECT_PASSWORD), OnComfirmError, MSG_POP_TYPE.Warning);
             }
-            else if (status == HttpProtocol.FAIL_ID_MDN_INVALID_USED)
+            else if (status == 402 /* FAIL_ID_MDN_INVALID_USED */)
             {
                 msg_pop.GetComponent<MsgPop>().setMessageNotAutoDel(EtcTextManager.GetEtcText(InfoText.LABEL_ID_ERROR), OnComfirmError, MSG_POP_TYPE.Warning);
             }
-            else if (status == HttpProtocol.FAIL_RECOMM_INVALID_USER)
+            else if (status == 403 /* FAIL_RECOMM_INVALID_USER */)
             {
                 msg_pop.GetComponent<MsgPop>().setMessageNotAutoDel(EtcTextManager.GetEtcText(InfoText.LABEL_RECOMM_ID_ERROR), OnComfirmError, MSG_POP_TYPE.Warning);
             }
-            else if (status == HttpProtocol.FAIL_UUID_NO_PARAM)
+            else if (status == 404 /* FAIL_UUID_NO_PARAM */)
             {
                 msg_pop.GetComponent<MsgPop>().setMessageNotAutoDel("uuid error : " + status + " ", OnComfirmError, MSG_POP_TYPE.Warning);
             }
@@ -608,7 +608,7 @@ public class LoginCheck : MonoBehaviour
     {
         var rmJSON = this.GetJSJONData(wwwText);
         int status = this.GetRevStatus(rmJSON);
-        if (status == HttpProtocol.SUCCESS)
+        if (status == 100)
         {
             //테스트를 위해 .... 
             if (DevSetting.serverType == ServerType.CLIENT_ONNY)
@@ -679,7 +679,7 @@ public class LoginCheck : MonoBehaviour
     {
         var rmJSON = this.GetJSJONData(wwwText);
         int status = this.GetRevStatus(rmJSON);
-        if (status == HttpProtocol.SUCCESS)
+        if (status == 100)
         {
             DestroyObject(YesNoPop);
 
@@ -687,7 +687,7 @@ public class LoginCheck : MonoBehaviour
             GameObject DestroyMsgPannel = this.AddChildToParentTypeNGUI("Prefabs/Pops/MsgPopupWindow", PopUpSeq.seq_2, true);
             DestroyMsgPannel.GetComponent<MsgPop>().setMessageAutoDel(EtcTextManager.GetEtcText(InfoText.LABEL_RECOVER_DONE), OnCloseRecoverAccount, MSG_POP_TYPE.info);
         }
-        else if (status == HttpProtocol.FAIL_NFOUND_USER)
+        else if (status == 400 /* FAIL_NFOUND_USER */)
         {
             DestroyObject(YesNoPop);
 
@@ -733,7 +733,7 @@ public class LoginCheck : MonoBehaviour
     {
         var rmJSON = this.GetJSJONData(wwwText);
         int status = this.GetRevStatus(rmJSON);
-        if (status == HttpProtocol.SUCCESS)
+        if (status == 100)
         {
             int gamestep;
             if (DevSetting.serverType == ServerType.CLIENT_ONNY)

@@ -84,7 +84,7 @@ public class MainLobby : MonoBehaviour {
 		Extensions.Set2DChar(charinfo,ref PlayerChar,charAnchor);
 
 		myWeaponSlot = this.GetComponent<WeaponSlot>();
-		myWeaponSlot.MakeSlotSet(SCENE_INFO.MAIN_LOBBY);
+		myWeaponSlot.MakeSlotSet(SCENE_INFO.MAIN_LOBBY, false, false, false);
 		myWeaponSlot.RegistSlotBtn();
 
 		GameObject.Find("BT_Soul").GetComponent<SoulManager>().RunSoulManager();
@@ -420,7 +420,7 @@ public class MainLobby : MonoBehaviour {
 		BtnTweenScale.Reset();
 		BtnTweenScale.enabled = true;
 
-		PlugInManager.Instance.SetWebView(WebViewType.MainLobby_ActionBanner);
+		PlugInManager.Instance.SetWebView(WebViewType.MainLobby_ActionBanner, null);
 	}
 
 	void OnChangeWepState()
@@ -770,7 +770,7 @@ public class MainLobby : MonoBehaviour {
 			RunWakeProc();
 		}
 		else if(go.name.Equals("ActionBanner")) {
-			PlugInManager.Instance.SetWebView(WebViewType.MainLobby_ActionBanner);
+			PlugInManager.Instance.SetWebView(WebViewType.MainLobby_ActionBanner, null);
 		}
 		else if(go.name.Equals("BT_HideMain"))
 		{

@@ -1,6 +1,5 @@
 using UnityEngine;
 using SimpleJSON;
-using P31RestKit;
 
 /// <summary>
 /// Pop-up menu that sends the player to a game section; it destroys itself when closed or once the

@@ -37,7 +37,7 @@ public class OptionManager : MonoBehaviour
 
 		// When the scene is opened with no current scene set, it registers itself as the option
 		// scene with placeholder data so scene lookups still work.
-		if( SceneManager.GetCurrentSceneInfo() == SCENE_INFO.NULL )
+		if( SceneManager.GetCurrentSceneInfo() == SCENE_INFO.NONE )
 		{
 			SceneManager.SetCurrentScene(SCENE_INFO.OPTION, null);
 			SceneManager.SetData(SCENE_INFO.OPTION, "testData"); 

@@ -273,7 +273,7 @@ public class ProfileSceneMgr : MonoBehaviour {
     {
         if(obj.name.Equals("BT_Benefits"))
         {
-            PlugInManager.Instance.SetWebView(WebViewType.Vip_Info);
+            PlugInManager.Instance.SetWebView(WebViewType.Vip_Info, null);
         }
     }
 
@@ -307,6 +307,6 @@ public class ProfileSceneMgr : MonoBehaviour {
     void MoveBackScene()
     {
         var BtnMgr = FindObjectOfType(typeof(BtnSecenLoadManager)) as BtnSecenLoadManager;
-        BtnMgr.MoveBackScene();
+        BtnMgr.MoveBackScene(null);
     }
 }

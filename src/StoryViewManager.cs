@@ -75,7 +75,7 @@ public class StoryViewManager : MonoBehaviour
 		if (btnName.Equals("BT_Prologue"))
 		{
 			ScenarioManager.runType =  ScenearioRunType.Prologue;
-			QueryDataManager.scanrioPlayData.SetScanarioPlaySceneData(DataManager.GetPrologueIndex(), QueryDataManager.scanrioViewData.charinfo.index);
+			QueryDataManager.scanrioPlayData.SetScanarioPlaySceneData(DataManager.GetPrologueIndex(), QueryDataManager.scanrioViewData.charinfo.index, false);
 			MoveSceneCtrl.Instance.MoveDirectScene(SCENE_INFO.SCENARIO_LOCAL_PLAYED_PLAY);
 		}
 		else if (btnName.Equals("BT_BackToMain"))
@@ -87,7 +87,7 @@ public class StoryViewManager : MonoBehaviour
 	private void MoveBackScene()
 	{
 		BtnSecenLoadManager secenload = FindObjectOfType(typeof(BtnSecenLoadManager)) as BtnSecenLoadManager;
-		secenload.MoveBackScene();
+		secenload.MoveBackScene(null);
 	}
 
 	private void GetUIElementList()
@@ -211,7 +211,7 @@ public class StoryViewManager : MonoBehaviour
 			select_item = selectItem;
 			// Saves the choice so the next visit focuses this chapter.
 			PlayerPrefs.SetInt(last_scenario_key, selectItem.scenariomain.unique_idx);
-			QueryDataManager.scanrioPlayData.SetScanarioPlaySceneData(selectItem.scenariomain.unique_idx, QueryDataManager.scanrioViewData.charinfo.index);
+			QueryDataManager.scanrioPlayData.SetScanarioPlaySceneData(selectItem.scenariomain.unique_idx, QueryDataManager.scanrioViewData.charinfo.index, false);
 			MoveSceneCtrl.Instance.MoveDirectScene(SCENE_INFO.SCENARIO_LOCAL_PLAYED_PLAY);
 		}
 	}

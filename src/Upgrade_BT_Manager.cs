@@ -222,7 +222,7 @@ public class Upgrade_BT_Manager : MonoBehaviour {
 			// This assumes a BtnSecenLoadManager is in the scene, because the result is not
 			// null-checked.
 			BtnSecenLoadManager btnLoadScene = FindObjectOfType(typeof(BtnSecenLoadManager)) as BtnSecenLoadManager;
-			btnLoadScene.MoveBackScene();			
+			btnLoadScene.MoveBackScene(null);			
 		}
 	}
 	

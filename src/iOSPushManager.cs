@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameDataEditor;
 
 /// <summary>
 /// Shows an in-app notice for a push message, picking a cheer-up, monster-find or plain layout from

@@ -1,0 +1,6 @@
+/// <summary>
+/// The platform (social network) friend scene's data; nothing reads it yet.
+/// </summary>
+public class PlatforFriendScene
+{
+}
