@@ -729,7 +729,7 @@ public static class DataManager
                 int idx = System.Convert.ToInt32(oneLineArray[index++]);
                 int type = System.Convert.ToInt32(oneLineArray[index++]);
                 CommmonItem temp_reward = new CommmonItem();
-                temp_reward.SetCommmonItem(idx, cnt, type);
+                temp_reward.SetCommmonItem(type, idx, cnt);
                 tempSheetData.RewardList.Add(temp_reward);
             }
             // One unused column sits before the explain text.

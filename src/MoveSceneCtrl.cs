@@ -71,6 +71,8 @@ public class MoveSceneCtrl : MonoBehaviour
 	private IEnumerator MoveScene(SCENE_INFO scene, List<Animation> outAni, WWWForm form, AddEventHandler handler, string data, bool isRetry)
 	{
 		string wwwText = null;
+		if (form == null && SceneManager.GetSceneReq(scene) != HttpProtocol.None)
+			form = MakeProtocol.MakeData(SceneManager.GetSceneReq(scene));
 		if (form != null)
 		{
 			bool isRev = false;

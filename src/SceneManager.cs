@@ -3,6 +3,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
+using SimpleJSON;
+
 /// <summary>
 /// Which scene the game is in, where "back" leads, and the move itself. Each scene set as current
 /// joins a history; coming back to a scene of the history drops the scenes after it, so the back
@@ -70,13 +72,50 @@ public static class SceneManager
 	}
 
 	/// <summary>
-	/// Keeps what the move into info brought: the reply text of its request and the extra data.
+	/// Keeps what the move into info brought (the reply text of its request and the extra data)
+	/// and reads the reply's data into QueryDataManager for the scene.
 	/// </summary>
 	public static void SetData(SCENE_INFO info, string wwwText, string data = null)
 	{
 		sceneRevText = wwwText;
 		if (data != null)
 			sceneData = data;
+		if (wwwText == null)
+			return;
+
+		JSONNode json = wwwText.GetJSJONData()["data"];
+		switch (info)
+		{
+		// ---- title, login, character select ----
+		// ---- lobby, menus, options, tutorial ----
+		// ---- weapons: inventory, upgrade, gacha, boxes ----
+		// ---- shops ----
+		// ---- friends, profiles, ranking, mail ----
+		// ---- explore, monsters, battle, scenario, collection, quest ----
+		// ---- great battle ----
+		// ---- push, test screens ----
+		}
+	}
+
+	/// <summary>
+	/// The request a move into info sends when its caller passes none (None: the scene asks for
+	/// its own data, or needs none).
+	/// </summary>
+	public static HttpProtocol GetSceneReq(SCENE_INFO info)
+	{
+		switch (info)
+		{
+		// ---- title, login, character select ----
+		// ---- lobby, menus, options, tutorial ----
+		// ---- weapons: inventory, upgrade, gacha, boxes ----
+		// ---- shops ----
+		// ---- friends, profiles, ranking, mail ----
+		// ---- explore, monsters, battle, scenario, collection, quest ----
+		// ---- great battle ----
+		// ---- push, test screens ----
+		default:
+			return HttpProtocol.None;
+		}
 	}
 
 	/// <summary>
@@ -92,4 +131,6 @@ public static class SceneManager
 		if (onMoveDoneEvent != null)
 			onMoveDoneEvent();
 	}
+
+	// ---- readers of the scenes' replies (one region a group, in the order above) ----
 }

@@ -596,6 +596,8 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					object v = f.GetValue(obj);
+					// Unity copies no delegates: a copy starts with no handlers.
+					if (v is Delegate) { f.SetValue(obj, null); continue; }
 					if (v == null || v is string || f.FieldType.IsPrimitive || f.FieldType.IsEnum) continue;
 					object n;
 					if (map.TryGetValue(v, out n)) f.SetValue(obj, n);

@@ -1,5 +1,5 @@
 // Stand-in for Unity's math types (Vector2/3/4, Quaternion, Color, Color32, Rect, Mathf, Random,
-// AnimationCurve/Keyframe):
+// AnimationCurve):
 // plain value types with the members the scripts and plug-in stand-ins call.
 using System;
 
@@ -270,41 +270,10 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// A key of an AnimationCurve: a time, a value and the slopes in and out.
-	/// </summary>
-	public struct Keyframe
-	{
-		public float time;
-		public float value;
-		public float inTangent;
-		public float outTangent;
-
-		public Keyframe (float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
-	}
-
-	/// <summary>
-	/// A curve through keys, cubic Hermite between them, flat outside them.
+	/// An animation curve: the scripts only pass one from tween to tween, so it holds nothing.
 	/// </summary>
 	public class AnimationCurve
 	{
-		Keyframe[] keys;
-
-		public AnimationCurve (params Keyframe[] keys) { this.keys = keys; }
-
-		public float Evaluate (float time)
-		{
-			if (keys.Length == 0) return 0f;
-			if (time <= keys[0].time) return keys[0].value;
-			for (int i = 1; i < keys.Length; i++)
-			{
-				Keyframe a = keys[i - 1], b = keys[i];
-				if (time > b.time) continue;
-				float dt = b.time - a.time, s = (time - a.time) / dt, s2 = s * s, s3 = s2 * s;
-				return (2f * s3 - 3f * s2 + 1f) * a.value + (s3 - 2f * s2 + s) * a.outTangent * dt
-					+ (-2f * s3 + 3f * s2) * b.value + (s3 - s2) * b.inTangent * dt;
-			}
-			return keys[keys.Length - 1].value;
-		}
 	}
 
 	/// <summary>

@@ -1,56 +1,38 @@
-// Stand-in for NGUI's example classes (the item database InvDatabase, InvBaseItem, InvGameItem,
-// InvEquipment, and LookAtTarget): plain holders of what the scripts call.
+// Stand-in for NGUI's example classes that EquipItems and tempchrScript use (the item database
+// InvDatabase, InvBaseItem, InvGameItem, InvEquipment, and LookAtTarget): plain holders of what
+// the scripts call.
 using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// One kind of item, with the range of levels an item of it may have.
 /// </summary>
-[System.Serializable]
 public class InvBaseItem
 {
-	public int id16 = 0;
+	public int id;
 	public int minItemLevel = 1;
-	public int maxItemLevel = 50;
+	public int maxItemLevel = 1;
 }
 
 /// <summary>
-/// An item the player has: its kind, quality and level.
+/// An item the player has: its kind, quality (a number the caller picks) and level.
 /// </summary>
-[System.Serializable]
 public class InvGameItem
 {
 	public enum Quality
 	{
-		Broken,
-		Cursed,
-		Damaged,
-		Worn,
-		Sturdy,
-		Polished,
-		Improved,
-		Crafted,
-		Superior,
-		Enchanted,
-		Epic,
-		Legendary,
 	}
 
-	[SerializeField] int mBaseItemID = 0;
-	public Quality quality = Quality.Sturdy;
+	public Quality quality;
 	public int itemLevel = 1;
-
-	InvBaseItem mBaseItem;
+	public readonly int baseItemID;
+	public readonly InvBaseItem baseItem;
 
 	public InvGameItem (int id, InvBaseItem bi)
 	{
-		mBaseItemID = id;
-		mBaseItem = bi;
+		baseItemID = id;
+		baseItem = bi;
 	}
-
-	public int baseItemID { get { return mBaseItemID; } }
-
-	public InvBaseItem baseItem { get { return mBaseItem; } }
 }
 
 /// <summary>
@@ -58,38 +40,29 @@ public class InvGameItem
 /// </summary>
 public class InvDatabase : MonoBehaviour
 {
-	static List<InvDatabase> mList = new List<InvDatabase>();
+	static List<InvDatabase> databases = new List<InvDatabase>();
 
-	public int databaseID = 0;
 	public List<InvBaseItem> items = new List<InvBaseItem>();
 
 	void OnEnable ()
 	{
-		mList.Add(this);
+		databases.Add(this);
 	}
 
 	void OnDisable ()
 	{
-		mList.Remove(this);
+		databases.Remove(this);
 	}
 
 	/// <summary>
-	/// The item kind with the given 32-bit id: the database id in the high 16 bits, the item's
-	/// id16 in the low 16 bits; null when no enabled database has it.
+	/// The item kind with the given id in any enabled database; null when there is none.
 	/// </summary>
-	static public InvBaseItem FindByID (int id32)
+	public static InvBaseItem FindByID (int id)
 	{
-		int dbID = id32 >> 16;
-		int id16 = id32 & 0xFFFF;
-
-		foreach (InvDatabase db in mList)
+		foreach (InvDatabase db in databases)
 		{
-			if (db.databaseID != dbID) continue;
-
-			foreach (InvBaseItem item in db.items)
-			{
-				if (item.id16 == id16) return item;
-			}
+			InvBaseItem item = db.items.Find(x => x.id == id);
+			if (item != null) return item;
 		}
 		return null;
 	}
@@ -100,23 +73,18 @@ public class InvDatabase : MonoBehaviour
 /// </summary>
 public class InvEquipment : MonoBehaviour
 {
-	List<InvGameItem> mItems = new List<InvGameItem>();
+	List<InvGameItem> worn = new List<InvGameItem>();
 
-	/// <summary>
-	/// Wears the item, taking off the one of the same kind; returns the item taken off, or null.
-	/// </summary>
-	public InvGameItem Equip (InvGameItem item)
+	public void Equip (InvGameItem item)
 	{
-		InvGameItem prev = mItems.Find(x => x.baseItem == item.baseItem);
-		if (prev != null) mItems.Remove(prev);
-		mItems.Add(item);
-		return prev;
+		worn.RemoveAll(x => x.baseItem == item.baseItem);
+		worn.Add(item);
 	}
 }
 
 /// <summary>
-/// NGUI's example script that turns a camera toward a target; the scripts only look it up, so it
-/// holds nothing here.
+/// Turns a camera toward a target in NGUI's examples; the scripts only look it up, so it holds
+/// nothing here.
 /// </summary>
 public class LookAtTarget : MonoBehaviour
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// Base of the tweens. After delay seconds the factor runs from 0 to 1 (or back, when played in
-/// reverse) over duration seconds, eased by method and then by animationCurve, and each step is
+/// reverse) over duration seconds, eased by method, and each step is
 /// handed to OnUpdate. At the end of a Once tween, or after LoopCount rounds of a Loop or PingPong
 /// tween when isUseLoopCount is on, it disables itself and sends callWhenFinished to
 /// eventReceiver.
@@ -29,7 +29,7 @@ public abstract class UITweener : MonoBehaviour
 
 	public Method method = Method.Linear;
 	public Style style = Style.Once;
-	public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
+	public AnimationCurve animationCurve;
 	public bool ignoreTimeScale = true;
 	public float delay = 0f;
 	public float duration = 1f;
@@ -39,55 +39,55 @@ public abstract class UITweener : MonoBehaviour
 	public bool isUseLoopCount = false;
 	public int LoopCount = 0;
 
-	bool mStarted = false;
-	float mDelayLeft = 0f;
-	float mDirection = 1f;
-	float mFactor = 0f;
-	int mLoops = 0;
+	bool started = false;
+	float waitLeft = 0f;
+	float direction = 1f;
+	float position = 0f;
+	int roundsDone = 0;
 
 	void Update ()
 	{
 		float delta = (ignoreTimeScale && Time.timeScale > 0f) ? Time.deltaTime / Time.timeScale : Time.deltaTime;
 
-		if (!mStarted)
+		if (!started)
 		{
-			mStarted = true;
-			mDelayLeft = delay;
+			started = true;
+			waitLeft = delay;
 		}
 
-		if (mDelayLeft > 0f)
+		if (waitLeft > 0f)
 		{
-			mDelayLeft -= delta;
-			if (mDelayLeft > 0f) return;
-			delta = -mDelayLeft;
+			waitLeft -= delta;
+			if (waitLeft > 0f) return;
+			delta = -waitLeft;
 		}
 
-		mFactor += mDirection * ((duration > 0f) ? delta / duration : 1f);
+		position += direction * ((duration > 0f) ? delta / duration : 1f);
 
-		bool ended = mFactor > 1f || mFactor < 0f;
+		bool ended = position > 1f || position < 0f;
 		bool finished = false;
 
 		if (ended && style == Style.Once)
 		{
-			mFactor = Mathf.Clamp01(mFactor);
+			position = Mathf.Clamp01(position);
 			finished = true;
 		}
-		else if (ended && isUseLoopCount && ++mLoops >= LoopCount)
+		else if (ended && isUseLoopCount && ++roundsDone >= LoopCount)
 		{
-			mFactor = (mFactor > 1f) ? 1f : 0f;
+			position = (position > 1f) ? 1f : 0f;
 			finished = true;
 		}
 		else if (ended && style == Style.Loop)
 		{
-			mFactor -= Mathf.Floor(mFactor);
+			position -= Mathf.Floor(position);
 		}
 		else if (ended)
 		{
-			mFactor = (mFactor > 1f) ? 2f - mFactor : -mFactor;
-			mDirection = -mDirection;
+			position = (position > 1f) ? 2f - position : -position;
+			direction = -direction;
 		}
 
-		Sample(mFactor, finished);
+		Sample(position, finished);
 
 		if (finished)
 		{
@@ -105,7 +105,7 @@ public abstract class UITweener : MonoBehaviour
 		else if (method == Method.EaseOut) val = Mathf.Sin(val * Mathf.PI * 0.5f);
 		else if (method == Method.EaseInOut) val = 0.5f - 0.5f * Mathf.Cos(val * Mathf.PI);
 
-		OnUpdate((animationCurve != null) ? animationCurve.Evaluate(val) : val, isFinished);
+		OnUpdate(val, isFinished);
 	}
 
 	/// <summary>
@@ -118,7 +118,7 @@ public abstract class UITweener : MonoBehaviour
 	/// </summary>
 	public void Play (bool forward)
 	{
-		mDirection = forward ? 1f : -1f;
+		direction = forward ? 1f : -1f;
 		enabled = true;
 	}
 
@@ -127,10 +127,10 @@ public abstract class UITweener : MonoBehaviour
 	/// </summary>
 	public void Reset ()
 	{
-		mStarted = false;
-		mLoops = 0;
-		mFactor = (mDirection < 0f) ? 1f : 0f;
-		Sample(mFactor, false);
+		started = false;
+		roundsDone = 0;
+		position = (direction < 0f) ? 1f : 0f;
+		Sample(position, false);
 	}
 
 	/// <summary>
@@ -138,7 +138,7 @@ public abstract class UITweener : MonoBehaviour
 	/// </summary>
 	public void ResetTime ()
 	{
-		mStarted = false;
+		started = false;
 	}
 }
 
