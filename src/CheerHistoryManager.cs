@@ -371,9 +371,9 @@ public class CheerHistoryManager : MonoBehaviour {
 	}
 	
 	public void iTweenFinsh( GameObject go ){
-		// Removes the local entry whose friend index matches the row's ItemStorage.idx; at most
+		// Removes the local entry whose message key matches the row's ItemStorage.dataKey; at most
 		// one entry is removed, and none if nothing matches.
-		var removeCheerHistoryData = QueryDataManager.CheerHistoryList.Find( (obj) => obj.friend_uniqe_idx == go.GetComponent<ItemStorage>().idx );
+		var removeCheerHistoryData = QueryDataManager.CheerHistoryList.Find( (obj) => obj.msg_uniqe_idx == go.GetComponent<ItemStorage>().dataKey );
 		if( removeCheerHistoryData != null)
 			QueryDataManager.CheerHistoryList.Remove(removeCheerHistoryData);
 		

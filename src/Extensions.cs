@@ -470,6 +470,8 @@ public static class Extensions
 	public static void MoveScenarioPrologue()
 	{
 		ScenarioManager.runType = ScenearioRunType.First_Prologue;
+		if (DataManager.ScenarioMainList.Count == 0)
+			DataManager.MakeMainScenarioList();
 		QueryDataManager.scanrioPlayData.SetScanarioPlaySceneData(DataManager.GetPrologueIndex(), GPlayer.CharTypeIdx, true);
 		MoveSceneCtrl.Instance.MoveDirectScene(SCENE_INFO.SCENARIO_PLAY_SCENE);
 	}
@@ -477,10 +479,13 @@ public static class Extensions
 
 	#region text
 	/// <summary>
-	/// Masks every word of the bad word list in text with '*'.
+	/// Masks every word of the bad word list in text with '*'. An empty text comes back null: the
+	/// edit popup's listeners take null as "nothing entered" and refuse it.
 	/// </summary>
 	public static string BadWordFilter(string text)
 	{
+		if (string.IsNullOrEmpty(text))
+			return null;
 		foreach (string word in DataManager.BadWordFilterList)
 		{
 			if (word == null)

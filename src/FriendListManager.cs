@@ -774,7 +774,7 @@ public class FriendListManager : MonoBehaviour                                  
 
     void EditOnConfirm(string str)
     {
-        if (str == null)
+        if (string.IsNullOrEmpty(str))
         {
 
             Extensions.SetPopToSetMessage(InfoText.LABEL_LIKE_MSG_EMPTY, MSG_POP_TYPE.Warning);

@@ -100,14 +100,14 @@ public class FriendProfile : MonoBehaviour
 
             //어트리뷰트
             //만약 1이면 번개           [상태 : 1 번개 2 바람 3 불 
-            if (QueryDataManager.friendProfileData.GBwepInfo.status == 1)
+            if (QueryDataManager.friendProfileData.GBwepInfo.status == 3000)
             {
                 UIElementDic["attribute_fire"].SetActive(false);
                 UIElementDic["attribute_lightning"].SetActive(true);
                 UIElementDic["attribute_wind"].SetActive(false);
             }
             //2이면 바람
-            else if (QueryDataManager.friendProfileData.GBwepInfo.status == 2)
+            else if (QueryDataManager.friendProfileData.GBwepInfo.status == 2000)
             {
                 UIElementDic["attribute_fire"].SetActive(false);
                 UIElementDic["attribute_lightning"].SetActive(false);
@@ -689,12 +689,11 @@ public class FriendProfile : MonoBehaviour
     void EditOnConfirm(string str)
     {
 
-        // Only null is rejected here; an empty string is still sent to the server.
-        if (str != null)
+        if (!string.IsNullOrEmpty(str))
         {
             EditMsgSend(str);
         }
-        else if (str == null)
+        else if (string.IsNullOrEmpty(str))
         {
             Extensions.SetPopToSetMessage(InfoText.LABEL_LIKE_MSG_EMPTY, MSG_POP_TYPE.Warning);
         }

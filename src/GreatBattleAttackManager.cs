@@ -94,8 +94,8 @@ public class GreatBattleAttackManager : MonoBehaviour
         firstClassTimeChecker.IsTimeEnd = true;
         RegistBtn();
         GetUIElementList();
-        InitData();
-        SetAttackInfo();
+        // The attack screen's data (weapon types, tickets, the weapon, hit points) comes first.
+        GreatBattleReceiver.Instance.ReqAttackInfo(() => { InitData(); SetAttackInfo(); });
     }
 
     void onFiveRockReward(string result)

@@ -78,6 +78,10 @@ public class GreatBattleManager : MonoBehaviour
             SceneManager.SetData(SCENE_INFO.GREATBATTLE_SCENE, "test");
         }
 
+        DataManager.MakeGreatBattleMonsterInfo();
+        DataManager.MakeGreatBattleWepInfo();
+        DataManager.MakeGreatBattleWepNameInfo();
+
         bFirstCameraMove = true;
         RegistBtn();
         GetUIElementList();
@@ -86,8 +90,8 @@ public class GreatBattleManager : MonoBehaviour
         // this call changes nothing.
         SelectEgg(-1, true);
         // Must come last: ChangeMapState reads UIElementDic, eggInfoList and the widgets set up
-        // above.
-        ReqMapState();
+        // above. The battle's status (attack or wait phase) comes first.
+        GreatBattleReceiver.Instance.ReqMapState(ReqMapState);
     }
 
     void RegistBtn()

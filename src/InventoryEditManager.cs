@@ -278,7 +278,7 @@ public class InventoryEditManager : MonoBehaviour
 			UIElementDic["label_attribute_num"].GetComponent<UILabel>().text = QueryDataManager.gbWeaponData.greatItemStatAtk.ToString();
 			UIElementDic["label_swordname"].GetComponent<UILabel>().text = DataManager.GreatBattleWepNameList.Find(obj => ( obj.index == QueryDataManager.gbWeaponData.greatItemNameIdx )).name;
 			
-			if ( QueryDataManager.gbWeaponData.greatItemStatus == (int)SpiritType.Sunder ) {
+			if ( QueryDataManager.gbWeaponData.greatItemStatus == 1 ) {	// 1 lightning, 2 wind, 3 fire, as the attack scene reads it
 				UIElementDic["attribute_fire"].SetActive(false);
 				UIElementDic["attribute_lightning"].SetActive(true);
 				UIElementDic["attribute_wind"].SetActive(false);

@@ -3,6 +3,7 @@ using System.CodeDom;
 using System.Collections.Generic;
 using System.Linq;
 using System;
+using UnityEditor;
 
 public class TestLangTransPrefabs : MonoBehaviour {
     public List<GameObject> PrefabsList = new List<GameObject>();
@@ -118,6 +119,11 @@ public class TestLangTransPrefabs : MonoBehaviour {
     public string LoadFromAssetDatabase(string AssetFileName, string fileExt)
     {
         string text = null;
+        // The asset's path as Resources.Load takes it: under Assets/Resources, without the extension.
+        assetPaths = AssetDatabase.GetAllAssetPaths();
+        string found = assetPaths.ToList().Find(path => path.EndsWith("/" + AssetFileName + fileExt));
+        if (found != null)
+            text = found.Replace("Assets/Resources/", "").Replace(fileExt, "");
         return text;
     }
 

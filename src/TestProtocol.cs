@@ -1033,8 +1033,8 @@ public class TestProtocol : MonoBehaviour {
 		
 		string strJson = root.ToString();
 		
-		string passPhrase = "PASSPHRASE_PLACEHOLDER";
-		string saltValue  = "SALT_PLACEHOLDER";
+		string passPhrase = SimpleConnecter.GetSetting("passphrase");
+		string saltValue  = SimpleConnecter.GetSetting("salt");
 
 		string cipherString = WWWCryptography.EncryptString( strJson, passPhrase, saltValue );
 		string plainString = WWWCryptography.DecryptString( cipherString, passPhrase, saltValue );

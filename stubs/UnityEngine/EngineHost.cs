@@ -1,7 +1,7 @@
 // Stand-in for Unity's player loop (the host side of the engine): the scene's objects, the
-// messages (Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy), Invoke,
-// coroutines, deferred destroys, Instantiate and level loads. EngineHost is not a Unity name: it
-// is how the player and the tests drive the frames, feed input and hand scenes to the game.
+// messages (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnGUI, OnDisable, OnDestroy),
+// Invoke, coroutines, deferred destroys, Instantiate and level loads. EngineHost is not a Unity
+// name: it is how the player and the tests drive the frames, feed input and hand scenes to the game.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -166,6 +166,9 @@ namespace UnityEngine
 			try
 			{
 				RunStarts();
+				// One fixed step a frame (the frame time is near Unity's fixed time step).
+				foreach (MonoBehaviour b in s_Behaviours.ToArray())
+					if (Ready(b)) Message(b, "FixedUpdate");
 				foreach (MonoBehaviour b in s_Behaviours.ToArray())
 					if (Ready(b)) Message(b, "Update");
 				RunInvokes();
@@ -307,7 +310,7 @@ namespace UnityEngine
 				MonoBehaviour next = null;
 				foreach (MonoBehaviour b in s_StartQueue)
 					if (b.m_Destroyed || (b.enabled && b.gameObject.activeInHierarchy)) { next = b; break; }
-				if (next == null) return;
+				if ((object)next == null) return;
 				s_StartQueue.Remove(next);
 				if (next.m_Destroyed) continue;
 				next.m_Started = true;
@@ -591,6 +594,7 @@ namespace UnityEngine
 		/// <summary>Gives the copy its own arrays and lists, and points its references into the copied tree.</summary>
 		static void RePoint (object obj, Dictionary<object, object> map)
 		{
+			object fresh = null;
 			for (Type t = obj.GetType(); t != typeof(Component); t = t.BaseType)
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -601,6 +605,10 @@ namespace UnityEngine
 					if (v == null || v is string || f.FieldType.IsPrimitive || f.FieldType.IsEnum) continue;
 					object n;
 					if (map.TryGetValue(v, out n)) f.SetValue(obj, n);
+					// Unity does not copy an object of a class it cannot serialize (a plain timer, say):
+					// the copy holds what its own field initializer made.
+					else if (!f.FieldType.IsValueType && !(v is Object) && !(v is IEnumerable) && !v.GetType().IsSerializable)
+						f.SetValue(obj, f.GetValue(fresh ?? (fresh = Activator.CreateInstance(obj.GetType(), true))));
 					else if (v is Array)
 					{
 						Array a = (Array)((Array)v).Clone();

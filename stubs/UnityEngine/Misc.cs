@@ -129,17 +129,21 @@ namespace UnityEngine
 		Space = 32,
 		Home = 278,
 		Menu = 319,
+		Mouse0 = 323,
+		Mouse1 = 324,
+		Mouse2 = 325,
 	}
 
 	/// <summary>
-	/// Input: keys the host pressed with EngineHost.PressKey (for one frame); no mouse or touch.
+	/// Input: keys the host pressed with EngineHost.PressKey (for one frame); a mouse button is its
+	/// key (KeyCode.Mouse0 for button 0); no touch.
 	/// </summary>
 	public static class Input
 	{
 		public static bool GetKeyDown (KeyCode key) { return EngineHost.s_Keys.Contains(key); }
 		public static bool GetKey (KeyCode key) { return EngineHost.s_Keys.Contains(key); }
 		public static bool GetKeyUp (KeyCode key) { return EngineHost.s_Keys.Contains(key); }
-		public static bool GetMouseButtonDown (int button) { return false; }
+		public static bool GetMouseButtonDown (int button) { return EngineHost.s_Keys.Contains(KeyCode.Mouse0 + button); }
 	}
 
 	/// <summary>

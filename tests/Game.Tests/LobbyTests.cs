@@ -1,0 +1,382 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The main lobby and what opens from it: the lobby data and buttons, the menu, the message
+/// popups, the options, the tutorial and the back key.
+/// </summary>
+public class LobbyTests
+{
+	[Fact]
+	public void MoveIntoLobbyReadsTheReplyShowsItAndTheButtonsMoveOn()
+	{
+		BeginLobby(GameStartStep.Tutorial_Step_Done_2);
+		MoveIntoLobby(false);
+
+		Assert.NotNull(GameHost.Request(HttpProtocol.LobbyScene_Req));
+		Assert.Equal(12345, GPlayer.Gold);
+		Assert.Equal(7, GPlayer.CurrentLevel);
+		Assert.Equal("12,345", Element("GoldLabel").GetComponent<UILabel>().text);
+		Assert.Equal("77", Element("HunterCoinLabel").GetComponent<UILabel>().text);
+		Assert.Equal("Lv.7", Element("Level_Label").GetComponent<UILabel>().text);
+		Assert.Equal("30/50", GameObject.Find("BT_Stamina").GetComponentInChildren<UILabel>().text);
+		Assert.Equal("7/20", GameObject.Find("BT_Soul").GetComponentInChildren<UILabel>().text);
+		Assert.Equal("10+", Element("FreeGachaTicketCount").GetComponent<UILabel>().text);
+		Assert.Contains(GameObject.Find("NoticeLabel").GetComponent<UILabel>().text, new[] { "Take this!", "You can grow stronger!", "Nice weather for a hunt." });
+		Assert.Null(GameObject.Find("BuddyNotice"));
+		Assert.NotNull(GameObject.Find("PostBoxNotice"));
+		Assert.NotNull(GameObject.Find("MenuNotice"));
+		Assert.Equal(501, QueryDataManager.wepSlotData.SlotItems.Single().wepKey);
+		Assert.True(GameObject.Find("Gacha_Point_02").activeSelf);
+		Assert.Null(GameObject.Find("Gacha_Point_03"));
+
+		Press("BT_PostBox");
+		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.Mail_Box_SceneData_Req) != null));
+		Press("BT_HunterCoinShop");
+		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.HunterCoinShop_info_Req) != null));
+	}
+
+	[Fact]
+	public void MenuOpensFromItsButtonShowsTheNoticePageAndRefreshesTheLobby()
+	{
+		GameHost.Begin("LobbyMain", SCENE_INFO.MAIN_LOBBY);
+		GameObject menu = GameHost.Prefab("Prefabs/Pops/MenuPopup", typeof(MenuPopManager));
+		foreach (string name in new[] { "Menu_Exit", "Menu_Refresh", "Menu6_Notice" })
+			GameHost.Obj(name, menu);
+		GameHost.Obj("BT_Menu");
+		GameHost.Add<GamePopMgr>("GamePopMgr").SetGamePopMrg();
+
+		Click("BT_Menu");
+		EngineHost.Step();
+		Assert.Null(GameObject.Find("Menu_Exit"));
+		Press("Menu6_Notice");
+		Assert.Contains(EngineHost.AndroidCalls, c => c.Contains("ShowCSCenter(rh,1,"));
+		Press("Menu_Refresh");
+		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Contains("MAIN_LOBBY")));
+		Assert.NotNull(GameHost.Request(HttpProtocol.LobbyScene_Req));
+		Assert.Equal(12345, GPlayer.Gold);
+	}
+
+	[Fact]
+	public void EditPopupMasksBadWordsForTheLobbyAndHandsAnEmptyTextOnAsNothing()
+	{
+		BeginLobby(GameStartStep.Tutorial_Step_Done_2);
+		DataManager.MakeBadWordFilterList();
+		GameObject pop = GameHost.Prefab("Prefabs/Pops/EditMessagePopupWindow", typeof(EditMsgPopupMgr));
+		foreach (string name in new[] { "Text_Limit_Notice", "Title" })
+			GameHost.Label(name, pop);
+		GameHost.Add<UIInput>("Input_EditMsg", pop).label = GameHost.Label("InputLabel", pop);
+		MoveIntoLobby(false);
+
+		Press("Btn_EditMessage");
+		Assert.Equal("FaceBook Message", GameObject.Find("Title").GetComponent<UILabel>().text);
+		GameObject.Find("Input_EditMsg").GetComponent<UIInput>().label.text = "you fool";
+		GameObject.Find("EditMessagePopupWindow(Clone)").SendMessage("msgEditConfirm");
+		Assert.Equal("you ****", Element("Label_ScreenshotMsg").GetComponent<UILabel>().text);
+		EngineHost.Step();
+		Assert.Null(GameObject.Find("EditMessagePopupWindow(Clone)"));
+
+		// The like-message screens refuse what comes back as null.
+		string sent = "unset";
+		GameObject like = Extensions.AddChildToParentTypeNGUI("Prefabs/Pops/EditMessagePopupWindow", PopUpSeq.seq_2);
+		like.GetComponent<EditMsgPopupMgr>().SetInitInput("Cheer up!", EditBoxType.Like_box, str => sent = str, null);
+		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_EDIT_FIGHTING_MSG), GameObject.Find("Title").GetComponent<UILabel>().text);
+		GameObject.Find("Input_EditMsg").GetComponent<UIInput>().label.text = "";
+		like.SendMessage("msgEditConfirm");
+		Assert.Null(sent);
+	}
+
+	[Fact]
+	public void OptionsFromTheMenuReadTheirDataAndTheUpdateSavesOnlyWhenAccepted()
+	{
+		GameHost.Begin("LobbyOption", SCENE_INFO.MAIN_LOBBY);
+		string replies = Path.Combine(AppContext.BaseDirectory, "Replies", "LobbyOption");
+		File.WriteAllText(Path.Combine(replies, "2102.json"), "{\"status\":400}");
+		OptionManager options = null;
+		EngineHost.SceneLoader = name => { if (name == "OPTION") options = BuildOptions(); return name == "OPTION"; };
+		foreach (string name in new[] { "Menu5_Option", "Menu_Exit", "Menu_Refresh" })
+			GameHost.Obj(name);
+		GameHost.Add<MenuPopManager>("MenuPopup");
+		EngineHost.Step();
+
+		Press("Menu5_Option");
+		Assert.True(GameHost.Run(() => options != null));
+		EngineHost.Step();
+		NoExceptions();
+		Assert.True(QueryDataManager.optionScendData.isMonsterAlram);
+		Assert.Equal(options.ON_Active_Color, Element("MonON_Label").GetComponent<UILabel>().color);
+		Assert.Equal(options.OFF_Active_Color, Element("CheerOFF_Label").GetComponent<UILabel>().color);
+
+		Click("BT_MonOFF");
+		Click("BT_SoundOFF");
+		Assert.False(Element("SE_Slider").collider.enabled);
+		Click("BT_BackToMain");
+		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Count > 0));
+		Assert.Equal("false", (string)GameHost.Request(HttpProtocol.Option_UpDate_Req).Data["ismonappearalarm"]);
+		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_NET_ERROR_CODE_400), GameHost.PopupTexts().Single());
+		Assert.True(Extensions.LoadOptionData().isPlayMusic);
+		EngineHost.RunSeconds(3.1f);
+		Assert.Empty(GameHost.PopupTexts());
+
+		File.WriteAllText(Path.Combine(replies, "2102.json"), "{\"status\":100}");
+		Click("BT_BackToMain");
+		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.LobbyScene_Req) != null));
+		Assert.False(Extensions.LoadOptionData().isPlayMusic);
+	}
+
+	[Fact]
+	public void OptionButtonsOpenTheCouponsAndTheSupportPageAndLogOut()
+	{
+		GameHost.Begin("LobbyOption", SCENE_INFO.OPTION);
+		QueryDataManager.optionScendData.SetData(true, true, "hunter01", true);
+		GameHost.Prefab("Prefabs/Pops/CouponPopup");
+		YesNoPrefab("Prefabs/Pops/CommYesNoMsgPop");
+		Extensions.SaveUserData("google", "LzLopzt");
+		BuildOptions();
+		EngineHost.Step();
+
+		Click("BT_Coupon");
+		Assert.True(GameHost.Run(() => GameObject.Find("CouponPopup(Clone)") != null));
+		Assert.NotNull(GameHost.Request(HttpProtocol.Coupon_List_Req));
+		Click("BT_CSLink");
+		Assert.Contains(EngineHost.AndroidCalls, c => c.Contains("ShowCSCenter(rh,2,"));
+
+		Click("BT_LoginOut");
+		EngineHost.Step();
+		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_KAKAO_LOGOUT), GameObject.Find("YesNoMsgPop_Label_label").GetComponent<UILabel>().text);
+		Press("YesNoMsgPop_Confirm");
+		Assert.True(GameHost.Run(() => EngineHost.QuitRequested));
+		Assert.NotNull(GameHost.Request(HttpProtocol.Game_logOut_Req));
+		Assert.Null(Extensions.LoadUserData("LzLopzt"));
+	}
+
+	[Fact]
+	public void TutorialStepsRunToTheRewardAndGameStepUpdates()
+	{
+		BeginLobby(GameStartStep.Prologue_Done);
+		GameObject box = GameHost.Prefab("Prefabs/Tutorial/tuto_textbox", typeof(TypewriterEffectExtend));
+		TypewriterEffectExtend typer = box.GetComponent<TypewriterEffectExtend>();
+		typer.mLabel = GameHost.Label("Text", box);
+		typer.mLabel.font = GameHost.Add<UIFont>("Font", box);
+		typer.mLabel.lineWidth = 400;
+		typer.mLabel.maxLineCount = 3;
+		typer.NextHand = GameHost.Obj("NextHand", box);
+		typer.Sp_Char_Left = GameHost.Obj("Sp_Char_Left", box);
+		GameHost.Obj("Btn_TextBoxNext", box);
+		MoveIntoLobby(true);
+
+		Assert.True(TapTextUntil(() => GPlayer.gameStarStep == GameStartStep.Tutorial_Step_Done_1));
+		Assert.Equal("3", (string)GameHost.Request(HttpProtocol.GameStepUpdate_Req).Data["gamestep"]);
+		Assert.True(GameHost.Run(() => GameObject.Find("TutoralBlocker") == null));
+
+		TutorialManager.Instance.CheckTutorial();
+		Assert.NotNull(GameObject.Find("TutoralBlocker"));
+		Assert.True(TapTextUntil(() => GPlayer.gameStarStep == GameStartStep.Tutorial_Step_Done_2));
+		Assert.Equal("1", (string)GameHost.Request(HttpProtocol.Tutorial_Reward_Req).Data["rewardtype"]);
+		Assert.Equal("4", (string)GameHost.Request(HttpProtocol.GameStepUpdate_Req).Data["gamestep"]);
+		Assert.True(GameHost.Run(() => GameObject.Find("TutoralBlocker") == null));
+		NoExceptions();
+	}
+
+	[Fact]
+	public void BackKeyRunsThePopupsHandlerOrAsksToQuit()
+	{
+		GameHost.Begin("LobbyMain", SCENE_INFO.MAIN_LOBBY);
+		AppExitForAndroid.Init();
+		AppExitForAndroid.ClearOnBackLikeMsg();
+		AppExitForAndroid.ClearOnBackWebView();
+		AppExitForAndroid.ClearOnBackBtnWepDetail();
+		YesNoPrefab("Prefabs/Pops/ExitMsgPop");
+		GameHost.Obj("PopUp_AppExit");
+		GameHost.Add<AppExitForAndroid>("AppExit");
+		int handled = 0;
+
+		GPlayer.gameStarStep = GameStartStep.Prologue_Done;
+		AppExitForAndroid.SetOnBackPopBtn(() => handled++);
+		BackKey();
+		Assert.Equal(0, handled);
+		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_APP_EXIT), GameObject.Find("YesNoMsgPop_Label_label").GetComponent<UILabel>().text);
+		Press("YesNoMsgPop_Exit");
+		EngineHost.Step();
+		Assert.Null(GameObject.Find("ExitMsgPop(Clone)"));
+
+		GPlayer.gameStarStep = GameStartStep.Tutorial_Step_Done_2;
+		BackKey();
+		Assert.Equal(1, handled);
+		Assert.Null(GameObject.Find("ExitMsgPop(Clone)"));
+		BackKey();
+		Press("YesNoMsgPop_Confirm");
+		Assert.True(EngineHost.QuitRequested);
+	}
+
+	static void BeginLobby(GameStartStep step)
+	{
+		GameHost.Begin("LobbyMain", SCENE_INFO.OPTION);
+		GPlayer.gameStarStep = step;
+		DataManager.MakeGlobalText(DeviceUtil.GetLanguage());
+	}
+
+	/// <summary>
+	/// A move into the lobby, as from any scene; the host builds the lobby when it loads.
+	/// </summary>
+	static void MoveIntoLobby(bool withTutorial)
+	{
+		MainLobby lobby = null;
+		EngineHost.SceneLoader = name => { if (name == "MAIN_LOBBY") lobby = BuildLobby(withTutorial); return name == "MAIN_LOBBY"; };
+		MoveSceneCtrl.Instance.ReqSceneMove(SCENE_INFO.MAIN_LOBBY);
+		Assert.True(GameHost.Run(() => lobby != null));
+		EngineHost.RunFrames(2);
+		NoExceptions();
+	}
+
+	/// <summary>
+	/// Taps the tutorial text box's next button each frame until done (the player reading on).
+	/// </summary>
+	static bool TapTextUntil(Func<bool> done)
+	{
+		return GameHost.Run(() =>
+		{
+			GameObject next = GameObject.Find("Btn_TextBoxNext");
+			if (next != null && UIEventListener.Get(next).onPress != null)
+				UIEventListener.Get(next).onPress(next, true);
+			return done();
+		});
+	}
+
+	static void BackKey()
+	{
+		EngineHost.PressKey(KeyCode.Escape);
+		EngineHost.RunFrames(2);
+	}
+
+	/// <summary>A yes/no popup prefab with its label and two buttons.</summary>
+	static void YesNoPrefab(string path)
+	{
+		GameObject pop = GameHost.Prefab(path, typeof(YesNoMsgPop));
+		GameHost.Label("YesNoMsgPop_Label_label", pop);
+		GameHost.Obj("YesNoMsgPop_Confirm", pop);
+		GameHost.Obj("YesNoMsgPop_Exit", pop);
+	}
+
+	static void Press(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		UIEventListener.Get(go).onPress(go, true);
+	}
+
+	static void Click(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		UIEventListener.Get(go).onClick(go);
+	}
+
+	static void NoExceptions()
+	{
+		string thrown = string.Join("\n", EngineHost.Logs.Where(l => l.StartsWith("Exception")));
+		Assert.True(thrown == "", thrown);
+	}
+
+	static GameObject Element(string name)
+	{
+		return GameObject.FindGameObjectsWithTag("element").First(o => o.name == name);
+	}
+
+	static GameObject Tagged(string name, string tag, GameObject parent, params Type[] components)
+	{
+		GameObject go = GameHost.Obj(name, parent);
+		go.tag = tag;
+		foreach (Type t in components)
+			go.AddComponent(t);
+		return go;
+	}
+
+	/// <summary>
+	/// The lobby scene as Unity loads it: every object first (under an inactive root), then Awake.
+	/// </summary>
+	static MainLobby BuildLobby(bool withTutorial)
+	{
+		GameObject root = GameHost.Obj("LobbyScene");
+		root.SetActive(false);
+		GameHost.Obj("UI Root", root);
+		for (int i = 1; i <= 4; i++)
+			GameHost.Obj("PopUp_" + i, root);
+		foreach (string name in new[] { "Level_Label", "Name_Label", "HunterCoinLabel", "GoldLabel", "FreeGachaTicketCount", "Label_ScreenshotMsg" })
+			Tagged(name, "element", root, typeof(UILabel));
+		foreach (string name in new[] { "HunterLogo", "Anchor_Lobby_Notice", "FreeGachaTicket", "CollectedMark", "Ancho_Lobby_Banner" })
+			Tagged(name, "element", root);
+		Tagged("PlayerEXP_Slider", "element", root, typeof(UISlider));
+		Tagged("HunterLogo_Spr", "element", root, typeof(TweenAlpha));
+		Tagged("Anchor_Player_Sprit", "element", root, typeof(TweenPosition));
+		foreach (string name in new[] { "BT_Start", "BT_HideMain", "BT_ShowHidedUI", "BT_HunterCoinShop", "BtnSendPost", "Btn_EditMessage" })
+			Tagged(name, "bt_element", root);
+		GameObject infoBtn = Tagged("Anchor_ShowHideInfoBtn", "bt_element", root, typeof(TweenPosition), typeof(TweenPosition));
+		infoBtn.GetComponents<TweenPosition>()[1].tweenGroup = 100;
+		GameHost.Label("Label", GameHost.Add<SoulManager>("BT_Soul", root).gameObject);
+		GameHost.Label("Label", GameHost.Add<StminaManager>("BT_Stamina", root).gameObject);
+		foreach (string name in new[] { "2DChar_Anchor", "MenuNotice", "PostBoxNotice", "BuddyNotice", "DayQuestNotice", "BT_CharSpiritePopShow", "BT_PostBox" })
+			GameHost.Obj(name, root);
+		for (int i = 1; i <= 5; i++)
+		{
+			GameHost.Obj("Gacha_Point_0" + i, root);
+			Tagged("Ace" + i, "ace_" + i, root, typeof(UISprite));
+		}
+		for (int i = 1; i <= 3; i++)
+			GameHost.Obj("Icon_Anchor_Slot_0" + i, root);
+		GameHost.Add<ChatingManager>("Anchor_Chating", root);
+		GameHost.Add<DirectItemBuy>("DirectItemBuy", root);
+
+		if (withTutorial)
+		{
+			foreach (string name in new[] { "Tu_PopUp_1", "Tu_PopUp_2", "Tu_PopUp_3", "TutorialBlockerAnchor" })
+				GameHost.Obj(name, root);
+			GameHost.Add<TutorialManager>("TutorialManager", root).InitAll();
+		}
+
+		GameObject go = GameHost.Obj("MainLobby", root);
+		go.AddComponent<WeaponSlot>().wep_viewer = GameHost.Add<WeaponViewer>("WeaponViewer", root);
+		go.AddComponent<BtnSecenLoadManager>();
+		LobbyNoticeText notice = go.AddComponent<LobbyNoticeText>();
+		notice.label = GameHost.Label("NoticeLabel", root).gameObject;
+		notice.AniGameObject = GameHost.Add<Animation>("NoticeAni", root).gameObject;
+		notice.NoticeBox = GameHost.Obj("NoticeBox", root);
+		notice.tweenOut = GameHost.Add<TweenPosition>("NoticeOut", root);
+		MainLobby lobby = go.AddComponent<MainLobby>();
+		lobby.game_pop_mrg = go.AddComponent<GamePopMgr>();
+		lobby.MonsterWarning = GameHost.Obj("MonsterWarning", root);
+		lobby.UiAnchor = GameHost.Add<Animation>("UiAnchor", root).gameObject;
+		root.SetActive(true);
+		return lobby;
+	}
+
+	/// <summary>
+	/// The options scene: its tagged buttons (with their press tweens) and elements.
+	/// </summary>
+	static OptionManager BuildOptions()
+	{
+		GameObject root = GameHost.Obj("OptionScene");
+		root.SetActive(false);
+		GameHost.Obj("UI Root", root);
+		for (int i = 1; i <= 4; i++)
+			GameHost.Obj("PopUp_" + i, root);
+		foreach (string name in new[] { "BT_CheerOFF", "BT_CheerON", "BT_MonOFF", "BT_MonON", "BT_SoundOFF", "BT_SoundON", "BT_BackToMain", "BT_LoginOut", "BT_FaceBookSyncOn", "BT_FaceBookSyncOFF" })
+			Tagged(name, "bt_element", root, typeof(TweenScale));
+		foreach (string name in new[] { "BT_CSLink", "BT_Coupon" })
+			Tagged(name, "bt_element", root);
+		foreach (string name in new[] { "Ver_Info", "MonON_Label", "MonOFF_Label", "CheerON_Label", "CheerOFF_Label", "SoundON_Label", "SoundOFF_Label" })
+			Tagged(name, "element", root, typeof(UILabel));
+		foreach (string name in new[] { "BGM_Slider", "SE_Slider" })
+			Tagged(name, "element", root, typeof(UISlider), typeof(BoxCollider));
+		foreach (string name in new[] { "BGM_Slider_Controller", "SE_Slider_Controller" })
+			Tagged(name, "element", root, typeof(BoxCollider));
+		foreach (string name in new[] { "BGM_Slider_Foreground", "SE_Slider_Foreground" })
+			Tagged(name, "element", root, typeof(UISprite));
+		GameHost.Add<BGSoundController>("BGSound", root);
+		GameHost.Add<BtnSecenLoadManager>("BtnSecenLoadManager", root);
+		OptionManager options = GameHost.Add<OptionManager>("OptionManager", root);
+		root.SetActive(true);
+		return options;
+	}
+}

@@ -1,0 +1,111 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The gacha scene (GaChaManager) with its draws, and the crafting scene that shows what a draw
+/// gave (GachaMakingManager, GaChaRewardManager, with the weapon detail).
+/// </summary>
+public class WeaponGachaTests
+{
+	/// <summary>
+	/// The move from the lobby into the gacha scene, then the scene as its level holds it.
+	/// </summary>
+	static void OpenGacha()
+	{
+		WeaponHost.MoveInto("WeaponGacha", SCENE_INFO.MAIN_LOBBY, SCENE_INFO.GACHA);
+		WeaponHost.PopUps();
+		WeaponHost.YesNoPrefab();
+		foreach (string name in new[] { "Paid_Coin_Count", "Stuff_count", "Ticket_Count", "cur_wep_cnt", "max_wep_cnt", "1Gacha_name",
+			"11Gacha_name", "StuffName", "Max_count", "Ticket_active_1", "Ticket_active_2", "Ticket_active_3", "Ticket_active_4", "Ticket_active_5" })
+			WeaponHost.Tagged<UILabel>(name, "gacha_scene");
+		foreach (string name in new[] { "BT_Ticket", "BT_11Gacha", "BT_PointGacha", "BT_CoinShop", "BT_BackToMain" })
+			GameHost.Obj(name);
+		GameHost.Add<BtnSecenLoadManager>("BtnSecenLoadManager");
+		GameHost.Add<GaChaManager>("GaChaManager");
+		EngineHost.Step();
+	}
+
+	static void Click(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		UIEventListener.Get(go).onClick(go);
+		EngineHost.Step();
+	}
+
+	[Fact]
+	public void ElevenDrawsBringTheirWeaponsToTheRewardView()
+	{
+		OpenGacha();
+		Assert.Equal("1,500", GameObject.Find("Paid_Coin_Count").GetComponent<UILabel>().text);
+		Assert.Equal("Eleven Draws", GameObject.Find("11Gacha_name").GetComponent<UILabel>().text);
+		Assert.NotNull(GameObject.Find("Ticket_active_2"));
+		Assert.Null(GameObject.Find("Ticket_active_3"));
+
+		Click("BT_11Gacha");
+		Assert.Equal(string.Format(EtcTextManager.GetEtcText(InfoText.LABEL_GACHA_CONTINUE), 1000),
+			GameObject.Find("YesNoMsgPop_Label_label").GetComponent<UILabel>().text);
+		WeaponHost.Press("YesNoMsgPop_Confirm");
+		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Contains("CRAFTING_11")));
+		Assert.NotNull(GameHost.Request(HttpProtocol.Gacha_11_Req));
+		Assert.Equal(GachaType.Gacha_11, QueryDataManager.gachaType);
+		Assert.Equal(2, QueryDataManager.ReciveWeaponCardList.Count);
+		EngineHost.Step();
+
+		// The crafting level: the effect, the first weapon drawn, and (after skip) the reward view.
+		WeaponHost.PopUps();
+		CraftingEffCTRL effect = GameHost.Add<CraftingEffCTRL>("CraftingEff");
+		GameHost.Add<GachaMakingManager>("GachaMakingManager").crafting = effect;
+		GameHost.Prefab("Prefabs/CommUI/RareText", typeof(UISprite));
+		WeaponHost.WepIconPrefab();
+		foreach (string name in new[] { "IconAnchor", "new_Sprite", "Anchor_Grade", "BT_TabScreen", "UI_CraftingReward_01", "UI_CraftingReward_02" })
+			GameHost.Obj(name);
+		GameObject detail = GameHost.Obj("UIdetail_2d_Panel");
+		GameHost.Add<WeaponDetailController>("WeaponDetailController");
+		WeaponHost.Tagged<Transform>("BT_detial", "bt_element", detail);
+		foreach (string name in new[] { "Fire_SkillName", "Fire_SkillExplain" })
+			WeaponHost.Tagged<UILabel>(name, "element", detail);
+		GameHost.Add<ScrollWepaonExplain>("ScrollWepaonExplain", detail);
+		foreach (string name in new[] { "UI_Bt", "UI_BtSingle", "AutoUpgradeMsg", "WeaponGradeText", "Star_00" })
+			WeaponHost.Tagged<Transform>(name, "Gacha_Reward");
+		foreach (string name in new[] { "upgrade_text", "Hp_Value", "Atk_Value", "Cost_Max", "upgrade_rate" })
+			WeaponHost.Tagged<UILabel>(name, "Gacha_Reward");
+		WeaponHost.Tagged<UISprite>("Wep_Icon_Sprite", "Gacha_Reward");
+		WeaponHost.Tagged<Transform>("RewardGrid", "UI_Base_Select_Grid");
+		WeaponHost.Grid();
+		GaChaRewardManager reward = GameHost.Add<GaChaRewardManager>("GaChaRewardManager");
+		reward.Anchor = GameHost.Obj("Anchor_Reward");
+		reward.Viewer = GameHost.Obj("Viewer");
+		reward.Reward = GameHost.Obj("Reward");
+		reward.btSkip = GameHost.Obj("BT_Skip");
+		EngineHost.Step();
+		Assert.Equal(CraftGrade.Normal, effect.craftgrade);
+		Assert.True(GameObject.Find("new_Sprite").activeSelf);
+		Assert.Equal("SPlus", GameObject.Find("Anchor_Grade").GetComponentInChildren<UISprite>().spriteName);
+
+		WeaponHost.Press("BT_Skip");
+		Assert.Equal(GaChaRewardState.Reward_View, reward.state);
+		Assert.Equal(2, reward.GachaItem.Count);
+		Assert.Equal("Case_Gun", GameObject.Find("Wep_Icon_Sprite").GetComponent<UISprite>().spriteName);
+		Assert.Equal("4", GameObject.Find("Cost_Max").GetComponent<UILabel>().text);
+		Assert.Equal("\"" + string.Format(EtcTextManager.GetEtcText(InfoText.LABEL_WEAPON_CRAFTING_FINSH), 1) + "\"",
+			GameObject.Find("upgrade_text").GetComponent<UILabel>().text);
+
+		WeaponHost.Press("BT_detial");
+		Assert.Equal("Flame Edge", GameObject.Find("Fire_SkillName").GetComponent<UILabel>().text);
+		Assert.Equal("[6EE3F7][Musket][-]An old but strong gun.", GameObject.Find("ScrollWepaonExplain").GetComponentInChildren<UILabel>().text);
+	}
+
+	[Fact]
+	public void AStuffDrawTheServerRefusesLeavesTheGachaScene()
+	{
+		OpenGacha();
+		Click("BT_PointGacha");
+		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.Gacha_Stuff_Req) != null));
+		EngineHost.RunFrames(5);
+
+		Assert.DoesNotContain("CRAFTING_STUFF", EngineHost.LoadedScenes);
+		Assert.Equal(SCENE_INFO.GACHA, SceneManager.GetCurrentSceneInfo());
+		Assert.NotNull(GameObject.Find("GaChaManager"));
+	}
+}
