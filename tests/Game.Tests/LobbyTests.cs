@@ -212,6 +212,40 @@ public class LobbyTests
 		Assert.True(EngineHost.QuitRequested);
 	}
 
+	/// <summary>
+	/// The stamina popup uses a potion: its question, the request, the player's new stamina and
+	/// potions on the stamina button; with no potion left the refusal says so.
+	/// </summary>
+	[Fact]
+	public void StaminaPopupUsesAPotionOrSaysThereIsNone()
+	{
+		GameHost.Begin("LobbyPotion", SCENE_INFO.EXPLORE);
+		YesNoPrefab("Prefabs/Pops/CommYesNoMsgPop");
+		GameHost.Obj("BT_Use", GameHost.Prefab("Prefabs/Pops/StaminaPopup", typeof(StminaSoulPop)));
+		GameHost.Label("Label", GameHost.Add<StminaManager>("BT_Stamina").gameObject);
+		GPlayer.StminaitemCnt = 3;
+
+		foreach (string job in new[] { "LobbyPotionNone", "LobbyPotion" })
+		{
+			GameServerStandIn.Start(System.IO.Path.Combine(AppContext.BaseDirectory, "Replies", job));
+			Extensions.AddChildToParentTypeNGUI("Prefabs/Pops/StaminaPopup", PopUpSeq.seq_2, true);
+			EngineHost.Step();
+			Click("BT_Use");
+			EngineHost.Step();
+			Assert.Equal("Use a stamina potion?", GameObject.Find("YesNoMsgPop_Label_label").GetComponent<UILabel>().text);
+			Press("YesNoMsgPop_Confirm");
+			Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.Stamina_Potion_Use_Req) != null && !SimpleConnecter.Instance.isConnecting));
+			EngineHost.Step();
+			if (job == "LobbyPotionNone")
+				Assert.Contains("You have no stamina potion.", GameHost.PopupTexts());
+		}
+		Assert.Equal(60, GPlayer.CurrentStmina);
+		Assert.Equal(2, GPlayer.StminaitemCnt);
+		Assert.Equal("60/60", GameObject.Find("BT_Stamina").GetComponentInChildren<UILabel>().text);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(StminaSoulPop)));
+		NoExceptions();
+	}
+
 	static void BeginLobby(GameStartStep step)
 	{
 		GameHost.Begin("LobbyMain", SCENE_INFO.OPTION);
