@@ -27,7 +27,7 @@ public class GreatBattleEventManager
 
 	public bool IsRunEvent()
 	{
-		return false;
+		return GetRunEventText().Count > 0;
 	}
 
     public void UpdateEvent()

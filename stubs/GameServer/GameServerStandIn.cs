@@ -52,30 +52,27 @@ public static class GameServerStandIn
 		return setting;
 	}
 
+	/// <summary>
+	/// Serves repliesFolder from now on. A server already listening keeps its listener (a port
+	/// closed and opened again at once may still be taken) and only changes its folder.
+	/// </summary>
 	public static string Start(string repliesFolder, string settingsPath = null)
 	{
-		Stop();
 		Dictionary<string, string> setting = ReadSetting(settingsPath ?? DefaultSettingsPath);
 		key = Encoding.ASCII.GetBytes(setting["passphrase"]);
 		iv = Encoding.ASCII.GetBytes(setting["salt"]);
 		folder = repliesFolder;
 		lock (Requests) Requests.Clear();
 
-		HttpListener l = new HttpListener();
-		l.Prefixes.Add(setting["server"]);
-		l.Start();
-		listener = l;
-		new Thread(() => Serve(l)) { IsBackground = true }.Start();
-		return setting["server"];
-	}
-
-	public static void Stop()
-	{
-		if (listener != null)
+		if (listener == null)
 		{
-			listener.Close();
-			listener = null;
+			listener = new HttpListener();
+			listener.Prefixes.Add(setting["server"]);
+			listener.Start();
+			HttpListener l = listener;
+			new Thread(() => Serve(l)) { IsBackground = true }.Start();
 		}
+		return setting["server"];
 	}
 
 	static void Serve(HttpListener l)

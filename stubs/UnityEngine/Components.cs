@@ -313,12 +313,38 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Physics queries: nothing is simulated, so rays hit nothing.
+	/// Physics queries: nothing is simulated; a ray hits the enabled box colliders of active objects
+	/// that it passes through within distance (boxes taken along the world axes, scaled by their
+	/// objects).
 	/// </summary>
 	public static class Physics
 	{
-		public static RaycastHit[] RaycastAll (Vector3 origin, Vector3 direction, float distance) { return new RaycastHit[0]; }
-		public static bool Raycast (Ray ray, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
+		public static RaycastHit[] RaycastAll (Vector3 origin, Vector3 direction, float distance)
+		{
+			List<RaycastHit> hits = new List<RaycastHit>();
+			float[] o = { origin.x, origin.y, origin.z }, d = { direction.x, direction.y, direction.z };
+			foreach (BoxCollider box in Object.FindObjectsOfType(typeof(BoxCollider)))
+			{
+				if (!box.enabled) continue;
+				Vector3 c = box.transform.TransformPoint(box.center), h = Vector3.Scale(box.transform.lossyScale, box.size) * 0.5f;
+				float[] lo = { c.x - Mathf.Abs(h.x), c.y - Mathf.Abs(h.y), c.z - Mathf.Abs(h.z) };
+				float[] hi = { c.x + Mathf.Abs(h.x), c.y + Mathf.Abs(h.y), c.z + Mathf.Abs(h.z) };
+				float near = 0f, far = distance;
+				for (int i = 0; i < 3 && near <= far; i++)
+				{
+					if (d[i] == 0f)
+					{
+						if (o[i] < lo[i] || o[i] > hi[i]) far = -1f;
+						continue;
+					}
+					float t1 = (lo[i] - o[i]) / d[i], t2 = (hi[i] - o[i]) / d[i];
+					near = Mathf.Max(near, Mathf.Min(t1, t2));
+					far = Mathf.Min(far, Mathf.Max(t1, t2));
+				}
+				if (near <= far) hits.Add(new RaycastHit { collider = box });
+			}
+			return hits.ToArray();
+		}
 	}
 
 	/// <summary>

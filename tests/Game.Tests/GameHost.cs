@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Collections;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
@@ -28,15 +31,52 @@ public static class GameHost
 	public static void Begin(string job, SCENE_INFO scene)
 	{
 		EngineHost.Reset();
+		ResetStatics();
 		EngineHost.SceneLoader = name => false;
 		GameServerStandIn.ReceiptsPaid = false;
 		GameServerStandIn.Start(Path.Combine(AppContext.BaseDirectory, "Replies", job));
-		((List<SCENE_INFO>)typeof(SceneManager).GetField("sceneHistory", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
 		SceneManager.SetCurrentScene(scene);
 		Obj("UI Root");
 		for (int i = 1; i <= 4; i++)
 			Obj("PopUp_" + i);
 		Prefab("Prefabs/Pops/MsgPopupWindow", typeof(MsgPop)).AddComponent<UILabel>();
+	}
+
+	static List<KeyValuePair<FieldInfo, object>> initialStatics;
+
+	/// <summary>
+	/// The game's and its plug-ins' static fields as a new launch has them, so no test sees what
+	/// another left: values as they started, data objects and empty collections made anew.
+	/// </summary>
+	static void ResetStatics()
+	{
+		if (initialStatics == null)
+		{
+			initialStatics = new List<KeyValuePair<FieldInfo, object>>();
+			foreach (Type t in typeof(GPlayer).Assembly.GetTypes().Concat(typeof(UILabel).Assembly.GetTypes()))
+			{
+				if (t.ContainsGenericParameters || t.Name.StartsWith("<") || t.IsDefined(typeof(CompilerGeneratedAttribute), false))
+					continue;
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!f.IsLiteral && !f.IsInitOnly && !f.IsDefined(typeof(CompilerGeneratedAttribute), false))
+						initialStatics.Add(new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)));
+				}
+			}
+		}
+		foreach (KeyValuePair<FieldInfo, object> field in initialStatics)
+			field.Key.SetValue(null, Fresh(field.Value));
+	}
+
+	static object Fresh(object value)
+	{
+		if (value == null || value is string || value is Delegate || value.GetType().IsValueType)
+			return value;
+		if (value is Array)
+			return ((Array)value).Clone();
+		if (value is ICollection && ((ICollection)value).Count > 0 || value.GetType().GetConstructor(Type.EmptyTypes) == null)
+			return value;
+		return Activator.CreateInstance(value.GetType());
 	}
 
 	/// <summary>The requests the server got since Begin.</summary>

@@ -244,7 +244,9 @@ public class GreatBattleTests
 		Assert.True(GreatBattleHost.Part(first, "stateIcon2").activeSelf);
 		// The top player's comment comes up over its area within a few seconds.
 		Assert.True(GameHost.Run(() => GreatBattleHost.Part<UILabel>(first, "commentLabel").alpha == 1f, 300));
-		// The refresh's running event is listed by the alarm.
+		// The refresh's running event (no wait) is listed by the alarm from the next frame on.
+		EngineHost.Step();
+		Assert.True(GreatBattleHost.Active("Exclamationmark"));
 		GreatBattleHost.Press("BT_Effect");
 		GreatBattleAccidentPop accident = UnityEngine.Object.FindObjectOfType(typeof(GreatBattleAccidentPop)) as GreatBattleAccidentPop;
 		Assert.Equal("Fever", GreatBattleHost.Part<UILabel>(accident, "msgLabel0").text);

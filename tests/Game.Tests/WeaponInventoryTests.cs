@@ -14,9 +14,10 @@ public class WeaponInventoryTests
 	/// </summary>
 	internal static InventoryEditManager OpenInventoryEdit(string job)
 	{
+		WeaponHost.MoveInto(job, SCENE_INFO.MAIN_LOBBY, SCENE_INFO.INVENTROYEDIT);
 		GPlayer.CharTypeIdx = 20000;
 		GPlayer.CurrentMaxSoul = 5;
-		WeaponHost.MoveInto(job, SCENE_INFO.MAIN_LOBBY, SCENE_INFO.INVENTROYEDIT);
+		DataManager.MakeCharInfo();
 
 		GameObject root = GameHost.Obj("UIInventoryEdit");
 		root.SetActive(false);
@@ -165,7 +166,8 @@ static class WeaponHost
 	/// <summary>Nothing the scene's scripts ran threw (the engine logs what they throw).</summary>
 	public static void NoExceptions()
 	{
-		Assert.DoesNotContain(EngineHost.Logs, l => l.StartsWith("Exception"));
+		string thrown = string.Join("\n", EngineHost.Logs.FindAll(l => l.StartsWith("Exception")));
+		Assert.True(thrown == "", thrown);
 	}
 
 	/// <summary>The popup layers of a scene, after a scene load cleared them.</summary>
