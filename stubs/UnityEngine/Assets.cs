@@ -52,7 +52,6 @@ namespace UnityEngine
 			return asset;
 		}
 
-		public static void UnloadUnusedAssets () { }
 	}
 
 	/// <summary>
@@ -143,14 +142,6 @@ namespace UnityEngine
 		Material () { }
 
 		public Material (Shader shader) { this.shader = shader; }
-
-		public Material (Material source)
-		{
-			name = source.name;
-			shader = source.shader;
-			mainTexture = source.mainTexture;
-			color = source.color;
-		}
 	}
 
 	/// <summary>

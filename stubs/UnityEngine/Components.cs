@@ -31,7 +31,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 WorldToScreenPoint (Vector3 position) { return position; }
-		public Vector3 ScreenToWorldPoint (Vector3 position) { return position; }
 		public Ray ScreenPointToRay (Vector3 position) { return new Ray(new Vector3(position.x, position.y, transform.position.z), transform.forward); }
 	}
 
@@ -240,29 +239,21 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Draws a mesh with a material; holds the flags and material only. Reading `material` gives the
-	/// renderer its own copy of the shared material, as Unity does.
+	/// Draws a mesh with a material; holds the flag and the material only (a blank one until set).
 	/// </summary>
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		Material m_Shared;
-		Material m_Own;
-
-		public Material sharedMaterial
-		{
-			get { return m_Own ?? m_Shared; }
-			set { m_Shared = value; m_Own = null; }
-		}
+		Material m_Material;
 
 		public Material material
 		{
 			get
 			{
-				if (m_Own == null) m_Own = m_Shared != null ? new Material(m_Shared) : new Material((Shader)null);
-				return m_Own;
+				if (m_Material == null) m_Material = new Material((Shader)null);
+				return m_Material;
 			}
-			set { m_Own = value; }
+			set { m_Material = value; }
 		}
 	}
 

@@ -59,7 +59,6 @@ namespace UnityEngine
 			public MonoBehaviour owner;
 			public string name;
 			public float time;
-			public float repeat;
 		}
 
 		static List<GameObject> s_Objects = new List<GameObject>();
@@ -377,9 +376,9 @@ namespace UnityEngine
 
 		// ---- invoke ----
 
-		internal static void AddInvoke (MonoBehaviour owner, string name, float time, float repeat)
+		internal static void AddInvoke (MonoBehaviour owner, string name, float time)
 		{
-			s_Invokes.Add(new InvokeCall { owner = owner, name = name, time = Time.time + time, repeat = repeat });
+			s_Invokes.Add(new InvokeCall { owner = owner, name = name, time = Time.time + time });
 		}
 
 		internal static void CancelInvoke (MonoBehaviour owner, string name)
@@ -396,10 +395,7 @@ namespace UnityEngine
 		{
 			foreach (InvokeCall i in s_Invokes.Where(i => i.time <= Time.time).OrderBy(i => i.time).ToList())
 			{
-				if (!s_Invokes.Contains(i)) continue;
-				if (i.owner.m_Destroyed) { s_Invokes.Remove(i); continue; }
-				if (i.repeat > 0f) i.time += i.repeat;
-				else s_Invokes.Remove(i);
+				if (!s_Invokes.Remove(i) || i.owner.m_Destroyed) continue;
 				Message(i.owner, i.name);
 			}
 		}
@@ -651,7 +647,6 @@ namespace UnityEngine
 			foreach (GameObject go in s_Objects.ToArray())
 				if (go.transform.parent == null && !go.m_Keep) DestroyNow(go);
 			Application.loadedLevelName = name;
-			Time.s_LevelLoadTime = Time.time;
 			LoadedScenes.Add(name);
 			if (SceneLoader == null || !SceneLoader(name))
 			{

@@ -18,12 +18,10 @@ namespace UnityEngine
 		static float s_RealTime;
 		static float s_DeltaTime = EngineHost.FrameTime;
 		internal static int s_FrameCount;
-		internal static float s_LevelLoadTime;
 
 		public static float time { get { return s_Time; } }
 		public static float deltaTime { get { return s_DeltaTime; } }
 		public static float realtimeSinceStartup { get { return s_RealTime; } }
-		public static float timeSinceLevelLoad { get { return s_Time - s_LevelLoadTime; } }
 		public static int frameCount { get { return s_FrameCount; } }
 		public static float timeScale { get; set; } = 1f;
 
@@ -36,7 +34,7 @@ namespace UnityEngine
 
 		internal static void Reset ()
 		{
-			s_Time = s_RealTime = s_LevelLoadTime = 0f;
+			s_Time = s_RealTime = 0f;
 			s_DeltaTime = EngineHost.FrameTime;
 			s_FrameCount = 0;
 			timeScale = 1f;
@@ -93,7 +91,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return EngineHost.Platform; } }
-		public static bool isEditor { get { return platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor; } }
 		public static bool isPlaying { get { return true; } }
 		public static SystemLanguage systemLanguage { get { return EngineHost.Language; } }
 		public static string version { get { return EngineHost.Version; } }
@@ -155,7 +152,6 @@ namespace UnityEngine
 		class Store
 		{
 			public Dictionary<string, int> Ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> Floats { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> Strings { get; set; } = new Dictionary<string, string>();
 		}
 
@@ -177,25 +173,19 @@ namespace UnityEngine
 
 		public static int GetInt (string key) { return GetInt(key, 0); }
 		public static int GetInt (string key, int defaultValue) { int v; return Data.Ints.TryGetValue(key, out v) ? v : defaultValue; }
-		public static float GetFloat (string key) { return GetFloat(key, 0f); }
-		public static float GetFloat (string key, float defaultValue) { float v; return Data.Floats.TryGetValue(key, out v) ? v : defaultValue; }
 		public static string GetString (string key) { return GetString(key, ""); }
 		public static string GetString (string key, string defaultValue) { string v; return Data.Strings.TryGetValue(key, out v) ? v : defaultValue; }
 
 		public static void SetInt (string key, int value) { DeleteKey(key); Data.Ints[key] = value; }
-		public static void SetFloat (string key, float value) { DeleteKey(key); Data.Floats[key] = value; }
 		public static void SetString (string key, string value) { DeleteKey(key); Data.Strings[key] = value; }
 
-		public static bool HasKey (string key) { return Data.Ints.ContainsKey(key) || Data.Floats.ContainsKey(key) || Data.Strings.ContainsKey(key); }
+		public static bool HasKey (string key) { return Data.Ints.ContainsKey(key) || Data.Strings.ContainsKey(key); }
 
 		public static void DeleteKey (string key)
 		{
 			Data.Ints.Remove(key);
-			Data.Floats.Remove(key);
 			Data.Strings.Remove(key);
 		}
-
-		public static void DeleteAll () { Clear(); }
 
 		public static void Save () { File.WriteAllText(FilePath, JsonSerializer.Serialize(Data)); }
 	}

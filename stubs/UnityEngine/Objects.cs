@@ -21,21 +21,15 @@ namespace UnityEngine
 	/// </summary>
 	public class Object
 	{
-		static int s_NextId;
-
-		int m_InstanceID = ++s_NextId;
 		string m_Name = "";
 		internal bool m_Destroyed;
 
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
 
-		public int GetInstanceID () { return m_InstanceID; }
-
-		/// <summary>A field-by-field copy with its own id.</summary>
+		/// <summary>A field-by-field copy.</summary>
 		internal Object CloneRaw ()
 		{
 			Object o = (Object)MemberwiseClone();
-			o.m_InstanceID = ++s_NextId;
 			o.m_Destroyed = false;
 			return o;
 		}
@@ -369,8 +363,7 @@ namespace UnityEngine
 
 		public static void print (object message) { Debug.Log(message); }
 
-		public void Invoke (string methodName, float time) { EngineHost.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating (string methodName, float time, float repeatRate) { EngineHost.AddInvoke(this, methodName, time, repeatRate); }
+		public void Invoke (string methodName, float time) { EngineHost.AddInvoke(this, methodName, time); }
 		public void CancelInvoke () { EngineHost.CancelInvoke(this, null); }
 		public void CancelInvoke (string methodName) { EngineHost.CancelInvoke(this, methodName); }
 		public bool IsInvoking () { return EngineHost.IsInvoking(this, null); }
@@ -389,7 +382,6 @@ namespace UnityEngine
 		public void StopCoroutine (string methodName) { EngineHost.StopCoroutines(this, methodName, null); }
 		public void StopCoroutine (IEnumerator routine) { EngineHost.StopCoroutines(this, null, routine); }
 		public void StopCoroutine (Coroutine routine) { if (routine != null) routine.m_Done = true; }
-		public void StopAllCoroutines () { EngineHost.StopCoroutines(this, null, null); }
 	}
 
 	/// <summary>

@@ -52,9 +52,7 @@ public class UIEventListener : MonoBehaviour
 /// </summary>
 public class UIButton : MonoBehaviour
 {
-	[SerializeField] bool mIsEnabled = true;
-
-	public bool isEnabled { get { return mIsEnabled; } set { mIsEnabled = value; } }
+	public bool isEnabled { get; set; } = true;
 }
 
 /// <summary>
@@ -66,7 +64,7 @@ public class UISlider : MonoBehaviour
 
 	public OnValueChange onValueChange;
 
-	[SerializeField] float rawValue = 1f;
+	float rawValue = 1f;
 
 	public float sliderValue
 	{
@@ -94,18 +92,18 @@ public class UIInput : MonoBehaviour
 {
 	public UILabel label;
 
-	string mText = "";
+	string inputText = "";
 
 	public string text
 	{
 		get
 		{
-			return mText;
+			return inputText;
 		}
 		set
 		{
-			mText = value ?? "";
-			if (label != null) label.text = mText;
+			inputText = value ?? "";
+			if (label != null) label.text = inputText;
 		}
 	}
 }
@@ -115,9 +113,7 @@ public class UIInput : MonoBehaviour
 /// </summary>
 public class UICheckbox : MonoBehaviour
 {
-	[SerializeField] bool mChecked = true;
-
-	public bool isChecked { get { return mChecked; } set { mChecked = value; } }
+	public bool isChecked { get; set; } = true;
 }
 
 /// <summary>

@@ -9,12 +9,9 @@ using UnityEngine;
 /// </summary>
 public class UIPanel : MonoBehaviour
 {
-	[SerializeField] Vector4 mClipRange = Vector4.zero;
-	[SerializeField] float mAlpha = 1f;
+	public Vector4 clipRange { get; set; }
 
-	public Vector4 clipRange { get { return mClipRange; } set { mClipRange = value; } }
-
-	public float alpha { get { return mAlpha; } set { mAlpha = value; } }
+	public float alpha { get; set; } = 1f;
 
 	public Transform cachedTransform { get { return transform; } }
 }

@@ -11,37 +11,18 @@ public abstract class UIWidget : MonoBehaviour
 {
 	public enum Pivot
 	{
-		TopLeft,
-		Top,
-		TopRight,
-		Left,
 		Center,
-		Right,
-		BottomLeft,
-		Bottom,
-		BottomRight,
 	}
 
-	[SerializeField] Color mColor = Color.white;
-	[SerializeField] Pivot mPivot = Pivot.Center;
-
-	public Color color { get { return mColor; } set { mColor = value; } }
+	public Color color { get; set; } = Color.white;
 
 	public float alpha
 	{
-		get
-		{
-			return mColor.a;
-		}
-		set
-		{
-			Color c = mColor;
-			c.a = value;
-			mColor = c;
-		}
+		get { return color.a; }
+		set { color = new Color(color.r, color.g, color.b, value); }
 	}
 
-	public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
+	public Pivot pivot { get; set; }
 
 	public Transform cachedTransform { get { return transform; } }
 
@@ -64,34 +45,27 @@ public class UILabel : UIWidget
 	public enum Effect
 	{
 		None,
-		Shadow,
 		Outline,
 	}
 
-	[SerializeField] UIFont mFont;
-	[SerializeField] string mText = "";
-	[SerializeField] int mLineWidth = 0;
-	[SerializeField] int mMaxLineCount = 0;
-	[SerializeField] bool mEncoding = true;
-	[SerializeField] UIFont.SymbolStyle mSymbols = UIFont.SymbolStyle.Uncolored;
-	[SerializeField] Effect mEffectStyle = Effect.None;
+	string shownText = "";
 
-	public UIFont font { get { return mFont; } set { mFont = value; } }
+	public UIFont font { get; set; }
 
 	/// <summary>
 	/// A null text is kept as an empty one.
 	/// </summary>
-	public string text { get { return mText; } set { mText = value ?? ""; } }
+	public string text { get { return shownText; } set { shownText = value ?? ""; } }
 
-	public int lineWidth { get { return mLineWidth; } set { mLineWidth = value; } }
+	public int lineWidth { get; set; }
 
-	public int maxLineCount { get { return mMaxLineCount; } set { mMaxLineCount = value; } }
+	public int maxLineCount { get; set; }
 
-	public bool supportEncoding { get { return mEncoding; } set { mEncoding = value; } }
+	public bool supportEncoding { get; set; } = true;
 
-	public UIFont.SymbolStyle symbolStyle { get { return mSymbols; } set { mSymbols = value; } }
+	public UIFont.SymbolStyle symbolStyle { get; set; }
 
-	public Effect effectStyle { get { return mEffectStyle; } set { mEffectStyle = value; } }
+	public Effect effectStyle { get; set; }
 }
 
 /// <summary>
@@ -104,18 +78,15 @@ public class UISprite : UIWidget
 		Simple,
 		Sliced,
 		Tiled,
-		Filled,
 	}
 
-	[SerializeField] UIAtlas mAtlas;
-	[SerializeField] string mSpriteName;
-	[SerializeField] Type mType = Type.Simple;
+	Type spriteType;
 
-	public UIAtlas atlas { get { return mAtlas; } set { mAtlas = value; } }
+	public UIAtlas atlas { get; set; }
 
-	public string spriteName { get { return mSpriteName; } set { mSpriteName = value; } }
+	public string spriteName { get; set; }
 
-	public virtual Type type { get { return mType; } set { mType = value; } }
+	public virtual Type type { get { return spriteType; } set { spriteType = value; } }
 }
 
 /// <summary>
@@ -142,43 +113,35 @@ public class UIAtlas : MonoBehaviour
 	/// <summary>
 	/// One sprite of the sheet; only its name is kept.
 	/// </summary>
-	[System.Serializable]
 	public class Sprite
 	{
 		public string name = "";
 	}
 
-	[SerializeField] Material material = new Material((Shader)null) { mainTexture = new Texture2D(1, 1) };
-	[SerializeField] List<Sprite> sprites = new List<Sprite>();
-	[SerializeField] UIAtlas mReplacement;
+	Material material = new Material((Shader)null) { mainTexture = new Texture2D(1, 1) };
+	List<Sprite> sprites = new List<Sprite>();
+
+	public UIAtlas replacement;
 
 	public Material spriteMaterial
 	{
-		get
-		{
-			return (mReplacement != null) ? mReplacement.spriteMaterial : material;
-		}
+		get { return (replacement != null) ? replacement.spriteMaterial : material; }
 		set
 		{
-			if (mReplacement != null) mReplacement.spriteMaterial = value;
+			if (replacement != null) replacement.spriteMaterial = value;
 			else material = value;
 		}
 	}
 
 	public List<Sprite> spriteList
 	{
-		get
-		{
-			return (mReplacement != null) ? mReplacement.spriteList : sprites;
-		}
+		get { return (replacement != null) ? replacement.spriteList : sprites; }
 		set
 		{
-			if (mReplacement != null) mReplacement.spriteList = value;
+			if (replacement != null) replacement.spriteList = value;
 			else sprites = value;
 		}
 	}
-
-	public UIAtlas replacement { get { return mReplacement; } set { mReplacement = value; } }
 }
 
 /// <summary>
@@ -190,8 +153,6 @@ public class UIFont : MonoBehaviour
 	public enum SymbolStyle
 	{
 		None,
-		Uncolored,
-		Colored,
 	}
 
 	/// <summary>

@@ -13,17 +13,17 @@ namespace SimpleJSON
 	/// </summary>
 	public class JSONNode
 	{
-		public virtual JSONNode this[int aIndex] { get { return new JSONLazyCreator(this, null); } }
+		public virtual JSONNode this[int index] { get { return new JSONMissing(this, null); } }
 
-		public virtual JSONNode this[string aKey] { get { return new JSONLazyCreator(this, aKey); } set { } }
+		public virtual JSONNode this[string key] { get { return new JSONMissing(this, key); } set { } }
 
 		public virtual string Value { get { return ""; } }
 
 		public virtual int Count { get { return 0; } }
 
-		public virtual void Add(string aKey, JSONNode aItem) { }
+		public virtual void Add(string key, JSONNode item) { }
 
-		internal void Add(JSONNode aItem) { Add(null, aItem); }
+		internal void Add(JSONNode item) { Add(null, item); }
 
 		public virtual int AsInt
 		{
@@ -49,7 +49,7 @@ namespace SimpleJSON
 
 		public static bool operator ==(JSONNode a, object b)
 		{
-			if (b == null && a is JSONLazyCreator) return true;
+			if (b == null && a is JSONMissing) return true;
 			return ReferenceEquals(a, b);
 		}
 
@@ -67,11 +67,11 @@ namespace SimpleJSON
 			return sb.ToString();
 		}
 
-		/// <summary>Indented JSON text, each nested line starting with aPrefix and three spaces per level.</summary>
-		public virtual string ToString(string aPrefix)
+		/// <summary>Indented JSON text, each nested line starting with prefix and three spaces per level.</summary>
+		public virtual string ToString(string prefix)
 		{
 			StringBuilder sb = new StringBuilder();
-			Write(sb, aPrefix ?? "");
+			Write(sb, prefix ?? "");
 			return sb.ToString();
 		}
 
@@ -102,12 +102,12 @@ namespace SimpleJSON
 		}
 
 		/// <summary>Parses JSON text; numbers, true, false and null keep their text as the value.</summary>
-		public static JSONNode Parse(string aJSON)
+		public static JSONNode Parse(string text)
 		{
-			if (string.IsNullOrWhiteSpace(aJSON))
+			if (string.IsNullOrWhiteSpace(text))
 				return null;
 			JsonDocumentOptions options = new JsonDocumentOptions { AllowTrailingCommas = true, CommentHandling = JsonCommentHandling.Skip };
-			using (JsonDocument doc = JsonDocument.Parse(aJSON, options))
+			using (JsonDocument doc = JsonDocument.Parse(text, options))
 			{
 				return FromElement(doc.RootElement);
 			}
@@ -141,32 +141,32 @@ namespace SimpleJSON
 	/// </summary>
 	public class JSONArray : JSONNode
 	{
-		List<JSONNode> m_List = new List<JSONNode>();
+		List<JSONNode> items = new List<JSONNode>();
 
-		public override JSONNode this[int aIndex]
+		public override JSONNode this[int index]
 		{
 			get
 			{
-				if (aIndex < 0 || aIndex >= m_List.Count)
-					return new JSONLazyCreator(this, null);
-				return m_List[aIndex];
+				if (index < 0 || index >= items.Count)
+					return new JSONMissing(this, null);
+				return items[index];
 			}
 		}
 
-		public override int Count { get { return m_List.Count; } }
+		public override int Count { get { return items.Count; } }
 
-		public override void Add(string aKey, JSONNode aItem) { m_List.Add(aItem); }
+		public override void Add(string key, JSONNode item) { items.Add(item); }
 
 		internal override void Write(StringBuilder sb, string indent)
 		{
 			sb.Append('[');
-			for (int i = 0; i < m_List.Count; i++)
+			for (int i = 0; i < items.Count; i++)
 			{
 				if (i > 0) sb.Append(',');
 				if (indent != null) sb.Append('\n').Append(indent).Append("   ");
-				m_List[i].Write(sb, indent == null ? null : indent + "   ");
+				items[i].Write(sb, indent == null ? null : indent + "   ");
 			}
-			if (indent != null && m_List.Count > 0) sb.Append('\n').Append(indent);
+			if (indent != null && items.Count > 0) sb.Append('\n').Append(indent);
 			sb.Append(']');
 		}
 	}
@@ -177,44 +177,44 @@ namespace SimpleJSON
 	/// </summary>
 	public class JSONClass : JSONNode
 	{
-		OrderedDictionary<string, JSONNode> m_Dict = new OrderedDictionary<string, JSONNode>();
+		OrderedDictionary<string, JSONNode> fields = new OrderedDictionary<string, JSONNode>();
 
-		public override JSONNode this[string aKey]
+		public override JSONNode this[string key]
 		{
 			get
 			{
 				JSONNode node;
-				if (aKey != null && m_Dict.TryGetValue(aKey, out node))
+				if (key != null && fields.TryGetValue(key, out node))
 					return node;
-				return new JSONLazyCreator(this, aKey);
+				return new JSONMissing(this, key);
 			}
-			set { Add(aKey, value); }
+			set { Add(key, value); }
 		}
 
-		public override JSONNode this[int aIndex]
+		public override JSONNode this[int index]
 		{
 			get
 			{
-				if (aIndex < 0 || aIndex >= m_Dict.Count)
-					return new JSONLazyCreator(this, null);
-				return m_Dict.GetAt(aIndex).Value;
+				if (index < 0 || index >= fields.Count)
+					return new JSONMissing(this, null);
+				return fields.GetAt(index).Value;
 			}
 		}
 
-		public override int Count { get { return m_Dict.Count; } }
+		public override int Count { get { return fields.Count; } }
 
-		public override void Add(string aKey, JSONNode aItem)
+		public override void Add(string key, JSONNode item)
 		{
-			if (string.IsNullOrEmpty(aKey))
-				aKey = System.Guid.NewGuid().ToString();
-			m_Dict[aKey] = aItem;
+			if (string.IsNullOrEmpty(key))
+				key = System.Guid.NewGuid().ToString();
+			fields[key] = item;
 		}
 
 		internal override void Write(StringBuilder sb, string indent)
 		{
 			sb.Append('{');
 			bool first = true;
-			foreach (KeyValuePair<string, JSONNode> pair in m_Dict)
+			foreach (KeyValuePair<string, JSONNode> pair in fields)
 			{
 				if (!first) sb.Append(',');
 				first = false;
@@ -223,7 +223,7 @@ namespace SimpleJSON
 				sb.Append(indent != null ? " : " : ":");
 				pair.Value.Write(sb, indent == null ? null : indent + "   ");
 			}
-			if (indent != null && m_Dict.Count > 0) sb.Append('\n').Append(indent);
+			if (indent != null && fields.Count > 0) sb.Append('\n').Append(indent);
 			sb.Append('}');
 		}
 	}
@@ -233,13 +233,13 @@ namespace SimpleJSON
 	/// </summary>
 	public class JSONData : JSONNode
 	{
-		string m_Data;
+		string data;
 
-		public JSONData(string aData) { m_Data = aData; }
+		public JSONData(string data) { this.data = data; }
 
-		public override string Value { get { return m_Data; } }
+		public override string Value { get { return data; } }
 
-		internal override void Write(StringBuilder sb, string indent) { WriteString(sb, m_Data); }
+		internal override void Write(StringBuilder sb, string indent) { WriteString(sb, data); }
 	}
 
 	/// <summary>
@@ -247,61 +247,61 @@ namespace SimpleJSON
 	/// </summary>
 	public static class JSON
 	{
-		public static JSONNode Parse(string aJSON) { return JSONNode.Parse(aJSON); }
+		public static JSONNode Parse(string text) { return JSONNode.Parse(text); }
 	}
 
 	/// <summary>
 	/// What a missing key or index reads as: equal to null, Value "", and on assignment it puts a
 	/// new object or array (holding the assigned value) into its parent at that place.
 	/// </summary>
-	internal class JSONLazyCreator : JSONNode
+	internal class JSONMissing : JSONNode
 	{
-		JSONNode m_Node;
-		string m_Key;
+		JSONNode parent;
+		string key;
 
-		public JSONLazyCreator(JSONNode aNode, string aKey)
+		public JSONMissing(JSONNode parent, string key)
 		{
-			m_Node = aNode;
-			m_Key = aKey;
+			this.parent = parent;
+			this.key = key;
 		}
 
-		void Set(JSONNode aVal)
+		void Set(JSONNode node)
 		{
-			if (m_Key == null)
-				m_Node.Add(aVal);
+			if (key == null)
+				parent.Add(node);
 			else
-				m_Node.Add(m_Key, aVal);
-			m_Node = null;
+				parent.Add(key, node);
+			parent = null;
 		}
 
-		public override JSONNode this[int aIndex]
+		public override JSONNode this[int index]
 		{
-			get { return new JSONLazyCreator(this, null); }
+			get { return new JSONMissing(this, null); }
 		}
 
-		public override JSONNode this[string aKey]
+		public override JSONNode this[string key]
 		{
-			get { return new JSONLazyCreator(this, aKey); }
+			get { return new JSONMissing(this, key); }
 			set
 			{
 				JSONClass tmp = new JSONClass();
-				tmp.Add(aKey, value);
+				tmp.Add(key, value);
 				Set(tmp);
 			}
 		}
 
-		public override void Add(string aKey, JSONNode aItem)
+		public override void Add(string key, JSONNode item)
 		{
-			if (aKey == null)
+			if (key == null)
 			{
 				JSONArray tmp = new JSONArray();
-				tmp.Add(aItem);
+				tmp.Add(item);
 				Set(tmp);
 			}
 			else
 			{
 				JSONClass tmp = new JSONClass();
-				tmp.Add(aKey, aItem);
+				tmp.Add(key, item);
 				Set(tmp);
 			}
 		}
