@@ -190,12 +190,13 @@ static class WeaponHost
 		GameHost.Prefab("Prefabs/UI/Scroll_Label_base_inventroy", typeof(UILabel));
 	}
 
-	/// <summary>The sliding card grid (RideGridManager) with its panel, grid, title and scroll bar.</summary>
+	/// <summary>The sliding card grid (RideGridManager) with its panel, drag panel, grid, title and scroll bar.</summary>
 	public static RideGridManager Grid(GameObject parent = null)
 	{
 		RideGridManager grid = GameHost.Add<RideGridManager>("Grid", parent);
 		grid.gameObject.AddComponent<BoxCollider>();
 		grid.ClipedView = grid.gameObject.AddComponent<UIPanel>();
+		grid.dragPanel = grid.gameObject.AddComponent<UIDraggablePanel>();
 		grid.myGrid = grid.gameObject.AddComponent<UIGrid>();
 		grid.titleLabel = GameHost.Label("Title", grid.gameObject);
 		GameHost.Add<UIScrollBar>("UIScrollBar_For_Grid", parent);

@@ -5,7 +5,8 @@ using Xunit;
 
 /// <summary>
 /// The upgrade scene (UpGradManager, Upgrade_BT_Manager): a base weapon and its stuff weapons are
-/// chosen through the selection phases, and the upgrade is sent.
+/// chosen through the selection phases, and the upgrade is sent; weapons tapped in the sell grid
+/// are sold.
 /// </summary>
 public class WeaponUpgradeTests
 {
@@ -35,8 +36,22 @@ public class WeaponUpgradeTests
 			GameHost.Label(name, root);
 		foreach (string name in new[] { "BT_Target_Box", "BT_Target_Confirm", "BT_Source_Confirm", "BT_Upgrade_Confirm", "BT_Change_Target",
 			"BT_Change_Source", "BT_Upgrade_NonConfirm", "UP_UP_Message_Box", "selectedIconB", "RareNoHaveItem", "RareOverNoHaveItem",
-			"BT_AutoSelStuff30", "BT_AutoReleaseStuff30", "UIdetail_2d_Panel" })
+			"BT_AutoSelStuff30", "BT_AutoReleaseStuff30", "UIdetail_2d_Panel", "BT_Sell_Tab", "BT_Card_Sell_Confirm" })
 			GameHost.Obj(name, root);
+		// The sell tab, hidden until its tab button is pressed, and its texts.
+		GameObject sellTab = WeaponHost.Tagged<Transform>("UI_Sell_Tab", "SellTab", root).gameObject;
+		foreach (string name in new[] { "BT_Change_SellSource", "BT_Sell_Confirm", "UP_Sell_Message_Box", "BT_Sell_NonConfirm" })
+			GameHost.Obj(name, sellTab);
+		GameHost.Add<BoxCollider>("BT_SellSource_Box", sellTab);
+		foreach (string name in new[] { "Label_Sourece_01", "Label_Sourece_02", "Star_00" })
+			WeaponHost.Tagged<Transform>(name, "Sell_tab_element", root);
+		foreach (string name in new[] { "PlayerGold", "Sell_Number", "TotalSellPrice", "Sel_Wep_Sell_Price" })
+			WeaponHost.Tagged<UILabel>(name, "Sell_tab_element", root);
+		WeaponHost.Tagged<UISprite>("Wep_Icon_Sprite", "Sell_tab_element", root);
+		foreach (string name in new[] { "Sell_Tab_BG", "Upgrade_Tab_BG" })
+			GameHost.Add<UISlicedSprite>(name, root);
+		foreach (string name in new[] { "L_Sell", "L_Upgrade" })
+			GameHost.Label(name, root);
 		GameHost.Add<BoxCollider>("BT_Source_Box", root);
 		GameHost.Add<UISprite>("Mark_Sprite", root);
 		GameHost.Add<UIPanel>("UI_Tab_Grid", root);
@@ -137,6 +152,77 @@ public class WeaponUpgradeTests
 		Assert.Equal("40", percent.text);
 		Assert.Equal(0.4f, gauge.sliderValue, 3);
 		Assert.Equal("Event", effect.text);
+	}
+
+	/// <summary>
+	/// NGUI's tap on a card of the sliding grid: a press and release on the grid at the card's
+	/// collider, seen from the UI camera.
+	/// </summary>
+	static void Tap(RideGridManager grid, int wepKey)
+	{
+		WeaponCard card = GameObject.FindWithTag("UI_Base_Select_Grid").GetComponentsInChildren<WeaponCard>().First(c => c.wepKey == wepKey);
+		BoxCollider box = card.CardIcon.GetComponent<BoxCollider>();
+		Vector3 at = box.transform.TransformPoint(box.center);
+		UICamera.lastTouchPosition = new Vector2(at.x, at.y);
+		grid.SendMessage("OnPress", true);
+		grid.SendMessage("OnPress", false);
+		EngineHost.Step();
+	}
+
+	/// <summary>
+	/// The sell tab chosen, the weapon in the active set and two others tapped in the sell grid,
+	/// and the picks confirmed into the sell tab.
+	/// </summary>
+	static UpGradManager PickToSell(string job)
+	{
+		UpGradManager upgrade = OpenUpgrade(job);
+		UICamera.currentCamera = GameHost.Add<Camera>("UICamera");
+		UICamera.currentCamera.transform.position = new Vector3(0, 0, -50);
+		WeaponHost.Press("BT_Sell_Tab");
+		PressAndWait("BT_SellSource_Box", "Anchor_UI_Item_Select_Phase");
+		RideGridManager grid = (RideGridManager)Object.FindObjectOfType(typeof(RideGridManager));
+		foreach (int wepKey in new[] { 11, 12, 13 })
+			Tap(grid, wepKey);
+		PressAndWait("BT_Card_Sell_Confirm", "Anchor_UI_Upgrade_Main");
+		return upgrade;
+	}
+
+	static string Text(string name)
+	{
+		return GameObject.Find(name).GetComponent<UILabel>().text;
+	}
+
+	[Fact]
+	public void WeaponsPickedInTheSellGridAreSoldAndTheInventoryIsReadBack()
+	{
+		UpGradManager upgrade = PickToSell("WeaponSell");
+		Assert.Contains(EtcTextManager.GetEtcText(InfoText.LABEL_UPGRADE_ERR_ACTIVE_SET_WEP_NO_SELL), GameHost.PopupTexts());
+		Assert.Equal(new[] { 12, 13 }, upgrade.sellItem.Select(o => o.GetComponent<WeaponCard>().wepKey));
+		Assert.Equal(new[] { "2", "15", "10" }, new[] { Text("Sell_Number"), Text("TotalSellPrice"), Text("Sel_Wep_Sell_Price") });
+		Assert.Equal("15 G", Text("Charge_Label"));
+
+		WeaponHost.Press("BT_Sell_Confirm");
+		Assert.True(GameHost.Run(() => GPlayer.Gold == 1015));
+		var sent = GameHost.Request(HttpProtocol.Item_Sell_Req).Data;
+		Assert.Equal("2", (string)sent["sellwepcnt"]);
+		Assert.Equal(new[] { "12", "13" }, sent["sellweplist"].AsArray().Select(w => (string)w["wepkey"]));
+		Assert.Equal(11, QueryDataManager.ReciveWeaponCardList.Single().wepKey);
+		Assert.Equal(1, GPlayer.CurInvenWepCount);
+		Assert.Equal(new[] { "1,015 G", "0 G" }, new[] { Text("SellAndEnchance_Gold_Label"), Text("Charge_Label") });
+		Assert.Null(GameObject.Find("BT_Sell_Confirm"));
+		Assert.Contains(EtcTextManager.GetEtcText(InfoText.LABEL_SELL_FINSH), GameHost.PopupTexts());
+		WeaponHost.NoExceptions();
+	}
+
+	[Fact]
+	public void ASaleTheServerRefusesKeepsTheWeaponsAndTheGold()
+	{
+		UpGradManager upgrade = PickToSell("WeaponSell/Refused");
+		WeaponHost.Press("BT_Sell_Confirm");
+		string refused = EtcTextManager.GetEtcText(InfoText.LABEL_SELL_ERR_SELLED);
+		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Contains(refused)));
+		Assert.Equal(3, QueryDataManager.ReciveWeaponCardList.Count);
+		Assert.Equal((1000, 2), (GPlayer.Gold, upgrade.sellItem.Count));
 	}
 
 	[Fact]
