@@ -68,6 +68,6 @@ public class DevScreenBehaviourTests
 		Assert.Equal(1, exits);
 		Assert.Null(GameObject.Find("Effect"));
 		Assert.False(anchor.isPlaying);
-		Assert.DoesNotContain(EngineHost.Logs, l => l.StartsWith("Exception"));
+		GameHost.NoExceptions();
 	}
 }

@@ -36,12 +36,12 @@ public class DevScreenLangTests
 			GameHost.Obj(name).tag = "bt_element";
 		GameHost.Add<TestLangTransPrefabs>("TestLangTransPrefabs").PrefabsList = prefabs.ToList();
 		EngineHost.Step();
-		Assert.Equal("0 / 2", DevScreenHost.Text("pageInfo"));
-		Assert.Equal("PopA(Clone)", DevScreenHost.Text("Show_prefabs_name"));
+		Assert.Equal("0 / 2", GameHost.Text("pageInfo"));
+		Assert.Equal("PopA(Clone)", GameHost.Text("Show_prefabs_name"));
 
-		DevScreenHost.Press("btn_left");
+		GameHost.Press("btn_left");
 		EngineHost.Step();
-		Assert.Equal("1 / 2", DevScreenHost.Text("pageInfo"));
+		Assert.Equal("1 / 2", GameHost.Text("pageInfo"));
 		Assert.Equal(new[] { "PopB(Clone)" }, GameObject.Find("PopUp_Show").transform.Cast<Transform>().Select(t => t.name));
 		Assert.Equal("1", PlayerPrefs.GetString("test_prefabs_page"));
 	}

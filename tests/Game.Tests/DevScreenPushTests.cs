@@ -26,8 +26,7 @@ public class DevScreenPushTests
 	[Fact]
 	public void GcmRegistersAndACheerUpPushShowsTheSenderAndFace()
 	{
-		GameHost.Begin("DevScreenPush", SCENE_INFO.MAIN_LOBBY);
-		DataManager.MakeGlobalText(DeviceUtil.GetLanguage());
+		GameHost.BeginWithTexts("DevScreenPush", SCENE_INFO.MAIN_LOBBY);
 		PushPopup();
 		GCMMannager gcm = GameHost.Add<GCMMannager>("GCMMannager");
 		DevSetting.isONDebug = true;
@@ -42,8 +41,8 @@ public class DevScreenPushTests
 		Assert.Contains("Error!!! SERVICE_NOT_AVAILABLE", EngineHost.Logs);
 
 		gcm.OnMessage("100,30000,Kim");
-		Assert.Equal("Kim", DevScreenHost.Text("PushPopup_IDLabel"));
-		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_PUSH_MSG_FIX_CHEERUP), DevScreenHost.Text("PushPopup_Cheerup_Label"));
+		Assert.Equal("Kim", GameHost.Text("PushPopup_IDLabel"));
+		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_PUSH_MSG_FIX_CHEERUP), GameHost.Text("PushPopup_Cheerup_Label"));
 		Assert.Equal("chr_02", GameObject.Find("PushPopup_FaceAnchor").GetComponentInChildren<UISprite>().spriteName);
 	}
 
@@ -56,8 +55,8 @@ public class DevScreenPushTests
 		EngineHost.Step();
 
 		ios.OnMessage("200,20000,Lee,2");
-		Assert.Equal("Lee", DevScreenHost.Text("PushPopup_IDLabel"));
-		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_PUSH_MSG_FIX_FIND_MON), DevScreenHost.Text("PushPopup_MonFind_Label"));
+		Assert.Equal("Lee", GameHost.Text("PushPopup_IDLabel"));
+		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_PUSH_MSG_FIX_FIND_MON), GameHost.Text("PushPopup_MonFind_Label"));
 		Assert.Equal(new[] { 0f, 1f, 0f }, Enumerable.Range(1, 3).Select(i => GameObject.Find("Alarm_Mon_type_" + i).GetComponent<UISprite>().alpha));
 	}
 
@@ -69,7 +68,7 @@ public class DevScreenPushTests
 		GameHost.Add<TestPush>("TestPush");
 		EngineHost.Step();
 
-		UIEventListener.Get(button).onClick(button);
+		GameHost.Click(button);
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Count > 0));
 		Assert.NotNull(GameHost.Request(HttpProtocol.push_test_req));
 		Assert.Equal("발송 성공!", GameHost.PopupTexts().Single());

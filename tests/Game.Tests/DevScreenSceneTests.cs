@@ -19,10 +19,10 @@ public class DevScreenSceneTests
 		stepper.sceneLabel = GameHost.Label("SceneLabel");
 		EngineHost.Step();
 
-		DevScreenHost.Press("NextScene");
+		GameHost.Press("NextScene");
 		Assert.Equal(SCENE_INFO.MON_BATTLE_PLAY, SceneManager.GetCurrentSceneInfo());
-		DevScreenHost.Press("BackScene");
-		DevScreenHost.Press("BackScene");
+		GameHost.Press("BackScene");
+		GameHost.Press("BackScene");
 		Assert.Equal(SCENE_INFO.CHAR_SELECT, SceneManager.GetCurrentSceneInfo());
 		Assert.Equal("CHAR_SELECT", stepper.sceneLabel.text);
 	}
@@ -31,23 +31,20 @@ public class DevScreenSceneTests
 	public void PopupRunWaitsForEachPopupAndEndsAtNine()
 	{
 		GameHost.Begin("DevScreenScene", SCENE_INFO.NONE);
-		GameObject pop = GameHost.Prefab("Prefabs/Pops/CommYesNoMsgPop", typeof(YesNoMsgPop));
-		GameHost.Label("YesNoMsgPop_Label_label", pop);
-		GameHost.Obj("YesNoMsgPop_Confirm", pop);
-		GameHost.Obj("YesNoMsgPop_Exit", pop);
+		GameHost.YesNoPrefab();
 		GameHost.Add<testScene>("testScene");
 
 		EngineHost.RunFrames(3);
-		Assert.Equal("이것은 i가 3일때 멈춥니다.", DevScreenHost.Text("YesNoMsgPop_Label_label"));
+		Assert.Equal("이것은 i가 3일때 멈춥니다.", GameHost.Text("YesNoMsgPop_Label_label"));
 		Assert.DoesNotContain("i = 3", EngineHost.Logs);
-		DevScreenHost.Press("YesNoMsgPop_Confirm");
+		GameHost.Press("YesNoMsgPop_Confirm");
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Count > 0));
 		Assert.Equal("아이가 6입니다! 자동으로 넘어감.!", GameHost.PopupTexts().Single());
 		Assert.DoesNotContain("i = 6", EngineHost.Logs);
 		Assert.True(GameHost.Run(() => GameObject.Find("YesNoMsgPop_Label_label") != null));
 		EngineHost.Step();
-		Assert.Equal("이것은 i가 8일때 멈춥니다.", DevScreenHost.Text("YesNoMsgPop_Label_label"));
-		DevScreenHost.Press("YesNoMsgPop_Exit");
+		Assert.Equal("이것은 i가 8일때 멈춥니다.", GameHost.Text("YesNoMsgPop_Label_label"));
+		GameHost.Press("YesNoMsgPop_Exit");
 		Assert.True(GameHost.Run(() => EngineHost.Logs.Contains("i = 9")));
 		Assert.Null(GameObject.Find("CommYesNoMsgPop(Clone)"));
 	}
@@ -67,8 +64,7 @@ public class DevScreenSceneTests
 	[Fact]
 	public void WeaponViewerHangsBothModelsOnTheCharactersAnchors()
 	{
-		GameHost.Begin("DevScreenScene", SCENE_INFO.NONE);
-		DataManager.MakeGlobalText(DeviceUtil.GetLanguage());
+		GameHost.BeginWithTexts("DevScreenScene", SCENE_INFO.NONE);
 		GameObject character = GameHost.Prefab("Chr02_3D", typeof(Animation));
 		GameHost.Obj("wep_R_Hand", character);
 		GameHost.Obj("wep_L_Hand", character);
@@ -140,21 +136,5 @@ public class DevScreenSceneTests
 		Assert.Null(GameObject.Find("MsgBoxEff(Clone)"));
 		Assert.NotNull(GameObject.Find("Eff_Fire(Clone)"));
 		Assert.True(reward.IsPlaying("rewardbgeff02"));
-	}
-}
-
-/// <summary>The host's hand on the developers' screens, shared by their tests.</summary>
-static class DevScreenHost
-{
-	/// <summary>A press (not the release) on the object of that name, as NGUI sends it.</summary>
-	public static void Press(string name)
-	{
-		GameObject go = GameObject.Find(name);
-		UIEventListener.Get(go).onPress(go, true);
-	}
-
-	public static string Text(string name)
-	{
-		return GameObject.Find(name).GetComponent<UILabel>().text;
 	}
 }

@@ -10,14 +10,6 @@ using Xunit;
 /// </summary>
 public class DevScreenSimulatorTests
 {
-	static GameObject Element<T>(string name) where T : Component
-	{
-		GameObject go = GameHost.Obj(name);
-		go.tag = "element";
-		go.AddComponent<T>();
-		return go;
-	}
-
 	static void SetText(string name, string text)
 	{
 		GameObject.Find(name).GetComponent<UILabel>().text = text;
@@ -26,21 +18,20 @@ public class DevScreenSimulatorTests
 	[Fact]
 	public void SaveKeepsTheSettingsAndUpdateListsTheUnlockedCombos()
 	{
-		GameHost.Begin("DevScreenSimulator", SCENE_INFO.NONE);
-		DataManager.MakeGlobalText(DeviceUtil.GetLanguage());
+		GameHost.BeginWithTexts("DevScreenSimulator", SCENE_INFO.NONE);
 		File.Delete(Path.Combine(Application.persistentDataPath, "EditorWepSlot.txt"));
 		File.Delete(Path.Combine(Application.persistentDataPath, "etcTestSumuator.txt"));
 		for (int i = 1; i <= 3; i++)
 		{
-			Element<UILabel>("Wep_IDX_Data_" + i);
-			Element<UILabel>("Wep_LV_Data_" + i);
-			Element<UICheckbox>("Wep_Legendry_" + i);
-			Element<UILabel>("Wep_Muti_Data_" + i);
+			GameHost.Tagged<UILabel>("Wep_IDX_Data_" + i, "element");
+			GameHost.Tagged<UILabel>("Wep_LV_Data_" + i, "element");
+			GameHost.Tagged<UICheckbox>("Wep_Legendry_" + i, "element");
+			GameHost.Tagged<UILabel>("Wep_Muti_Data_" + i, "element");
 		}
 		foreach (string name in new[] { "Char_Idx_Label", "Mon_IDX_LABEL", "Mon_LV_LABEL", "spirite_Idx_Label", "battlecnt_Label" })
-			Element<UILabel>(name);
-		Element<UICheckbox>("Soul_item_use");
-		Element<UICheckbox>("Potion_item_use");
+			GameHost.Tagged<UILabel>(name, "element");
+		GameHost.Tagged<UICheckbox>("Soul_item_use", "element");
+		GameHost.Tagged<UICheckbox>("Potion_item_use", "element");
 		GameHost.Add<UIGrid>("Combo_UIGrid").cellHeight = 40f;
 		GameObject row = GameHost.Prefab("Prefabs/TestSimuator/TestComboList");
 		GameHost.Add<UISprite>("ComboIconSprite", row);
@@ -50,7 +41,7 @@ public class DevScreenSimulatorTests
 			GameHost.Obj(name).tag = "bt_element";
 		GameHost.Add<TestSimuator>("TestSimuator");
 		EngineHost.Step();
-		Assert.Equal("0", DevScreenHost.Text("Wep_IDX_Data_1"));
+		Assert.Equal("0", GameHost.Text("Wep_IDX_Data_1"));
 		Assert.Empty(GameObject.Find("Combo_UIGrid").transform.Cast<Transform>());
 
 		string[] weapons = { "1001", "1002", "1004" };
@@ -67,12 +58,12 @@ public class DevScreenSimulatorTests
 		SetText("battlecnt_Label", "10");
 		GameObject.Find("Soul_item_use").GetComponent<UICheckbox>().isChecked = true;
 		GameObject.Find("Potion_item_use").GetComponent<UICheckbox>().isChecked = false;
-		DevScreenHost.Press("Save");
+		GameHost.Press("Save");
 		Assert.Equal(new[] { "저장완료!" }, GameHost.PopupTexts());
 		Assert.Equal(new[] { "2001", "7", "20000", "1", "True", "False", "10" }, File.ReadAllLines(Path.Combine(Application.persistentDataPath, "etcTestSumuator.txt")));
 		Assert.Equal(new[] { "2", "False", "1.5", "1004", "5" }, File.ReadAllLines(Path.Combine(Application.persistentDataPath, "EditorWepSlot.txt")).Skip(10));
 
-		DevScreenHost.Press("update");
+		GameHost.Press("update");
 		Transform[] rows = GameObject.Find("Combo_UIGrid").transform.Cast<Transform>().ToArray();
 		Assert.Equal(new[] { "Pair Attack" }, rows.Select(r => r.Search("ComboNameLabel").GetComponent<UILabel>().text));
 		Assert.Equal("combo_01", rows[0].Search("ComboIconSprite").GetComponent<UISprite>().spriteName);

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -18,13 +17,11 @@ public class ExploreBattleTests
 		GameObject rewardPop = GameHost.Prefab("Prefabs/Pops/RewardPopUpA", typeof(MsgPop));
 		GameHost.Label("Left_label", rewardPop);
 		GameHost.Label("Right_label", rewardPop);
-		string claim = System.IO.Path.Combine(AppContext.BaseDirectory, "Replies", "ExploreMonsterList", "1602.json");
-		System.IO.File.WriteAllText(claim, "{\"status\":401}");
 
 		MoveSceneCtrl.Instance.ReqSceneMove(SCENE_INFO.SELECTMONSTER);
 		ExploreHost.RunUntilLoaded("SELECTMONSTER");
 
-		Assert.Equal("1200", ExploreHost.Text("Point_Label"));
+		Assert.Equal("1200", GameHost.ElementText("Point_Label"));
 		Transform raid = GameObject.Find("MonsterList_0").transform;
 		Assert.Equal("Goblin Lv.3", raid.Search("Monster_Label").GetComponent<UILabel>().text);
 		Assert.Equal("Kim", raid.Search("Name_Label").GetComponent<UILabel>().text);
@@ -35,13 +32,13 @@ public class ExploreBattleTests
 		Assert.True(won.Search("Reward_Mark").gameObject.activeSelf);
 		Assert.Null(GameObject.Find("BT_HideReceiveAll"));
 
-		WeaponHost.Press("BT_ActiveReceiveAll");
+		GameHost.Press("BT_ActiveReceiveAll");
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Contains(EtcTextManager.GetEtcText(InfoText.LABEL_MON_REWARD_NOT_ENOUGHT_INVEN))), ExploreHost.Logs());
-		System.IO.File.WriteAllText(claim, "{\"status\":100,\"data\":{\"isinvenover\":false,\"datacnt\":1,\"monrewardlist\":[{\"rewardtype\":1,\"wepidx1\":1003,\"wepidx2\":1004,\"islegend1\":true}]}}");
-		WeaponHost.Press("BT_ActiveReceiveAll");
+		GameHost.SwitchReplies("ExploreMonsterListReward");
+		GameHost.Press("BT_ActiveReceiveAll");
 		Assert.True(GameHost.Run(() => GameObject.Find("RewardPopUpA(Clone)") != null), ExploreHost.Logs());
-		Assert.Equal("Long Bow", GameObject.Find("Left_label").GetComponent<UILabel>().text);
-		Assert.Equal("Musket", GameObject.Find("Right_label").GetComponent<UILabel>().text);
+		Assert.Equal("Long Bow", GameHost.Text("Left_label"));
+		Assert.Equal("Musket", GameHost.Text("Right_label"));
 		Assert.False(won.Search("Reward_Mark").gameObject.activeSelf);
 		Assert.NotNull(GameObject.Find("BT_HideReceiveAll"));
 		Assert.Empty(QueryDataManager.MonClearRewardList);
@@ -50,7 +47,7 @@ public class ExploreBattleTests
 		ExploreHost.RunUntilLoaded("MON_BATTLE_READY_MOVE_SCENE");
 		Assert.Equal("501", (string)GameHost.Request(HttpProtocol.Mon_Battle_Ready_Req).Data["warkey"]);
 		Assert.Equal(250, QueryDataManager.monBattleReady.MonCurHp);
-		WeaponHost.NoExceptions();
+		GameHost.NoExceptions();
 	}
 
 	/// <summary>
@@ -65,31 +62,29 @@ public class ExploreBattleTests
 		QueryDataManager.DestoryWeponSlotData();
 		WeaponManager.Instance.SetWeaponManager();
 		QueryDataManager.AddWeaponSlotData(1001, 77, 5, 0, false, 0, 0, CardProperty.ACE_CARD);
-		string play = System.IO.Path.Combine(AppContext.BaseDirectory, "Replies", "ExploreBattleReady", "1702.json");
-		System.IO.File.WriteAllText(play, "{\"status\":402}");
 
 		MoveSceneCtrl.Instance.ReqSceneMoveOutAni(SCENE_INFO.MON_BATTLE_READY_MOVE_SCENE, new List<Animation>(), WarForm(HttpProtocol.Mon_Battle_Ready_Req));
 		ExploreHost.RunUntilLoaded("MON_BATTLE_READY_MOVE_SCENE");
 
-		Assert.Equal("Goblin Lv.3", GameObject.Find("LV_Name_Label").GetComponent<UILabel>().text);
-		Assert.Equal("250", GameObject.Find("Hp_Label").GetComponent<UILabel>().text);
+		Assert.Equal("Goblin Lv.3", GameHost.Text("LV_Name_Label"));
+		Assert.Equal("250", GameHost.Text("Hp_Label"));
 		Assert.Equal(0.25f, GameObject.Find("MonsterHP_Slider").GetComponent<UISlider>().sliderValue, 3);
 		Assert.NotNull(GameObject.Find("ChargeComplete_Label"));
 		Assert.NotNull(GameObject.Find("BT_BattleHistory"));
-		Assert.Equal("2", ExploreHost.Text("CurNum_Label"));
-		Assert.Equal("/5", ExploreHost.Text("MaxNum_Label"));
+		Assert.Equal("2", GameHost.ElementText("CurNum_Label"));
+		Assert.Equal("/5", GameHost.ElementText("MaxNum_Label"));
 		Assert.Equal("8/20", GameObject.Find("BT_Soul").GetComponentInChildren<UILabel>().text);
 
-		WeaponHost.Press("BT_Posion");
+		GameHost.Press("BT_Posion");
 		Assert.NotNull(GameObject.Find("IsPoisonOn"));
-		WeaponHost.Press("BT_SoulStone");
+		GameHost.Press("BT_SoulStone");
 		Assert.NotNull(GameObject.Find("IsSoulstoneOn"));
-		WeaponHost.Press("BT_Battle");
+		GameHost.Press("BT_Battle");
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Contains(EtcTextManager.GetEtcText(InfoText.LABEL_ALREADY_SUBJUGATION))), ExploreHost.Logs());
 		Assert.Equal(0f, GameObject.Find("MonsterHP_Slider").GetComponent<UISlider>().sliderValue);
 
-		System.IO.File.Copy(System.IO.Path.Combine(AppContext.BaseDirectory, "Replies", "ExploreBattlePlay", "1702.json"), play, true);
-		WeaponHost.Press("BT_Battle");
+		GameHost.SwitchReplies("ExploreBattlePlay");
+		GameHost.Press("BT_Battle");
 		ExploreHost.RunUntilLoaded("MON_BATTLE_PLAY");
 		GameServerRequest request = GameHost.Request(HttpProtocol.Mon_Battle_Play_Req);
 		Assert.Equal("501", (string)request.Data["warkey"]);
@@ -98,31 +93,31 @@ public class ExploreBattleTests
 		Assert.Equal(BattleResult.Win, QueryDataManager.monBattleSceneData.resultData.result);
 		Assert.Equal(3, QueryDataManager.monBattleSceneData.MonBattleLogList.Count);
 		Assert.Equal(1005, QueryDataManager.ReciveWeaponCardList.Single().uniq_idx);
-		WeaponHost.NoExceptions();
+		GameHost.NoExceptions();
 	}
 
 	static void BuildBattleReady()
 	{
-		GameObject root = ExploreHost.Root("BattleReadyScene");
+		GameObject root = GameHost.SceneRoot("BattleReadyScene");
 		foreach (string name in new[] { "Mon_Remain_Time", "Posion_Remain_Time" })
-			ExploreHost.Tagged(name, "element", root, typeof(UILabel), typeof(MonoTimeChecker));
+			GameHost.Tagged(name, "element", root, typeof(UILabel), typeof(MonoTimeChecker));
 		foreach (string name in new[] { "CurNum_Label", "MaxNum_Label" })
-			ExploreHost.Tagged(name, "element", root, typeof(UILabel));
+			GameHost.Tagged(name, "element", root, typeof(UILabel));
 		foreach (string name in new[] { "Anchor_SoulStone_Eff", "SoulStone_Eff_Label", "SoulStone_IsOff", "SoulStone_Item_Label", "IsSoulstoneOn",
 			"Anchor_Posion_Eff", "ChargeComplete_Label", "Posion_Eff_Label", "Posion_IsOff", "IsCharging_Label", "IsPoisonOn", "IsPoison",
 			"Anchor_HPBar", "Anchor_Monster", "UI_Anchor" })
-			ExploreHost.Tagged(name, "element", root);
+			GameHost.Tagged(name, "element", root);
 		foreach (string name in new[] { "BT_Back", "BT_Battle", "BT_BattleHistory", "BT_Posion", "BT_SoulStone", "Btn_FightingHistory", "Btn_SendFightingMsg" })
-			ExploreHost.Tagged(name, "bt_element", root);
+			GameHost.Tagged(name, "bt_element", root);
 		GameHost.Label("Label", GameHost.Add<SoulManager>("BT_Soul", root).gameObject);
 		GameHost.Label("Label", GameHost.Add<StminaManager>("BT_Stamina", root).gameObject);
 		for (int i = 1; i <= 5; i++)
-			ExploreHost.Tagged("Ace" + i, "ace_" + i, root, typeof(UISprite));
+			GameHost.Tagged("Ace" + i, "ace_" + i, root, typeof(UISprite));
 		for (int i = 1; i <= 3; i++)
 			GameHost.Obj("Icon_Anchor_Slot_0" + i, root);
 		GameHost.Add<TweenAlpha>("BG_Sprite", root);
 		MonsterHpPrefab();
-		ExploreHost.Art("Mon_Goblin_Ready", typeof(SetMonsterValue));
+		GameHost.Art("Mon_Goblin_Ready", typeof(SetMonsterValue));
 		GameHost.Obj("sprite_Anchor", GameHost.Prefab("Prefabs/CommUI/BattleStartAction"));
 
 		GameObject go = GameHost.Obj("BattleReady", root);
@@ -149,32 +144,32 @@ public class ExploreBattleTests
 	{
 		ExploreHost.Begin("ExploreBattlePlay", SCENE_INFO.MON_BATTLE_READY_MOVE_SCENE, "MON_BATTLE_PLAY", () => BuildBattle());
 		EngineHost.SceneLoader = name => { if (name == "MON_BATTLE_PLAY") BuildBattle(); if (name == "MON_BATTLE_RESULT") BuildBattleResult(); return true; };
-		WeaponHost.YesNoPrefab();
+		GameHost.YesNoPrefab();
 		ReadBattleReply();
 		MoveSceneCtrl.Instance.MoveDirectScene(SCENE_INFO.MON_BATTLE_PLAY);
 		ExploreHost.RunUntilLoaded("MON_BATTLE_PLAY");
 
-		Assert.Equal("Me", ExploreHost.Text("PlayerName"));
-		Assert.True(GameHost.Run(() => GameObject.Find("Hp_Label").GetComponent<UILabel>().text == "200"), ExploreHost.Logs());
+		Assert.Equal("Me", GameHost.ElementText("PlayerName"));
+		Assert.True(GameHost.Run(() => GameHost.Text("Hp_Label") == "200"), ExploreHost.Logs());
 		Assert.True(GameHost.Run(() => GameObject.Find("PlayerDmgAction(Clone)") != null), ExploreHost.Logs());
 		Assert.Equal("120", GameObject.Find("PlayerDmgAction(Clone)").GetComponentInChildren<UILabel>().text);
-		Assert.Equal("80", GameObject.Find("Hp_Label").GetComponent<UILabel>().text);
+		Assert.Equal("80", GameHost.Text("Hp_Label"));
 		Assert.True(GameHost.Run(() => GameObject.Find("MonDmgAction(Clone)") != null), ExploreHost.Logs());
 		Assert.Equal("60", GameObject.Find("MonDmgAction(Clone)").GetComponentInChildren<UILabel>().text);
-		Assert.Equal("440", ExploreHost.Text("Player_Hp_Label"));
-		Assert.True(GameHost.Run(() => ExploreHost.Text("lasthit_Label") == "Here I go!"), ExploreHost.Logs());
+		Assert.Equal("440", GameHost.ElementText("Player_Hp_Label"));
+		Assert.True(GameHost.Run(() => GameHost.ElementText("lasthit_Label") == "Here I go!"), ExploreHost.Logs());
 		Assert.NotNull(GameObject.Find("IsPoisonEff"));
 
 		ExploreHost.RunUntilLoaded("MON_BATTLE_RESULT");
 		Assert.Empty(QueryDataManager.monBattleSceneData.MonBattleLogList);
-		Assert.Equal("300", ExploreHost.Text("Gold_Label"));
-		Assert.Equal("4", ExploreHost.Text("stuff_Label"));
-		Assert.Equal("35", ExploreHost.Text("Cur_Exp_Label"));
+		Assert.Equal("300", GameHost.ElementText("Gold_Label"));
+		Assert.Equal("4", GameHost.ElementText("stuff_Label"));
+		Assert.Equal("35", GameHost.ElementText("Cur_Exp_Label"));
 		Assert.Null(GameObject.Find("Result_Text_Lose"));
 		Assert.True(GameHost.Run(() => GameObject.Find("BT_TabScreen") != null), ExploreHost.Logs());
-		WeaponHost.Press("BT_TabScreen");
+		GameHost.Press("BT_TabScreen");
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Contains("MON_BATTLE_REWARD")), ExploreHost.Logs());
-		WeaponHost.NoExceptions();
+		GameHost.NoExceptions();
 	}
 
 	/// <summary>A request of the war the tests fight (war key 501).</summary>
@@ -207,7 +202,7 @@ public class ExploreBattleTests
 		GameObject rebirth = GameHost.Prefab("Prefabs/MonsterRebirth/MRebirth");
 		GameHost.Obj("MonsterAnchor", rebirth);
 		GameHost.Add<ParticleSystem>("MonPopWhite", rebirth);
-		ExploreHost.Art("Mon_Ogre_Ready", typeof(SetMonsterValue));
+		GameHost.Art("Mon_Ogre_Ready", typeof(SetMonsterValue));
 		ReadBattleReply();
 		MoveSceneCtrl.Instance.MoveDirectScene(SCENE_INFO.MON_BATTLE_REWARD);
 		ExploreHost.RunUntilLoaded("MON_BATTLE_REWARD");
@@ -218,32 +213,32 @@ public class ExploreBattleTests
 		EngineHost.Step();
 		Assert.Equal(1005, GameObject.Find("Weapon_item_0").GetComponent<WeaponCard>().uniq_idx);
 		Assert.Null(GameObject.Find("UI_Bt"));
-		Assert.Equal("48", ExploreHost.Text("Atk_Value"));
+		Assert.Equal("48", GameHost.ElementText("Atk_Value"));
 		Assert.Equal(new[] { "GRare", "GSuper" }, GameObject.Find("WeaponGradeText").GetComponentsInChildren<UISprite>().Select(sp => sp.spriteName));
 		Assert.Null(GameObject.Find("BT_TabScreen"));
 
-		WeaponHost.Press("BT_Single_Comfirm");
+		GameHost.Press("BT_Single_Comfirm");
 		Assert.True(GameHost.Run(() => GameObject.Find("MRebirth(Clone)") != null, 600), ExploreHost.Logs());
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Contains("MON_BATTLE_READY_MOVE_SCENE"), 900), ExploreHost.Logs());
 		Assert.Equal("601", (string)GameHost.Request(HttpProtocol.Mon_Battle_Ready_Req).Data["warkey"]);
-		WeaponHost.NoExceptions();
+		GameHost.NoExceptions();
 	}
 
 	static MonBattleRewardManager BuildBattleReward()
 	{
-		GameObject root = ExploreHost.Root("BattleRewardScene");
+		GameObject root = GameHost.SceneRoot("BattleRewardScene");
 		foreach (string name in new[] { "IconAnchor", "new_Sprite", "Anchor_Grade", "UIdetail_2d_Panel", "UI_CraftingReward_01", "UI_CraftingReward_02" })
 			GameHost.Obj(name, root);
 		foreach (string name in new[] { "_Wep_Viwer", "UIBattleReward_2D", "UIdetail_2d", "Anchor_UI_LevelUP", "Anchor_UI_BattleReward", "UI_Bt", "UI_BtSingle", "WeaponGradeText" })
-			ExploreHost.Tagged(name, "element", root);
-		ExploreHost.Tagged("UPGradeMonBG", "element", root, typeof(TweenColor)).GetComponent<TweenColor>().tweenGroup = 1;
+			GameHost.Tagged(name, "element", root);
+		GameHost.Tagged("UPGradeMonBG", "element", root, typeof(TweenColor)).GetComponent<TweenColor>().tweenGroup = 1;
 		foreach (string name in new[] { "BT_Muti_Comfirm", "BT_Single_Comfirm", "BT_TabScreen" })
-			ExploreHost.Tagged(name, "bt_element", root);
-		ExploreHost.Tagged("UI_Base_Select_Grid", "UI_Base_Select_Grid", root);
+			GameHost.Tagged(name, "bt_element", root);
+		GameHost.Tagged("UI_Base_Select_Grid", "UI_Base_Select_Grid", root);
 		WeaponHost.Grid(root);
 		GameHost.Prefab("Prefabs/UI/wep_info_limit", typeof(UILabel));
 		GameHost.Prefab("Prefabs/CommUI/RareText", typeof(UISprite));
-		ExploreHost.Tagged("Atk_Value", "element", root, typeof(UILabel));
+		GameHost.Tagged("Atk_Value", "element", root, typeof(UILabel));
 
 		GameObject go = GameHost.Obj("BattleReward", root);
 		go.AddComponent<BtnSecenLoadManager>();
@@ -259,20 +254,20 @@ public class ExploreBattleTests
 
 	static void BuildBattle()
 	{
-		GameObject root = ExploreHost.Root("BattleScene");
+		GameObject root = GameHost.SceneRoot("BattleScene");
 		foreach (string name in new[] { "Player_Hp_Label", "Player_Hp_LabelMax", "PlayerName", "lasthit_Label", "normalhit_Label" })
-			ExploreHost.Tagged(name, "element", root, typeof(UILabel));
+			GameHost.Tagged(name, "element", root, typeof(UILabel));
 		foreach (string name in new[] { "PlayerHP_Slider", "PlayerHP_Slider_Ani" })
-			ExploreHost.Tagged(name, "element", root, typeof(UISlider), typeof(TweenSlider));
+			GameHost.Tagged(name, "element", root, typeof(UISlider), typeof(TweenSlider));
 		foreach (string name in new[] { "IsPoison", "IsSoul" })
-			ExploreHost.Tagged(name, "element", root, typeof(UISprite));
+			GameHost.Tagged(name, "element", root, typeof(UISprite));
 		foreach (string name in new[] { "MonsterHpAnchor", "IsPoisonEff", "popAnchor", "Wep_Icon", "MonAnchor", "PlayerChar", "Anchor2DAct", "2DACT5",
 			"battleEnv", "battleEnvsk", "HorAnchor", "perAnchor", "verAnchor", "PlayerCamAnchor", "EffAnchor", "HitEffAnchor" })
-			ExploreHost.Tagged(name, "element", root);
-		ExploreHost.Tagged("UICamera", "element", root, typeof(Camera));
+			GameHost.Tagged(name, "element", root);
+		GameHost.Tagged("UICamera", "element", root, typeof(Camera));
 		MonsterHpPrefab();
-		ExploreHost.Art("Mon_Goblin_Ready", typeof(SetMonsterValue));
-		ExploreHost.Art("Chr01_3D", typeof(Animation));
+		GameHost.Art("Mon_Goblin_Ready", typeof(SetMonsterValue));
+		GameHost.Art("Chr01_3D", typeof(Animation));
 		foreach (string path in new[] { "PosionCapsuleEff", "BattleStart" })
 			GameHost.Prefab("Prefabs/BattleUI/" + path, typeof(DestoryParentGameObject));
 		GameObject combo = ExploreHost.LabelPrefab("Prefabs/BattleUI/ComboActionParent", "ComboName", "ComboEffLabel");
@@ -289,14 +284,14 @@ public class ExploreBattleTests
 
 	static void BuildBattleResult()
 	{
-		GameObject root = ExploreHost.Root("BattleResultScene");
+		GameObject root = GameHost.SceneRoot("BattleResultScene");
 		foreach (string name in new[] { "evt_Item_count_Label", "Evt_Title", "Cur_Exp_Label", "Old_Exp_Label", "Gold_Label", "stuff_Label" })
-			ExploreHost.Tagged(name, "element", root, typeof(UILabel));
+			GameHost.Tagged(name, "element", root, typeof(UILabel));
 		foreach (string name in new[] { "Anchor_AddFriend_Main", "TouchScreen_Label", "Evt_Item_Anchor", "Evt_Item_Reward", "Result_Text_Lose",
 			"Result_Text_Win", "BattleReward", "Anchor_UI_LevelUP" })
-			ExploreHost.Tagged(name, "element", root);
+			GameHost.Tagged(name, "element", root);
 		foreach (string name in new[] { "BT_TabScreen", "BT_Back", "BT_AllFriendRequest" })
-			ExploreHost.Tagged(name, "bt_element", root);
+			GameHost.Tagged(name, "bt_element", root);
 		GameObject go = GameHost.Obj("BattleResult", root);
 		go.AddComponent<BtnSecenLoadManager>();
 		go.AddComponent<MonBattleResultManager>();
@@ -315,32 +310,32 @@ public class ExploreBattleTests
 		MoveSceneCtrl.Instance.ReqSceneMoveOutAni(SCENE_INFO.MON_BATTLE_HISTORY, new List<Animation>(), WarForm(HttpProtocol.Mon_Battle_History_Req));
 		ExploreHost.RunUntilLoaded("MON_BATTLE_HISTORY");
 
-		Assert.Equal("Goblin Lv.3", GameObject.Find("LV_Name_Label").GetComponent<UILabel>().text);
-		Assert.Equal("250", GameObject.Find("Hp_Label").GetComponent<UILabel>().text);
+		Assert.Equal("Goblin Lv.3", GameHost.Text("LV_Name_Label"));
+		Assert.Equal("250", GameHost.Text("Hp_Label"));
 		Assert.Null(GameObject.Find("Anchor_Posion"));
 		Transform mine = GameObject.Find("DataItem_0").transform;
 		Assert.Equal("750", mine.Search("Dmg_Label").GetComponent<UILabel>().text);
 		Assert.Equal("10:30", mine.Search("Hit_Label").GetComponent<UILabel>().text);
-		Assert.Equal("Kim", GameObject.Find("DataItem_1").transform.Search("Name_Label").GetComponent<UILabel>().text);
+		Assert.Equal("Kim", GameHost.RowText("DataItem_1", "Name_Label"));
 		Assert.True(GameObject.Find("BT_CheerToAll").GetComponent<UIButton>().isEnabled);
 
 		GameObject replay = GameObject.Find("DataItem_1").transform.Search("BT_Replay").gameObject;
-		UIEventListener.Get(replay).onClick(replay);
+		GameHost.Click(replay);
 		ExploreHost.RunUntilLoaded("MON_BATTLE_REPLAY");
 		Assert.Equal("9002", (string)GameHost.Request(HttpProtocol.Mon_Battle_Replay_Req).Data["replaykey"]);
 		Assert.True(QueryDataManager.monBattleSceneData.isReplay);
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Count(n => n == "MON_BATTLE_HISTORY") == 2), ExploreHost.Logs());
 		Assert.Equal(2, GameHost.Requests.Count(r => r.Cmd == (int)HttpProtocol.Mon_Battle_History_Req));
-		WeaponHost.NoExceptions();
+		GameHost.NoExceptions();
 	}
 
 	static void BuildHistory()
 	{
-		GameObject root = ExploreHost.Root("HistoryScene");
+		GameObject root = GameHost.SceneRoot("HistoryScene");
 		foreach (string name in new[] { "Anchor_Hp", "Anchor_Posion" })
-			ExploreHost.Tagged(name, "element", root);
-		ExploreHost.Tagged("BT_CheerToAll", "bt_element", root, typeof(UIButton));
-		ExploreHost.Tagged("BT_MoveBackScene", "bt_element", root);
+			GameHost.Tagged(name, "element", root);
+		GameHost.Tagged("BT_CheerToAll", "bt_element", root, typeof(UIButton));
+		GameHost.Tagged("BT_MoveBackScene", "bt_element", root);
 		MonsterHpPrefab();
 		GameHost.Prefab("Prefabs/WepPrefabs/WepIcon", typeof(BoxCollider));
 		GameObject row = ExploreHost.LabelPrefab("Prefabs/CommUI/Base_BattleHistory", "Dmg_Label", "Hit_Label", "Name_Label");
@@ -360,10 +355,10 @@ public class ExploreBattleTests
 
 	static void BuildMonsterList()
 	{
-		GameObject root = ExploreHost.Root("MonsterListScene");
-		ExploreHost.Tagged("Point_Label", "element", root, typeof(UILabel));
+		GameObject root = GameHost.SceneRoot("MonsterListScene");
+		GameHost.Tagged("Point_Label", "element", root, typeof(UILabel));
 		foreach (string name in new[] { "BT_ActiveReceiveAll", "BT_HideReceiveAll", "BT_Buddy", "BT_MoveBackScene" })
-			ExploreHost.Tagged(name, "bt_element", root);
+			GameHost.Tagged(name, "bt_element", root);
 		GameObject row = GameHost.Prefab("Prefabs/CommUI/Base_SelectMonster", typeof(ItemStorage), typeof(GTouchListener), typeof(TweenScale));
 		foreach (string name in new[] { "Anchor_BuddyChr", "Wep_Icon_Anchor", "IsPoison", "Reward_Mark" })
 			GameHost.Obj(name, row);

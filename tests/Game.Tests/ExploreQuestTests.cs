@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -17,20 +16,17 @@ public class ExploreQuestTests
 	public void DailyQuestsAreConfirmedRewardedAndResetFreeThenPaid()
 	{
 		ExploreHost.Begin("ExploreDayQuest", SCENE_INFO.MAIN_LOBBY, "DAILYQUEST_SCENE", () => BuildDayQuest());
-		WeaponHost.YesNoPrefab();
+		GameHost.YesNoPrefab();
 		GameObject rewardPop = ExploreHost.LabelPrefab("Prefabs/Pops/RewardPopUpB", "Center_label");
 		rewardPop.AddComponent<MsgPop>();
-		string reset = System.IO.Path.Combine(AppContext.BaseDirectory, "Replies", "ExploreDayQuest", "6102.json");
-		System.IO.File.WriteAllText(reset, "{\"status\":100,\"data\":{\"freeresetcnt\":0,\"questidx\":21,\"questtype\":508000,\"maxprogresscnt\":3,"
-			+ "\"difficulty\":1,\"rewardtype\":1100,\"rewarditemidx\":9700,\"rewarditemcnt\":200,\"queststate\":2}}");
 		GameHost.Obj("BT_DailyQuest").AddComponent<BtnSecenLoadManager>();
 
-		WeaponHost.Press("BT_DailyQuest");
+		GameHost.Press("BT_DailyQuest");
 		ExploreHost.RunUntilLoaded("DAILYQUEST_SCENE");
 
-		Assert.Equal("Stars: 4", ExploreHost.Text("CurStarLabel"));
-		Assert.Equal("Free resets left: 1", ExploreHost.Text("Reset_Label"));
-		Assert.Equal("5 stars", ExploreHost.Text("StarLabel1"));
+		Assert.Equal("Stars: 4", GameHost.ElementText("CurStarLabel"));
+		Assert.Equal("Free resets left: 1", GameHost.ElementText("Reset_Label"));
+		Assert.Equal("5 stars", GameHost.ElementText("StarLabel1"));
 		Transform active = GameObject.Find("dayQuest_1").transform;
 		Assert.Equal("3", active.Search("Cur_Label").GetComponent<UILabel>().text);
 		Assert.Equal(0.6f, active.Search("QuestBar").GetComponent<UISlider>().sliderValue, 3);
@@ -38,13 +34,13 @@ public class ExploreQuestTests
 		Assert.False(active.Search("BT_Confirm").gameObject.activeSelf);
 
 		Transform confirm = GameObject.Find("dayQuest_2").transform.Search("BT_Confirm");
-		UIEventListener.Get(confirm.gameObject).onPress(confirm.gameObject, true);
+		GameHost.Press(confirm.gameObject);
 		Assert.True(GameHost.Run(() => !confirm.gameObject.activeSelf), ExploreHost.Logs());
 		Assert.True(GameObject.Find("dayQuest_2").transform.Search("BT_Move").gameObject.activeSelf);
 
 		Transform cleared = GameObject.Find("dayQuest_3").transform;
 		GameObject getReward = cleared.Search("BT_GetReward").gameObject;
-		UIEventListener.Get(getReward).onPress(getReward, true);
+		GameHost.Press(getReward);
 		Assert.True(GameHost.Run(() => GameObject.Find("RewardPopUpB(Clone)") != null), ExploreHost.Logs());
 		Assert.Equal("13", (string)GameHost.Request(HttpProtocol.Quest_Reward_Req).Data["questidx"]);
 		EngineHost.RunSeconds(1.1f);
@@ -52,23 +48,21 @@ public class ExploreQuestTests
 		Assert.True(GameHost.Run(() => cleared.Search("ClearAndRewardFinsh").gameObject.activeSelf), ExploreHost.Logs());
 		Assert.False(getReward.activeSelf);
 
-		WeaponHost.Press("BT_QuestReset");
-		Assert.Equal("Reset the quests for free?", GameObject.Find("YesNoMsgPop_Label_label").GetComponent<UILabel>().text);
-		WeaponHost.Press("YesNoMsgPop_Confirm");
-		Assert.True(GameHost.Run(() => GameObject.Find("dayQuest_1") != null && GameObject.Find("dayQuest_1").transform.Search("Max_Label").GetComponent<UILabel>().text == "3"), ExploreHost.Logs());
+		GameHost.Press("BT_QuestReset");
+		Assert.Equal("Reset the quests for free?", GameHost.AnswerYes());
+		Assert.True(GameHost.Run(() => GameObject.Find("dayQuest_1") != null && GameHost.RowText("dayQuest_1", "Max_Label") == "3"), ExploreHost.Logs());
 		Assert.Equal("11", (string)GameHost.Request(HttpProtocol.Quest_Reset_Req).Data["questidx"]);
 		Assert.Equal(21, QueryDataManager.dayQuestData.ActiveQuestidx);
-		Assert.Equal("Reset: 10 hunter coins", ExploreHost.Text("Reset_Label"));
+		Assert.Equal("Reset: 10 hunter coins", GameHost.ElementText("Reset_Label"));
 
-		System.IO.File.WriteAllText(reset, "{\"status\":400}");
+		GameHost.SwitchReplies("ExploreDayQuestNoCoins");
 		EngineHost.RunSeconds(1f);
-		WeaponHost.Press("BT_QuestReset");
-		Assert.Equal("Reset the quests with hunter coins?", GameObject.Find("YesNoMsgPop_Label_label").GetComponent<UILabel>().text);
-		WeaponHost.Press("YesNoMsgPop_Confirm");
+		GameHost.Press("BT_QuestReset");
+		Assert.Equal("Reset the quests with hunter coins?", GameHost.AnswerYes());
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Contains("Not enough hunter coins to reset.")), ExploreHost.Logs());
 		Assert.Equal("21", (string)GameHost.Request(HttpProtocol.Quest_Reset_Req).Data["questidx"]);
 		Assert.Equal(21, QueryDataManager.dayQuestData.ActiveQuestidx);
-		WeaponHost.NoExceptions();
+		GameHost.NoExceptions();
 	}
 
 	/// <summary>
@@ -82,8 +76,6 @@ public class ExploreQuestTests
 		GameHost.Prefab("Prefabs/WepPrefabs/WepIcon", typeof(BoxCollider));
 		GameObject rewardPop = ExploreHost.LabelPrefab("Prefabs/Pops/RewardPopUpA", "Left_label", "Right_label");
 		rewardPop.AddComponent<MsgPop>();
-		string claim = System.IO.Path.Combine(AppContext.BaseDirectory, "Replies", "ExploreCollection", "2203.json");
-		System.IO.File.WriteAllText(claim, "{\"status\":401}");
 		MoveSceneCtrl.Instance.ReqSceneMove(SCENE_INFO.COLLECTION);
 		ExploreHost.RunUntilLoaded("COLLECTION");
 		// the collection front's part: the page's detail asked for as the scenario scene asks
@@ -93,47 +85,47 @@ public class ExploreQuestTests
 		ExploreHost.RunUntilLoaded("COLLECTION_DETAIL");
 
 		Assert.Equal(2, QueryDataManager.collectSceneData.CollectFrontList.Count);
-		Assert.Equal("001", ExploreHost.Text("Collect_Num"));
-		Assert.Equal("First Weapons", ExploreHost.Text("Collect_Name"));
-		Assert.Equal("Short Sword", ExploreHost.Text("A_Item_1"));
-		Assert.Equal(new CollectionDetailManager().yellow, ExploreHost.Element("A_Item_3").GetComponent<UILabel>().color);
+		Assert.Equal("001", GameHost.ElementText("Collect_Num"));
+		Assert.Equal("First Weapons", GameHost.ElementText("Collect_Name"));
+		Assert.Equal("Short Sword", GameHost.ElementText("A_Item_1"));
+		Assert.Equal(new CollectionDetailManager().yellow, GameHost.Element("A_Item_3").GetComponent<UILabel>().color);
 		Assert.Null(GameObject.Find("A_Anchor_Item_4"));
-		Assert.Equal("x 1000", ExploreHost.Text("Reward_Label"));
-		Assert.Equal("x 1", ExploreHost.Text("Reward_LabelB"));
+		Assert.Equal("x 1000", GameHost.ElementText("Reward_Label"));
+		Assert.Equal("x 1", GameHost.ElementText("Reward_LabelB"));
 		Assert.True(GameObject.Find("BT_StoryView").GetComponent<UIButton>().isEnabled);
 
-		WeaponHost.Press("BT_Collect_State");
+		GameHost.Press("BT_Collect_State");
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Contains("There is no reward.")), ExploreHost.Logs());
-		System.IO.File.WriteAllText(claim, "{\"status\":100}");
-		WeaponHost.Press("BT_Collect_State");
+		GameHost.SwitchReplies("ExploreCollectionReward");
+		GameHost.Press("BT_Collect_State");
 		Assert.True(GameHost.Run(() => GameObject.Find("RewardPopUpA(Clone)") != null), ExploreHost.Logs());
 		Assert.Equal("1", (string)GameHost.Request(HttpProtocol.Collection_Reward_Item_Req).Data["idx"]);
 		Assert.Equal(CollectRewardState.REWARDED, QueryDataManager.collectDetailScendData.RewardState);
 		Assert.False(QueryDataManager.collectSceneData.CollectFrontList[0].isExistReward);
-		Assert.Equal("You already received this reward.", ExploreHost.Text("Collect_State_Label"));
-		WeaponHost.NoExceptions();
+		Assert.Equal("You already received this reward.", GameHost.ElementText("Collect_State_Label"));
+		GameHost.NoExceptions();
 	}
 
 	static void BuildCollectionDetail()
 	{
-		GameObject root = ExploreHost.Root("CollectionDetailScene");
+		GameObject root = GameHost.SceneRoot("CollectionDetailScene");
 		foreach (string name in new[] { "Collect_Num", "Collect_Name", "Collect_Notice", "Collect_Icon_NoMark", "Recevie_Reward_Label", "Collect_State_Label",
 			"Reward_Label", "Reward_LabelB" })
-			ExploreHost.Tagged(name, "element", root, typeof(UILabel));
+			GameHost.Tagged(name, "element", root, typeof(UILabel));
 		foreach (string name in new[] { "Collect_Icon", "Collect_Icon_BackGround" })
-			ExploreHost.Tagged(name, "element", root, typeof(UISprite));
+			GameHost.Tagged(name, "element", root, typeof(UISprite));
 		foreach (string name in new[] { "RewardMark", "AType_Anchor_ItemPannel", "BType_Anchor_ItemPannel", "CharFaceIconAnchor", "CharFaceIconAnchorB",
 			"ItemAnchor", "ItemAnchorB", "SprItemAnchor", "SprItemAnchorB", "WepItemAnchor", "WepItemAnchorB" })
-			ExploreHost.Tagged(name, "element", root);
+			GameHost.Tagged(name, "element", root);
 		for (int i = 1; i <= 7; i++)
 		{
-			ExploreHost.Tagged("A_Item_" + i, "element", root, typeof(UILabel));
-			ExploreHost.Tagged("A_Anchor_Item_" + i, "element", root);
-			ExploreHost.Tagged("A_WepAnchor" + i, "element", root);
+			GameHost.Tagged("A_Item_" + i, "element", root, typeof(UILabel));
+			GameHost.Tagged("A_Anchor_Item_" + i, "element", root);
+			GameHost.Tagged("A_WepAnchor" + i, "element", root);
 		}
-		ExploreHost.Tagged("BT_TEMPBACK", "bt_element", root);
+		GameHost.Tagged("BT_TEMPBACK", "bt_element", root);
 		foreach (string name in new[] { "BT_Collect_State", "BT_FaceBook_Post", "BT_StoryView" })
-			ExploreHost.Tagged(name, "bt_element", root, typeof(UIButton));
+			GameHost.Tagged(name, "bt_element", root, typeof(UIButton));
 		GameHost.Obj("CollectionDetail", root).AddComponent<CollectionDetailManager>();
 		root.SetActive(true);
 	}
@@ -165,32 +157,32 @@ public class ExploreQuestTests
 		Assert.True(GameHost.Run(() => typer.mLabel.text == "We made it out.\n"), ExploreHost.Logs());
 		Assert.Equal("Lea", typer.mNameLabel.text);
 		Assert.NotNull(GameObject.Find("Scn_BG_Forest(Clone)"));
-		WeaponHost.Press("Btn_TextBoxNext");
+		GameHost.Press("Btn_TextBoxNext");
 		Assert.True(GameHost.Run(() => GameObject.Find("ScenarioGiftPopOne(Clone)") != null), ExploreHost.Logs());
 		Assert.NotEqual(Vector3.zero, GameObject.Find("ShakeAnchor").transform.localPosition);
 		Assert.Equal("102", (string)GameHost.Request(HttpProtocol.Scenario_Clear_Req).Data["scenarioidx"]);
 		Assert.NotNull(GameHost.Request(HttpProtocol.Scenario_Clear_Reward_Item_Req));
-		Assert.Equal("Gold x 500", GameObject.Find("AItemName").GetComponent<UILabel>().text);
+		Assert.Equal("Gold x 500", GameHost.Text("AItemName"));
 
-		WeaponHost.Press("BT_GetLater");
+		GameHost.Press("BT_GetLater");
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Contains("The gift does not exist.")), ExploreHost.Logs());
 		EngineHost.PressKey(KeyCode.Mouse0);
 		Assert.True(GameHost.Run(() => typer.mLabel.text == "Home at last.\n"), ExploreHost.Logs());
 		Assert.Null(GameObject.Find("ScenarioGiftPopOne(Clone)"));
-		WeaponHost.Press("Btn_TextBoxNext");
+		GameHost.Press("Btn_TextBoxNext");
 		Assert.True(GameHost.Run(() => GameObject.Find("Explore_Completed(Clone)") != null), ExploreHost.Logs());
 		Assert.NotNull(GameObject.Find("BG_Explore_Forest(Clone)"));
-		WeaponHost.NoExceptions();
+		GameHost.NoExceptions();
 	}
 
 	static TypewriterEffectExtend BuildScenario()
 	{
-		GameObject root = ExploreHost.Root("ScenarioScene");
+		GameObject root = GameHost.SceneRoot("ScenarioScene");
 		foreach (string name in new[] { "ChapteName_Label", "ChapteNameSmall_Label", "Chapter_Label" })
-			ExploreHost.Tagged(name, "element", root, typeof(UILabel));
+			GameHost.Tagged(name, "element", root, typeof(UILabel));
 		foreach (string name in new[] { "ScenarioLogo", "Anchor_Scenario", "Explore_Anchor", "Anchor_MainBG", "Anchor_ScenarioBG" })
-			ExploreHost.Tagged(name, "element", root);
-		ExploreHost.Tagged("Btn_AllSkip", "bt_element", root);
+			GameHost.Tagged(name, "element", root);
+		GameHost.Tagged("Btn_AllSkip", "bt_element", root);
 		GameHost.Obj("Btn_TextBoxNext", root);
 
 		TypewriterEffectExtend typer = GameHost.Add<TypewriterEffectExtend>("Typer", root);
@@ -226,7 +218,7 @@ public class ExploreQuestTests
 		ExploreHost.Begin("ExploreStory", SCENE_INFO.MAIN_LOBBY, "", null);
 		EngineHost.SceneLoader = name => { if (name == "PLAYED_STORY_VIEW") BuildStoryView(); if (name == "SCENARIO_LOCAL_PLAYED_PLAY") typer = BuildScenario(); return true; };
 		foreach (string icon in new[] { "Scn_101", "Scn_103" })
-			ExploreHost.Art(icon, typeof(UISprite));
+			GameHost.Art(icon, typeof(UISprite));
 		MoveSceneCtrl.Instance.ReqSceneMove(SCENE_INFO.PLAYED_STORY_VIEW);
 		ExploreHost.RunUntilLoaded("PLAYED_STORY_VIEW");
 
@@ -237,25 +229,25 @@ public class ExploreQuestTests
 		Assert.True(locked.Search("AnchorLock").gameObject.activeSelf);
 		Assert.Equal("scn_103", locked.Search("Anchor_Story_Icon").GetComponentInChildren<UISprite>().spriteName);
 
-		UIEventListener.Get(first.gameObject).onClick(first.gameObject);
+		GameHost.Click(first.gameObject);
 		ExploreHost.RunUntilLoaded("SCENARIO_LOCAL_PLAYED_PLAY");
 		Assert.Equal(ScenearioRunType.RePlay, ScenarioManager.runType);
-		Assert.Equal("Into the Forest", ExploreHost.Text("ChapteNameSmall_Label"));
+		Assert.Equal("Into the Forest", GameHost.ElementText("ChapteNameSmall_Label"));
 		Assert.True(GameHost.Run(() => typer.mLabel.text == "The forest is dark.\n"), ExploreHost.Logs());
-		WeaponHost.Press("Btn_TextBoxNext");
+		GameHost.Press("Btn_TextBoxNext");
 		Assert.True(GameHost.Run(() => typer.mLabel.text == "Something moves in the trees.\n"), ExploreHost.Logs());
-		WeaponHost.Press("Btn_TextBoxNext");
+		GameHost.Press("Btn_TextBoxNext");
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Count(n => n == "PLAYED_STORY_VIEW") == 2), ExploreHost.Logs());
 		Assert.Equal(2, GameHost.Requests.Count(r => r.Cmd == (int)HttpProtocol.Scenario_ReView_Scene_Req));
-		WeaponHost.NoExceptions();
+		GameHost.NoExceptions();
 	}
 
 	static void BuildStoryView()
 	{
-		GameObject root = ExploreHost.Root("StoryViewScene");
-		ExploreHost.Tagged("Anchor_ChrBox", "element", root);
+		GameObject root = GameHost.SceneRoot("StoryViewScene");
+		GameHost.Tagged("Anchor_ChrBox", "element", root);
 		foreach (string name in new[] { "BT_Prologue", "BT_BackToMain" })
-			ExploreHost.Tagged(name, "bt_element", root);
+			GameHost.Tagged(name, "bt_element", root);
 		GameObject item = GameHost.Prefab("Prefabs/CommUI/Base_Story_Item", typeof(ItemStorage));
 		GameHost.Label("Num_Label", item);
 		foreach (string name in new[] { "Anchor_Story_Icon", "AnchorLock", "SelectIcon" })
@@ -289,28 +281,28 @@ public class ExploreQuestTests
 		pop.AddComponent<PrologueViewPop>();
 		EngineHost.Step();
 
-		WeaponHost.Press("BT_PrologueIsViewPop_Continue");
+		GameHost.Press("BT_PrologueIsViewPop_Continue");
 		ExploreHost.RunUntilLoaded("SCENARIO_PLAY_SCENE");
 		Assert.Equal(ScenearioRunType.First_Prologue, ScenarioManager.runType);
 		Assert.True(GameHost.Run(() => typer.mLabel.text == "Long ago, monsters came to the land.\n"), ExploreHost.Logs());
-		WeaponHost.Press("Btn_TextBoxNext");
+		GameHost.Press("Btn_TextBoxNext");
 		Assert.True(GameHost.Run(() => typer.mLabel.text == "I will hunt them all.\n"), ExploreHost.Logs());
-		WeaponHost.Press("Btn_TextBoxNext");
+		GameHost.Press("Btn_TextBoxNext");
 		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.LobbyScene_Req) != null), ExploreHost.Logs());
 		Assert.Equal("2", (string)GameHost.Request(HttpProtocol.GameStepUpdate_Req).Data["gamestep"]);
 		Assert.Equal(GameStartStep.Prologue_Done, GPlayer.gameStarStep);
-		WeaponHost.NoExceptions();
+		GameHost.NoExceptions();
 	}
 
 	static void BuildDayQuest()
 	{
-		GameObject root = ExploreHost.Root("DayQuestScene");
+		GameObject root = GameHost.SceneRoot("DayQuestScene");
 		foreach (string name in new[] { "Reset_Label", "CurStarLabel", "RewardLabel1", "StarLabel1" })
-			ExploreHost.Tagged(name, "element", root, typeof(UILabel));
+			GameHost.Tagged(name, "element", root, typeof(UILabel));
 		foreach (string name in new[] { "RewardAnchor1", "Stamp1" })
-			ExploreHost.Tagged(name, "element", root);
+			GameHost.Tagged(name, "element", root);
 		foreach (string name in new[] { "BT_QuestReset", "BT_MoveBackScene" })
-			ExploreHost.Tagged(name, "bt_element", root);
+			GameHost.Tagged(name, "bt_element", root);
 		GameObject row = ExploreHost.LabelPrefab("Prefabs/CommUI/Base_DailyQuest", "Cur_Label", "Max_Label", "NumQuest_Label", "Questname_label", "Reward_Label");
 		row.AddComponent<TweenPosition>().tweenGroup = 99;
 		row.AddComponent<TweenPosition>().tweenGroup = 100;

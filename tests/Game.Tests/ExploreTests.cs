@@ -14,8 +14,7 @@ static class ExploreHost
 	/// </summary>
 	public static void Begin(string job, SCENE_INFO from, string scene, Action build)
 	{
-		GameHost.Begin(job, from);
-		DataManager.MakeGlobalText(DeviceUtil.GetLanguage());
+		GameHost.BeginWithTexts(job, from);
 		GPlayer.gameStarStep = GameStartStep.Tutorial_Step_Done_2;
 		"9020|9030|9080|9040|9050|9060|9070|9090|".SaveUserData("r0");
 		GameHost.Add<TutorialManager>("TutorialManager");
@@ -30,40 +29,10 @@ static class ExploreHost
 		EngineHost.RunFrames(2);
 	}
 
+	/// <summary>What the engine logged and the levels asked for, for a failure message.</summary>
 	public static string Logs()
 	{
 		return string.Join("\n", EngineHost.Logs) + "\nloaded: " + string.Join(",", EngineHost.LoadedScenes);
-	}
-
-	/// <summary>An object tagged tag (element, bt_element ...) with the given components.</summary>
-	public static GameObject Tagged(string name, string tag, GameObject parent, params Type[] components)
-	{
-		GameObject go = GameHost.Obj(name, parent);
-		go.tag = tag;
-		foreach (Type t in components)
-			go.AddComponent(t);
-		return go;
-	}
-
-	/// <summary>The scene object tagged element named name.</summary>
-	public static GameObject Element(string name)
-	{
-		return GameObject.FindGameObjectsWithTag("element").First(o => o.name == name);
-	}
-
-	public static string Text(string elementName)
-	{
-		return Element(elementName).GetComponent<UILabel>().text;
-	}
-
-	/// <summary>
-	/// An art asset the asset bundle loader hands out by name (its cache is dropped, so this test's
-	/// object is the one loaded).
-	/// </summary>
-	public static GameObject Art(string name, params Type[] components)
-	{
-		AssetBundleLoader.Instance.UnLoad(name, false);
-		return GameHost.Prefab(name, components);
 	}
 
 	/// <summary>A prefab whose children with these names hold labels.</summary>
@@ -78,22 +47,11 @@ static class ExploreHost
 	/// <summary>The character's face art: a sprite of an atlas with one face.</summary>
 	public static void FaceArt(string face)
 	{
-		UISprite sprite = Art(face, typeof(UISprite)).GetComponent<UISprite>();
+		UISprite sprite = GameHost.Art(face, typeof(UISprite)).GetComponent<UISprite>();
 		sprite.atlas = GameHost.Add<UIAtlas>("FaceAtlas");
 		UIAtlas.Sprite smile = new UIAtlas.Sprite();
 		smile.name = "smile";
 		sprite.atlas.spriteList.Add(smile);
-	}
-
-	/// <summary>A scene root held inactive until the scene's objects are all made.</summary>
-	public static GameObject Root(string name)
-	{
-		GameObject root = GameHost.Obj(name);
-		root.SetActive(false);
-		GameHost.Obj("UI Root", root);
-		for (int i = 1; i <= 4; i++)
-			GameHost.Obj("PopUp_" + i, root);
-		return root;
 	}
 }
 
@@ -113,22 +71,22 @@ public class ExploreTests
 
 		Assert.NotNull(GameHost.Request(HttpProtocol.ExploreList_Scene_Req));
 		Assert.Equal(new[] { 1001, 1002 }, QueryDataManager.exploreListSceneData.ExploreList.Select(a => a.AreaData.unique_idx));
-		Assert.Equal("Area 1", ExploreHost.Text("AreaNum_Label"));
-		Assert.Equal("Dark Forest", ExploreHost.Text("Area_Label"));
-		Assert.Equal("Clear 3", ExploreHost.Text("Clear_Label"));
-		Assert.Equal("-5", ExploreHost.Text("Sta_Label"));
-		Assert.Equal(0.45f, ExploreHost.Element("_ExpBar").GetComponent<UISlider>().sliderValue, 3);
-		Assert.Equal("1,       3", ExploreHost.Text("ExploreItemList"));
-		Assert.Equal(new[] { 1f, 1f, 0f }, Enumerable.Range(1, 3).Select(i => ExploreHost.Element("rewardChecker_" + i).GetComponent<UISprite>().alpha));
+		Assert.Equal("Area 1", GameHost.ElementText("AreaNum_Label"));
+		Assert.Equal("Dark Forest", GameHost.ElementText("Area_Label"));
+		Assert.Equal("Clear 3", GameHost.ElementText("Clear_Label"));
+		Assert.Equal("-5", GameHost.ElementText("Sta_Label"));
+		Assert.Equal(0.45f, GameHost.Element("_ExpBar").GetComponent<UISlider>().sliderValue, 3);
+		Assert.Equal("1,       3", GameHost.ElementText("ExploreItemList"));
+		Assert.Equal(new[] { 1f, 1f, 0f }, Enumerable.Range(1, 3).Select(i => GameHost.Element("rewardChecker_" + i).GetComponent<UISprite>().alpha));
 		GameObject locked = GameObject.Find("DataItem_1");
 		Assert.True(locked.transform.Search("OFF").gameObject.activeSelf);
 		Assert.Equal("", locked.transform.Search("SpendStaminaLabel").GetComponent<UILabel>().text);
 
-		WeaponHost.Press("BT_Start");
+		GameHost.Press("BT_Start");
 		ExploreHost.RunUntilLoaded("EXPLORE");
 		Assert.Equal("1001", (string)GameHost.Request(HttpProtocol.Explore_Scene_Req).Data["exploreareaidx"]);
 		Assert.Equal(20000, QueryDataManager.exploreRunSceneData.charinfo.index);
-		WeaponHost.NoExceptions();
+		GameHost.NoExceptions();
 	}
 
 	[Fact]
@@ -144,30 +102,30 @@ public class ExploreTests
 		MoveSceneCtrl.Instance.ReqSceneMove(SCENE_INFO.EXPLORE, null, MakeProtocol.MakeData(HttpProtocol.Explore_Scene_Req, area), "1001");
 		ExploreHost.RunUntilLoaded("EXPLORE");
 
-		Assert.Equal("Dark Forest", ExploreHost.Text("Explore_Label"));
-		Assert.Equal("Area 1", ExploreHost.Text("ExploreNum_Label"));
-		Assert.Equal("40", ExploreHost.Text("CurExploreRate"));
-		Assert.Equal("120", ExploreHost.Text("EXP_Label"));
-		Assert.Equal("Gold x2", ExploreHost.Text("Event_Label"));
+		Assert.Equal("Dark Forest", GameHost.ElementText("Explore_Label"));
+		Assert.Equal("Area 1", GameHost.ElementText("ExploreNum_Label"));
+		Assert.Equal("40", GameHost.ElementText("CurExploreRate"));
+		Assert.Equal("120", GameHost.ElementText("EXP_Label"));
+		Assert.Equal("Gold x2", GameHost.ElementText("Event_Label"));
 		Assert.Equal(1001, Extensions.LoadExploreLastMap(0));
 		Assert.Null(GameObject.Find("EvtItemAnchor"));
 
-		WeaponHost.Press("BT_Explore_Run");
+		GameHost.Press("BT_Explore_Run");
 		Assert.False(explore.BtExploreRun.isEnabled);
 		Assert.True(GameHost.Run(() => GameObject.Find("Explore_GainExp(Clone)") != null), ExploreHost.Logs());
 		Assert.Equal("1001", (string)GameHost.Request(HttpProtocol.Explore_Next_Req).Data["exploreareaidx"]);
-		Assert.Equal("50", GameObject.Find("Explore_GainExp(Clone)").transform.Search("Gold_Label").GetComponent<UILabel>().text);
-		Assert.Equal("7", GameObject.Find("Explore_GainExp(Clone)").transform.Search("Exp_Label").GetComponent<UILabel>().text);
+		Assert.Equal("50", GameHost.RowText("Explore_GainExp(Clone)", "Gold_Label"));
+		Assert.Equal("7", GameHost.RowText("Explore_GainExp(Clone)", "Exp_Label"));
 		Assert.Equal(30, GPlayer.CurrentStmina);
 		Assert.Equal(ExploreGetType.STMINA, QueryDataManager.exploreRunData.getType);
 
 		Assert.True(GameHost.Run(() => GameObject.Find("Explore_GainSta(Clone)") != null), ExploreHost.Logs());
-		Assert.Equal("10 refilled", GameObject.Find("Explore_GainSta(Clone)").transform.Search("Sta_Label").GetComponent<UILabel>().text);
-		Assert.Equal("42", ExploreHost.Text("CurExploreRate"));
+		Assert.Equal("10 refilled", GameHost.RowText("Explore_GainSta(Clone)", "Sta_Label"));
+		Assert.Equal("42", GameHost.ElementText("CurExploreRate"));
 		Assert.Equal("Stamina came back.", GameObject.Find("Explore_ChrText(Clone)").GetComponentInChildren<UILabel>().text);
 		Assert.Equal("30/60", GameObject.Find("BT_Stamina").GetComponentInChildren<UILabel>().text);
 		Assert.True(GameHost.Run(() => explore.BtExploreRun.isEnabled), ExploreHost.Logs());
-		WeaponHost.NoExceptions();
+		GameHost.NoExceptions();
 	}
 
 	/// <summary>
@@ -184,27 +142,25 @@ public class ExploreTests
 		GameHost.Label("Completed_Area_Label", clear);
 		foreach (string name in new[] { "BT_NextLevel", "BT_Replay", "BT_Explore_Completed_Menu" })
 			GameHost.Obj(name, clear);
-		string step = System.IO.Path.Combine(AppContext.BaseDirectory, "Replies", "ExploreClear", "2702.json");
-		System.IO.File.WriteAllText(step, "{\"status\":401}");
 		MoveSceneCtrl.Instance.ReqSceneMove(SCENE_INFO.EXPLORE, null, MakeProtocol.MakeData(HttpProtocol.Explore_Scene_Req), "1001");
 		ExploreHost.RunUntilLoaded("EXPLORE");
 
-		WeaponHost.Press("BT_Explore_Run");
+		GameHost.Press("BT_Explore_Run");
 		Assert.True(GameHost.Run(() => GameObject.Find("StaminaPopup(Clone)") != null), ExploreHost.Logs());
 		Assert.True(explore.BtExploreRun.isEnabled);
 
-		System.IO.File.WriteAllText(step, "{\"status\":100,\"data\":{\"resulttype\":8,\"iscleararea\":true,\"curstmina\":27}}");
-		WeaponHost.Press("BT_Explore_Run");
+		GameHost.SwitchReplies("ExploreCleared");
+		GameHost.Press("BT_Explore_Run");
 		Assert.True(GameHost.Run(() => GameObject.Find("Explore_Completed(Clone)") != null), ExploreHost.Logs());
 		EngineHost.RunFrames(2);
-		Assert.Equal("Clear 3", GameObject.Find("Completed_Clear_Label").GetComponent<UILabel>().text);
-		Assert.Equal("Dark Forest", GameObject.Find("Completed_Area_Label").GetComponent<UILabel>().text);
+		Assert.Equal("Clear 3", GameHost.Text("Completed_Clear_Label"));
+		Assert.Equal("Dark Forest", GameHost.Text("Completed_Area_Label"));
 
-		WeaponHost.Press("BT_NextLevel");
+		GameHost.Press("BT_NextLevel");
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Count == 2), ExploreHost.Logs());
 		Assert.Equal("1001", (string)GameHost.Request(HttpProtocol.Explore_Next_Dungeon_Info_Req).Data["exploreareaidx"]);
 		Assert.Equal("1002", (string)GameHost.Request(HttpProtocol.Explore_Scene_Req).Data["exploreareaidx"]);
-		WeaponHost.NoExceptions();
+		GameHost.NoExceptions();
 	}
 
 	/// <summary>
@@ -219,11 +175,11 @@ public class ExploreTests
 		GameObject popup = GameHost.Prefab("Prefabs/ExploreUI/PopupMonster");
 		GameHost.Obj("MonsterAnchor", popup);
 		GameHost.Add<ParticleSystem>("MonPopWhite", popup);
-		ExploreHost.Art("Mon_Goblin_Ready", typeof(SetMonsterValue));
+		GameHost.Art("Mon_Goblin_Ready", typeof(SetMonsterValue));
 		MoveSceneCtrl.Instance.ReqSceneMove(SCENE_INFO.EXPLORE, null, MakeProtocol.MakeData(HttpProtocol.Explore_Scene_Req), "1001");
 		ExploreHost.RunUntilLoaded("EXPLORE");
 
-		WeaponHost.Press("BT_Explore_Run");
+		GameHost.Press("BT_Explore_Run");
 		Assert.True(GameHost.Run(() => GameObject.Find("Explore_EncounterMon(Clone)") != null), ExploreHost.Logs());
 		Assert.Equal(2001, QueryDataManager.exploreRunData.mon.unique_idx);
 		Assert.True(GameHost.Run(() => GameObject.Find("PopupMonster(Clone)") != null), ExploreHost.Logs());
@@ -232,26 +188,26 @@ public class ExploreTests
 		Assert.Null(GameObject.Find("Anchor_UI_Explore"));
 		ExploreHost.RunUntilLoaded("MON_BATTLE_READY_MOVE_SCENE");
 		Assert.Equal(1001, QueryDataManager.SaveAreaData.unique_idx);
-		WeaponHost.NoExceptions();
+		GameHost.NoExceptions();
 	}
 
 	static ExploreManager BuildExplore()
 	{
-		GameObject root = ExploreHost.Root("ExploreScene");
+		GameObject root = GameHost.SceneRoot("ExploreScene");
 		foreach (string name in new[] { "Explore_Label", "ExploreNum_Label", "Bnouse_Label", "EvtItem_Label", "EvtItemName_Label", "CurExploreRate", "EXP_Label" })
-			ExploreHost.Tagged(name, "element", root, typeof(UILabel));
-		ExploreHost.Tagged("Event_Label", "element", root, typeof(UILabel), typeof(TweenPosition));
+			GameHost.Tagged(name, "element", root, typeof(UILabel));
+		GameHost.Tagged("Event_Label", "element", root, typeof(UILabel), typeof(TweenPosition));
 		foreach (string name in new[] { "BnouseAnchor", "EventAnchor", "BT_Explore_ContinueRunStop", "PlayerFace", "EvtItem_Img", "EvtItemAnchor",
 			"Chr_Anchor", "TextAnchor", "Anchor_UI_Explore", "Anchor_MonPop", "Anchor_UI_LevelUP" })
-			ExploreHost.Tagged(name, "element", root);
-		ExploreHost.Tagged("ExpGague_Bar", "element", root, typeof(UISlider));
-		ExploreHost.Tagged("Anchor_Mon_warning", "element", root, typeof(TweenPosition), typeof(TweenPosition)).GetComponents<TweenPosition>()[1].tweenGroup = 1;
+			GameHost.Tagged(name, "element", root);
+		GameHost.Tagged("ExpGague_Bar", "element", root, typeof(UISlider));
+		GameHost.Tagged("Anchor_Mon_warning", "element", root, typeof(TweenPosition), typeof(TweenPosition)).GetComponents<TweenPosition>()[1].tweenGroup = 1;
 		foreach (string name in new[] { "BT_Explore_Run", "BT_ExploreList", "BT_Shop", "BT_SelectMonster", "BT_Explore_ContinueRunStart", "BT_Explore_ContinueRunDisAble" })
-			ExploreHost.Tagged(name, "bt_element", root);
-		GameHost.Label("Label", ExploreHost.Tagged("BT_Soul", "bt_element", root, typeof(SoulManager)));
-		GameHost.Label("Label", ExploreHost.Tagged("BT_Stamina", "bt_element", root, typeof(StminaManager)));
+			GameHost.Tagged(name, "bt_element", root);
+		GameHost.Label("Label", GameHost.Tagged("BT_Soul", "bt_element", root, typeof(SoulManager)));
+		GameHost.Label("Label", GameHost.Tagged("BT_Stamina", "bt_element", root, typeof(StminaManager)));
 		GameHost.Obj("Explore_Anchor", root);
-		ExploreHost.Art("Chr01_3D", typeof(Animation));
+		GameHost.Art("Chr01_3D", typeof(Animation));
 		ExploreHost.FaceArt("Chr01_Face");
 		ExploreHost.LabelPrefab("Prefabs/ExploreUI/Explore_GainExp", "Exp_Label", "Gold_Label");
 		ExploreHost.LabelPrefab("Prefabs/ExploreUI/Explore_GainSta", "Sta_Label");
@@ -270,15 +226,15 @@ public class ExploreTests
 
 	static ExploreListManager BuildExploreList()
 	{
-		GameObject root = ExploreHost.Root("ExploreListScene");
+		GameObject root = GameHost.SceneRoot("ExploreListScene");
 		for (int i = 1; i <= 5; i++)
-			ExploreHost.Tagged("rewardChecker_" + i, "element", root, typeof(UISprite));
+			GameHost.Tagged("rewardChecker_" + i, "element", root, typeof(UISprite));
 		foreach (string name in new[] { "ExploreItemList", "PointGetNum", "AreaNum_Label", "Area_Label", "Clear_Label", "Exp_Label", "Sta_Label" })
-			ExploreHost.Tagged(name, "element", root, typeof(UILabel));
-		ExploreHost.Tagged("_ExpBar", "element", root, typeof(UISlider));
-		ExploreHost.Tagged("BG_Pannel", "element", root);
+			GameHost.Tagged(name, "element", root, typeof(UILabel));
+		GameHost.Tagged("_ExpBar", "element", root, typeof(UISlider));
+		GameHost.Tagged("BG_Pannel", "element", root);
 		foreach (string name in new[] { "BT_Start", "BT_MoveBackScene", "BT_PointShop" })
-			ExploreHost.Tagged(name, "bt_element", root);
+			GameHost.Tagged(name, "bt_element", root);
 		GameObject item = GameHost.Prefab("Prefabs/ExploreUI/ExploreList", typeof(ItemStorage), typeof(TweenScale));
 		GameHost.Obj("Icon_Anchor", item);
 		GameHost.Obj("OFF", item);

@@ -28,10 +28,10 @@ public class FriendFindTests
 		find.UIFindBuddy_2D = FriendHost.Obj("UIFindBuddy_2D");
 		find.FindInput = GameHost.Add<UIInput>("FindInput");
 		EngineHost.Step();
-		Assert.Equal("Lv. 21", FriendHost.RowText("friend_2", "LV_Label"));
-		Assert.Equal("4/30 people", FriendHost.RowText("friend_0", "Friend_cur_max_Label"));
+		Assert.Equal("Lv. 21", GameHost.RowText("friend_2", "LV_Label"));
+		Assert.Equal("4/30 people", GameHost.RowText("friend_0", "Friend_cur_max_Label"));
 
-		FriendHost.Press("BT_RequestBuddyAll");
+		GameHost.Press("BT_RequestBuddyAll");
 		JsonNode sent = FriendHost.Sent(HttpProtocol.Find_Friend_AllRequest_Req);
 		Assert.Equal("2", (string)sent["datacnt"]);
 		Assert.Equal(new[] { "801", "802" }, sent["frirequestlist"].AsArray().Select(f => (string)f["friendkey"]));
@@ -39,14 +39,14 @@ public class FriendFindTests
 		Assert.False(FriendHost.Ui["BT_RequestBuddyAll"].activeSelf);
 
 		find.FindInput.text = "Ivy";
-		FriendHost.Press("BT_Find_Buddy");
+		GameHost.Press("BT_Find_Buddy");
 		Assert.Equal("Ivy", (string)FriendHost.Sent(HttpProtocol.Find_Friend_ID_Req)["searchtext"]);
 		Assert.Equal(new[] { "Ivy" }, FriendHost.Names());
-		Assert.Equal("Ivy", FriendHost.RowText("friend_0", "Name_Label"));
+		Assert.Equal("Ivy", GameHost.RowText("friend_0", "Name_Label"));
 		Assert.True(FriendHost.Ui["BT_RequestBuddyAll"].activeSelf);
 
-		FriendHost.Replies("FriendFindNone");
-		FriendHost.Press("BT_Find_Buddy");
+		GameHost.SwitchReplies("FriendFindNone");
+		GameHost.Press("BT_Find_Buddy");
 		FriendHost.Sent(HttpProtocol.Find_Friend_ID_Req);
 		Assert.Contains("No hunter was found.", GameHost.PopupTexts());
 		Assert.Empty(FriendHost.Names());

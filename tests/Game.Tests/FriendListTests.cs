@@ -18,7 +18,7 @@ public class FriendListTests
 			"BT_WaitingEdit_Confirm", "BT_BuddyRequest", "BT_MyBuddy", "BT_WaitingBuddy", "BT_MoveBackScene");
 		foreach (string path in new[] { "Base_BuddyList", "Base_RequestBuddy", "Base_EditBuddy" })
 			FriendHost.Row("Prefabs/CommUI/" + path, "Spr_Friend_point", "Friend_cur_max_Label", "LV_Label", "Msg_Label", "Name_Label", "Time_Label");
-		FriendHost.EditPopup();
+		GameHost.EditMessagePrefab();
 		FriendListManager list = GameHost.Add<FriendListManager>("FriendListManager");
 		list.grid = GameHost.Add<UIGrid>("UIGrid");
 		list.ClippedView = FriendHost.Obj("ClippedView");
@@ -35,10 +35,10 @@ public class FriendListTests
 	/// <summary>Marks the first row in edit mode, waits for it to slide out, and confirms.</summary>
 	static void DeleteFirstRow(string editButton, string confirmButton)
 	{
-		FriendHost.Press(editButton);
-		FriendHost.Click("friend_0");
+		GameHost.Press(editButton);
+		GameHost.Click("friend_0");
 		EngineHost.RunSeconds(0.5f);
-		FriendHost.Press(confirmButton);
+		GameHost.Press(confirmButton);
 	}
 
 	[Fact]
@@ -51,14 +51,14 @@ public class FriendListTests
 		Assert.Equal(2, GPlayer.CurrentFriendCnt);
 
 		Scene();
-		Assert.Equal("2 / 30", FriendHost.Text("CurFriendMinMax"));
-		Assert.Equal("Bob", FriendHost.RowText("friend_1", "Name_Label"));
-		Assert.Equal("today", FriendHost.RowText("friend_0", "Time_Label"));
-		Assert.Equal("You got 50 battle points.", FriendHost.Text("CheerRewardNoticeLabel"));
+		Assert.Equal("2 / 30", GameHost.Text("CurFriendMinMax"));
+		Assert.Equal("Bob", GameHost.RowText("friend_1", "Name_Label"));
+		Assert.Equal("today", GameHost.RowText("friend_0", "Time_Label"));
+		Assert.Equal("You got 50 battle points.", GameHost.Text("CheerRewardNoticeLabel"));
 		Assert.True(FriendHost.Ui["_IconWait"].activeSelf);
 		Assert.False(FriendHost.Ui["_IconBuddy"].activeSelf);
 
-		FriendHost.Press("BT_MyBuddy");
+		GameHost.Press("BT_MyBuddy");
 		FriendHost.Sent(HttpProtocol.Friend_Request_Scene_Req);
 		Assert.Equal(new[] { "Cid", "Dan" }, FriendHost.Names());
 		DeleteFirstRow("BT_RequestEditList", "BT_RequestEditConfirm");
@@ -66,10 +66,10 @@ public class FriendListTests
 		Assert.Equal("1", (string)sent["datacnt"]);
 		Assert.Equal("601", (string)sent["requestdellist"][0]["friendkey"]);
 		Assert.Equal(new[] { "Dan" }, FriendHost.Names());
-		Assert.Equal("Dan", FriendHost.RowText("friend_0", "Name_Label"));
+		Assert.Equal("Dan", GameHost.RowText("friend_0", "Name_Label"));
 		Assert.Equal(FriendListState.FriendRequestList_View, FriendListManager.state);
 
-		FriendHost.Press("BT_WaitingBuddy");
+		GameHost.Press("BT_WaitingBuddy");
 		FriendHost.Sent(HttpProtocol.Friend_Waiting_Scene_Req);
 		Assert.Equal(new[] { "Eve" }, FriendHost.Names());
 		DeleteFirstRow("BT_WaitingEditList", "BT_WaitingEdit_Confirm");
@@ -87,7 +87,7 @@ public class FriendListTests
 		FriendHost.MoveInto(SCENE_INFO.BUDDYLIST);
 		FriendListManager list = Scene();
 
-		FriendHost.Press("BT_Edit_Msg");
+		GameHost.Press("BT_Edit_Msg");
 		Assert.False(list.UI_BuddyList.activeSelf);
 		JsonNode sent = FriendHost.RefuseEmptyThenSend(HttpProtocol.All_Cheer_Msg_Send_Req, "Go team");
 		Assert.Equal("Go team", (string)sent["say"]);

@@ -24,12 +24,9 @@ public class FriendMailTests
 	static void BoxPopup()
 	{
 		GameObject pop = GameHost.Prefab("Prefabs/Pops/BoxItemPopupWindow", typeof(BoxItemController));
-		GameObject gold = GameHost.Label("Box_HaveGold", pop).gameObject;
-		gold.tag = "element";
-		GameObject grid = GameHost.Add<UIGrid>("UIGrid_For_Box", pop).gameObject;
-		grid.tag = "element";
-		GameObject open = GameHost.Add<UIButton>("BT_BoxOpen", pop).gameObject;
-		open.tag = "bt_element";
+		GameHost.Tagged<UILabel>("Box_HaveGold", "element", pop);
+		GameHost.Tagged<UIGrid>("UIGrid_For_Box", "element", pop);
+		GameHost.Tagged<UIButton>("BT_BoxOpen", "bt_element", pop);
 		GameHost.Obj("Box_LargeAnchor", pop);
 		foreach (string name in new[] { "Box_NameLabel", "Box_ExplainLabel", "Box_OpenPriceLabel" })
 			GameHost.Label(name, pop);
@@ -65,38 +62,38 @@ public class FriendMailTests
 		mail.grid = GameHost.Add<UIGrid>("UIGrid");
 		mail.dragPanel = GameHost.Add<UIDraggablePanel>("DragPanel");
 		EngineHost.Step();
-		Assert.Equal("10", FriendHost.Text("cur_wep"));
-		Assert.Equal("1,500", FriendHost.Text("cur_stuff"));
-		Assert.Equal("2", FriendHost.Text("Label_Have_BoxCount"));
-		Assert.Equal("Event gift", FriendHost.RowText("MailItem_0", "Name_Label"));
-		Assert.Equal("x3", FriendHost.RowText("MailItem_0", "Num_Label"));
+		Assert.Equal("10", GameHost.Text("cur_wep"));
+		Assert.Equal("1,500", GameHost.Text("cur_stuff"));
+		Assert.Equal("2", GameHost.Text("Label_Have_BoxCount"));
+		Assert.Equal("Event gift", GameHost.RowText("MailItem_0", "Name_Label"));
+		Assert.Equal("x3", GameHost.RowText("MailItem_0", "Num_Label"));
 
 		mail.SendMessage("OnBtnReward", GameObject.Find("MailItem_0"));
 		Assert.Equal(new[] { "10" }, Claimed(1));
 		Assert.Equal(new[] { MailItemRewardState.YES_Reward, MailItemRewardState.NO_Reward, MailItemRewardState.NO_Reward }, States());
-		Assert.Equal("5", FriendHost.Text("Label_Have_BoxCount"));
-		Assert.Equal("11", FriendHost.Text("cur_wep"));
+		Assert.Equal("5", GameHost.Text("Label_Have_BoxCount"));
+		Assert.Equal("11", GameHost.Text("cur_wep"));
 		Assert.True(GameObject.Find("MailItem_0").transform.Search("Recieved_Label").gameObject.activeSelf);
 
-		FriendHost.Replies("FriendMailFull");
-		FriendHost.Press("BT_MailRecieveAll");
+		GameHost.SwitchReplies("FriendMailFull");
+		GameHost.Press("BT_MailRecieveAll");
 		Assert.Equal(new[] { "20", "30" }, Claimed(2));
 		Assert.Contains("Your inventory is full. The item stays in the mail box.", GameHost.PopupTexts());
 		Assert.Equal(MailItemRewardState.NO_Reward, States()[2]);
 
-		FriendHost.Replies("FriendMail");
-		FriendHost.Press("BT_MailRecieveAll");
+		GameHost.SwitchReplies("FriendMail");
+		GameHost.Press("BT_MailRecieveAll");
 		Assert.Equal(new[] { "20", "30" }, Claimed(2));
 		Assert.All(States(), s => Assert.Equal(MailItemRewardState.YES_Reward, s));
 		Assert.True(FriendHost.Ui["BT_MailRecieveAllNon"].activeSelf);
 		Assert.False(FriendHost.Ui["BT_MailRecieveAll"].activeSelf);
 
-		FriendHost.Press("BT_GoBoxPop");
+		GameHost.Press("BT_GoBoxPop");
 		FriendHost.Sent(HttpProtocol.Box_Item_Pop_Req);
 		Assert.Equal(1234, GPlayer.Gold);
 		Assert.False(FriendHost.Ui["Anchor_Animation_Parent"].activeSelf);
-		Assert.Equal("1,234G", FriendHost.Text("Box_HaveGold"));
-		Assert.Equal("Mystery Box", FriendHost.Text("Box_NameLabel"));
-		Assert.Equal("x 4", GameObject.Find("ItemBox_0").transform.Search("HaveCount").GetComponent<UILabel>().text);
+		Assert.Equal("1,234G", GameHost.Text("Box_HaveGold"));
+		Assert.Equal("Mystery Box", GameHost.Text("Box_NameLabel"));
+		Assert.Equal("x 4", GameHost.RowText("ItemBox_0", "HaveCount"));
 	}
 }

@@ -33,18 +33,18 @@ public class FriendMyProfileTests
 		GameHost.Add<BtnSecenLoadManager>("BtnSecenLoadManager");
 		GameHost.Add<ProfileSceneMgr>("ProfileSceneMgr");
 		EngineHost.Step();
-		Assert.Equal("Lv.27", FriendHost.Text("Lv_"));
-		Assert.Equal("Kai", FriendHost.Text("Name_"));
-		Assert.Equal("Hello all", FriendHost.Text("Msg_Label"));
-		Assert.Equal("350 EXP", FriendHost.Text("Exp_"));
-		Assert.Equal("12", FriendHost.Text("Current_Buddy_Label"));
+		Assert.Equal("Lv.27", GameHost.Text("Lv_"));
+		Assert.Equal("Kai", GameHost.Text("Name_"));
+		Assert.Equal("Hello all", GameHost.Text("Msg_Label"));
+		Assert.Equal("350 EXP", GameHost.Text("Exp_"));
+		Assert.Equal("12", GameHost.Text("Current_Buddy_Label"));
 		Assert.True(FriendHost.Ui["StatusNotice"].activeSelf);
 		Assert.True(FriendHost.Ui["vip_2"].activeSelf);
 		Assert.False(FriendHost.Ui["vip_1"].activeSelf);
-		Assert.Equal("Giant Spear", FriendHost.Text("label_swordname"));
+		Assert.Equal("Giant Spear", GameHost.Text("label_swordname"));
 		Assert.True(FriendHost.Ui["attribute_wind"].activeSelf);
 
-		FriendHost.Press("BT_CheerHistory");
+		GameHost.Press("BT_CheerHistory");
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Contains("CHEERHISTORY")));
 		Assert.NotNull(GameHost.Request(HttpProtocol.Profile_CheerHistory_Req));
 		Assert.Equal(new[] { 901, 902, 903 }, QueryDataManager.CheerHistoryList.Select(c => c.msg_uniqe_idx));
@@ -54,21 +54,21 @@ public class FriendMyProfileTests
 		FriendHost.Obj("ClippedView", typeof(UIPanel));
 		GameHost.Add<CheerHistoryManager>("CheerHistoryManager").grid = GameHost.Add<UIGrid>("UIGrid");
 		EngineHost.Step();
-		Assert.Equal("Go go", FriendHost.RowText("cheerMsgCount_902", "Msg_Label"));
-		Assert.Equal("12/05 08:00", FriendHost.RowText("cheerMsgCount_901", "Time_Label"));
+		Assert.Equal("Go go", GameHost.RowText("cheerMsgCount_902", "Msg_Label"));
+		Assert.Equal("12/05 08:00", GameHost.RowText("cheerMsgCount_901", "Time_Label"));
 
-		FriendHost.Press("BT_EditList");
-		FriendHost.Click("cheerMsgCount_901");
+		GameHost.Press("BT_EditList");
+		GameHost.Click("cheerMsgCount_901");
 		EngineHost.RunSeconds(0.5f);
 		Assert.Equal(new[] { 902, 903 }, QueryDataManager.CheerHistoryList.Select(c => c.msg_uniqe_idx));
-		FriendHost.Press("BT_EditConfirm");
+		GameHost.Press("BT_EditConfirm");
 		JsonNode sent = FriendHost.Sent(HttpProtocol.Profile_CheerHistory_Del_Req);
 		Assert.Equal("901", (string)sent["cheerhistorydeletelist"][0]["cheerdatakey"]);
 		Assert.True(FriendHost.Ui["BT_EditList"].activeSelf);
 		Assert.Null(GameObject.Find("cheerMsgCount_901"));
 
-		FriendHost.Press("BT_EditList");
-		FriendHost.Press("BT_AllSelectEditList");
+		GameHost.Press("BT_EditList");
+		GameHost.Press("BT_AllSelectEditList");
 		sent = FriendHost.Sent(HttpProtocol.Profile_CheerHistory_Del_Req);
 		Assert.Equal(new[] { "902", "903" }, sent["cheerhistorydeletelist"].AsArray().Select(c => (string)c["cheerdatakey"]));
 		Assert.Empty(QueryDataManager.CheerHistoryList);

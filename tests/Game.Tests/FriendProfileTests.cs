@@ -18,8 +18,8 @@ public class FriendProfileTests
 			"Anchor_BT_WaitingFriend", "Anchor_BT_WeAreFriend", "Anchor_BuddyStatus", "FriendShipSpr");
 		FriendHost.Ui["FriendShipSpr"].AddComponent<UISprite>();
 		FriendHost.Ui["BT_BuddyRequest"].AddComponent<UIButton>();
-		FriendHost.EditPopup();
-		FriendHost.YesNoPopup();
+		GameHost.EditMessagePrefab();
+		GameHost.YesNoPrefab();
 		GameHost.Obj("2DChar_Anchor");
 		FriendProfile profile = GameHost.Add<FriendProfile>("FriendProfile");
 		profile.char_anchor = FriendHost.Obj("char_anchor");
@@ -49,33 +49,33 @@ public class FriendProfileTests
 		Assert.False(data.isMyFriendMax);
 
 		FriendProfile profile = Scene();
-		Assert.Equal("Eve", FriendHost.Text("PlayerName"));
-		Assert.Equal("Lv. 4", FriendHost.Text("PlayerLv"));
-		Assert.Equal("3", FriendHost.Text("cur_friend_cnt"));
+		Assert.Equal("Eve", GameHost.Text("PlayerName"));
+		Assert.Equal("Lv. 4", GameHost.Text("PlayerLv"));
+		Assert.Equal("3", GameHost.Text("cur_friend_cnt"));
 		Assert.True(FriendHost.Ui["Anchor_BT_WaitingFriend"].activeSelf);
-		Assert.Equal("Giant Sword", FriendHost.Text("label_swordname"));
-		Assert.Equal("1200", FriendHost.Text("attack"));
+		Assert.Equal("Giant Sword", GameHost.Text("label_swordname"));
+		Assert.Equal("1200", GameHost.Text("attack"));
 		Assert.True(FriendHost.Ui["attribute_lightning"].activeSelf);
 		Assert.False(FriendHost.Ui["attribute_fire"].activeSelf);
 
-		FriendHost.Press("BT_BuddyConfirm");
+		GameHost.Press("BT_BuddyConfirm");
 		Assert.Equal("701", (string)FriendHost.Sent(HttpProtocol.Friend_Waiting_Acceptance_Req)["friendkey"]);
 		Assert.Contains("You are now friends.", GameHost.PopupTexts());
-		Assert.Equal("4", FriendHost.Text("cur_friend_cnt"));
+		Assert.Equal("4", GameHost.Text("cur_friend_cnt"));
 		Assert.True(FriendHost.Ui["Anchor_BT_WeAreFriend"].activeSelf);
-		Assert.Equal("Friend", FriendHost.Text("FriendShipLabel"));
+		Assert.Equal("Friend", GameHost.Text("FriendShipLabel"));
 
-		FriendHost.Press("BT_Like_WeAre");
+		GameHost.Press("BT_Like_WeAre");
 		Assert.False(profile.UI_User_Profile_01.activeSelf);
 		Assert.Equal("Thanks", (string)FriendHost.RefuseEmptyThenSend(HttpProtocol.Like_Msg_Send_Req, "Thanks")["say"]);
 		Assert.Contains("Cheer sent!", GameHost.PopupTexts());
 		Assert.True(profile.UI_User_Profile_01.activeSelf);
 
-		FriendHost.Press("BT_BuddyCancel");
-		FriendHost.Yes();
+		GameHost.Press("BT_BuddyCancel");
+		GameHost.AnswerYes();
 		Assert.Equal("701", (string)FriendHost.Sent(HttpProtocol.Firend_Cancle_Req)["friendkey"]);
 		Assert.Contains("You are no longer friends.", GameHost.PopupTexts());
-		Assert.Equal("2", FriendHost.Text("cur_friend_cnt"));
+		Assert.Equal("2", GameHost.Text("cur_friend_cnt"));
 		Assert.True(FriendHost.Ui["Anchor_BT_IdleFriend"].activeSelf);
 		Assert.False(FriendHost.Ui["Anchor_BT_WeAreFriend"].activeSelf);
 	}
@@ -87,8 +87,8 @@ public class FriendProfileTests
 		MoveToProfile(701);
 		Scene();
 
-		FriendHost.Press("BT_BuddyWaitingCancel");
-		FriendHost.Yes();
+		GameHost.Press("BT_BuddyWaitingCancel");
+		GameHost.AnswerYes();
 		Assert.Equal("701", (string)FriendHost.Sent(HttpProtocol.Friend_Waiting_Reject_Req)["friendkey"]);
 		Assert.Contains("The request was turned down.", GameHost.PopupTexts());
 		Assert.True(FriendHost.Ui["Anchor_BT_IdleFriend"].activeSelf);

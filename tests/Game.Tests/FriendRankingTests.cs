@@ -41,30 +41,30 @@ public class FriendRankingTests
 		ranking.ClippedViewPostion = FriendHost.Obj("ClippedView", typeof(UIPanel));
 		EngineHost.Step();
 		Assert.Equal("Attack", ranking.TitleLabel.text);
-		Assert.Equal("12th", FriendHost.RowText("Ranking_1", "Ranking_Label"));
-		Assert.Equal("9,000", FriendHost.RowText("Ranking_0", "RankingItem_Label"));
+		Assert.Equal("12th", GameHost.RowText("Ranking_1", "Ranking_Label"));
+		Assert.Equal("9,000", GameHost.RowText("Ranking_0", "RankingItem_Label"));
 
-		FriendHost.Click("UpperRanking");
+		GameHost.Click("UpperRanking");
 		Assert.Equal("11", (string)FriendHost.Sent(HttpProtocol.Ranking_UpperRanking_Data_Req)["pointrank"]);
 		Assert.Equal(new[] { "1Lee", "2Max" }, Ranks());
 		Assert.Null(GameObject.Find("UpperRanking"));
 
-		FriendHost.Click("LowerRanking");
+		GameHost.Click("LowerRanking");
 		Assert.Equal("2", (string)FriendHost.Sent(HttpProtocol.Ranking_LowRanking_Data_Req)["pointrank"]);
 		Assert.Contains("There are no more rankings.", GameHost.PopupTexts());
 		Assert.Equal(new[] { "1Lee", "2Max" }, Ranks());
 
-		FriendHost.Press("BT_ArrayPop");
-		Assert.Equal("Cooperation", GameObject.Find("Title_Item2").transform.Search("PopLabel").GetComponent<UILabel>().text);
+		GameHost.Press("BT_ArrayPop");
+		Assert.Equal("Cooperation", GameHost.RowText("Title_Item2", "PopLabel"));
 		Assert.True(GameObject.Find("Title_Item1").transform.Search("Checkmark").gameObject.activeSelf);
-		FriendHost.Click("Title_Item2");
+		GameHost.Click("Title_Item2");
 		Assert.Equal("2", (string)FriendHost.Sent(HttpProtocol.Ranking_Selected_Data_Req)["activeranktitlekey"]);
 		Assert.Equal(2, QueryDataManager.rankSceneData.Active_keyValue);
 		Assert.Equal(new[] { "5Ned" }, Ranks());
 		Assert.Equal("Cooperation", ranking.TitleLabel.text);
 		Assert.Null(GameObject.Find("Title_Item2"));
 
-		FriendHost.Press("BT_TopRanking");
+		GameHost.Press("BT_TopRanking");
 		Assert.Equal("2", (string)FriendHost.Sent(HttpProtocol.Ranking_Top_Data_Req)["activeranktitlekey"]);
 		Assert.Equal(new[] { "1Lee", "2Max" }, Ranks());
 	}

@@ -6,7 +6,7 @@ using Xunit;
 
 /// <summary>
 /// The host's part the friend, profile, ranking and mail scenes share: sheets loaded at boot, the
-/// move into a scene, tagged scene objects, list row prefabs and the popups they open.
+/// move into a scene, tagged scene objects, list row prefabs and the message editor's use.
 /// </summary>
 static class FriendHost
 {
@@ -16,8 +16,7 @@ static class FriendHost
 	/// <summary>A fresh run with the sheets the boot loads, ready to move into a scene.</summary>
 	public static void Begin(string job)
 	{
-		GameHost.Begin(job, SCENE_INFO.MAIN_LOBBY);
-		DataManager.MakeGlobalText(DeviceUtil.GetLanguage());
+		GameHost.BeginWithTexts(job, SCENE_INFO.MAIN_LOBBY);
 		DataManager.MakeBadWordFilterList();
 		DataManager.MakeCharInfo();
 		DataManager.MakeSpiriteInfo();
@@ -35,11 +34,10 @@ static class FriendHost
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Contains(scene.ToString())));
 		if (form == null)
 			Assert.NotNull(GameHost.Request(SceneManager.GetSceneReq(scene)));
-		for (int i = 1; i <= 4; i++)
-			GameHost.Obj("PopUp_" + i);
+		GameHost.PopUps();
 	}
 
-	/// <summary>Objects with a tag (labels for names ending in "Label" or listed in labels).</summary>
+	/// <summary>Objects with a tag (labels for names ending in "Label").</summary>
 	public static void Tagged(string tag, params string[] names)
 	{
 		foreach (string name in names)
@@ -63,6 +61,7 @@ static class FriendHost
 		}
 	}
 
+	/// <summary>An object with the given components, kept in Ui.</summary>
 	public static GameObject Obj(string name, params System.Type[] components)
 	{
 		GameObject go = GameHost.Obj(name);
@@ -87,16 +86,6 @@ static class FriendHost
 		}
 	}
 
-	/// <summary>The cheer (like) message editor the friend scenes open.</summary>
-	public static void EditPopup()
-	{
-		GameObject pop = GameHost.Prefab("Prefabs/Pops/EditMessagePopupWindow", typeof(EditMsgPopupMgr));
-		UIInput input = GameHost.Add<UIInput>("Input_EditMsg", pop);
-		input.label = GameHost.Label("Input_Label", pop);
-		GameHost.Label("Text_Limit_Notice", pop);
-		GameHost.Label("Title", pop);
-	}
-
 	/// <summary>Types text into the open editor and confirms it.</summary>
 	public static void ConfirmEdit(string text)
 	{
@@ -114,53 +103,6 @@ static class FriendHost
 		return Sent(cmd);
 	}
 
-	/// <summary>The yes/no popup; Yes() presses its confirm button.</summary>
-	public static void YesNoPopup()
-	{
-		GameObject pop = GameHost.Prefab("Prefabs/Pops/CommYesNoMsgPop", typeof(YesNoMsgPop));
-		GameHost.Obj("YesNoMsgPop_Confirm", pop);
-		GameHost.Obj("YesNoMsgPop_Exit", pop);
-		GameHost.Label("YesNoMsgPop_Label_label", pop);
-	}
-
-	public static void Yes()
-	{
-		EngineHost.Step();
-		Press(GameObject.Find("YesNoMsgPop_Confirm"));
-	}
-
-	public static void Press(string name)
-	{
-		Press(Ui[name]);
-	}
-
-	public static void Press(GameObject go)
-	{
-		UIEventListener.Get(go).onPress(go, true);
-	}
-
-	public static void Click(string name)
-	{
-		GameObject.Find(name).SendMessage("OnClick");
-	}
-
-	public static string Text(string name)
-	{
-		return GameObject.Find(name).GetComponent<UILabel>().text;
-	}
-
-	/// <summary>The text of a label under a list row.</summary>
-	public static string RowText(string row, string label)
-	{
-		return GameObject.Find(row).transform.Search(label).GetComponent<UILabel>().text;
-	}
-
-	/// <summary>The server answers from another reply folder from now on (an error path).</summary>
-	public static void Replies(string job)
-	{
-		GameServerStandIn.Start(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Replies", job));
-	}
-
 	/// <summary>Waits for the reply to cmd (the next request of it) and its handling.</summary>
 	public static JsonNode Sent(HttpProtocol cmd)
 	{
@@ -169,6 +111,7 @@ static class FriendHost
 		return GameHost.Request(cmd).Data;
 	}
 
+	/// <summary>The names in the friend list the last reply gave.</summary>
 	public static string[] Names()
 	{
 		return QueryDataManager.friendScendData.FirendData.Select(f => f.player_name).ToArray();

@@ -14,8 +14,7 @@ public class GreatBattleAttackTests
 	/// </summary>
 	static void AttackScene(string replies)
 	{
-		GameHost.Begin(replies, SCENE_INFO.GREATBATTLE_ATTACK_SCENE);
-		GreatBattleHost.LoadTexts();
+		GameHost.BeginWithTexts(replies, SCENE_INFO.GREATBATTLE_ATTACK_SCENE);
 		DataManager.MakeGreatBattleMonsterInfo();
 		DataManager.MakeGreatBattleWepInfo();
 		DataManager.MakeGreatBattleWepNameInfo();
@@ -30,15 +29,15 @@ public class GreatBattleAttackTests
 		GreatBattleHost.Widgets(root);
 		foreach (string name in new[] { "Anchor_Angel", "Angel_Weapon", "exist_Weapon", "none_Weapon", "attribute_fire", "attribute_lightning",
 			"attribute_wind", "GBItem_Anchor", "Anchor_MonDMG" })
-			GreatBattleHost.El(name, root);
+			GameHost.Tagged(name, "element", root);
 		foreach (string name in new[] { "EggName", "attack", "label_attribute_num", "label_swordname", "Percent", "Hp_Label" })
-			GreatBattleHost.El<UILabel>(name, root);
-		GreatBattleHost.El<UISlider>("MonsterHP_Slider", root);
-		GreatBattleHost.El<Animation>("SkillHit", root);
-		GreatBattleHost.El<Animation>("Angel_Base", root);
-		GreatBattleHost.El<TweenPosition>("3D_Camera", root).gameObject.AddComponent<TweenPosition>();
+			GameHost.Tagged<UILabel>(name, "element", root);
+		GameHost.Tagged<UISlider>("MonsterHP_Slider", "element", root);
+		GameHost.Tagged<Animation>("SkillHit", "element", root);
+		GameHost.Tagged<Animation>("Angel_Base", "element", root);
+		GameHost.Tagged<TweenPosition>("3D_Camera", "element", root).gameObject.AddComponent<TweenPosition>();
 		foreach (string name in new[] { "BT_Fight", "BT_Weapon", "BT_BackToMain" })
-			GreatBattleHost.El(name, root, "bt_element");
+			GameHost.Tagged(name, "bt_element", root);
 
 		GameHost.Prefab("Prefabs/CommUI/GB_Weapon_Icon", typeof(UISprite));
 		GameHost.Add<UISprite>("Chr_Sprite", GameHost.Prefab("Prefabs/GB_Action/GB_ATK_SCENE"));
@@ -46,8 +45,8 @@ public class GreatBattleAttackTests
 		GameHost.Label("DmgNumber", GameHost.Prefab("Prefabs/CommUI/AngelDmgAction"));
 		GameHost.Label("Gold_Label", GameHost.Prefab("Prefabs/pops/GB_GainGold"));
 		GameObject rebattle = GameHost.Prefab("Prefabs/Pops/GB_Rebattle");
-		GreatBattleHost.El("BT_Battle", rebattle, "bt_element");
-		GreatBattleHost.El<UILabel>("TextValue", rebattle);
+		GameHost.Tagged("BT_Battle", "bt_element", rebattle);
+		GameHost.Tagged<UILabel>("TextValue", "element", rebattle);
 
 		GameHost.Add<GreatBattleAttackManager>("GreatBattleAttackManager", root);
 		root.SetActive(true);
@@ -57,17 +56,17 @@ public class GreatBattleAttackTests
 	public void TheAttackShowsItsDamageAndRewardThenOffersTheChainedNextAttack()
 	{
 		AttackScene("GreatBattleAttack");
-		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.GreatBattle_Rank_Req) != null && GreatBattleHost.Text("Level") == "40"));
+		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.GreatBattle_Rank_Req) != null && GameHost.Text("Level") == "40"));
 
-		Assert.Equal("Giant Golem", GreatBattleHost.Text("EggName"));
+		Assert.Equal("Giant Golem", GameHost.Text("EggName"));
 		Assert.Equal(new[] { "Weapon_Knife", "Weapon_Gun" }, GameObject.Find("Angel_Weapon").GetComponentsInChildren<UISprite>().Select(s => s.spriteName));
 		Assert.True(GreatBattleHost.Active("exist_Weapon"));
-		Assert.Equal("5000", GreatBattleHost.Text("attack"));
-		Assert.Equal("300", GreatBattleHost.Text("label_attribute_num"));
-		Assert.Equal("Giant Sword", GreatBattleHost.Text("label_swordname"));
+		Assert.Equal("5000", GameHost.Text("attack"));
+		Assert.Equal("300", GameHost.Text("label_attribute_num"));
+		Assert.Equal("Giant Sword", GameHost.Text("label_swordname"));
 		Assert.True(GreatBattleHost.Active("attribute_wind"));
-		Assert.Equal("80%", GreatBattleHost.Text("Percent"));
-		Assert.Equal("8,000 / 10,000", GreatBattleHost.Text("Hp_Label"));
+		Assert.Equal("80%", GameHost.Text("Percent"));
+		Assert.Equal("8,000 / 10,000", GameHost.Text("Hp_Label"));
 		GreatBattleWeather weather = GameObject.Find("GB_Weather").GetComponent<GreatBattleWeather>();
 		Assert.True(GreatBattleHost.Part(weather, "lightObj").activeSelf);
 
@@ -75,23 +74,23 @@ public class GreatBattleAttackTests
 		Assert.True(GameHost.Run(() => GreatBattleHost.Part(weather, "fireObj").activeSelf, 1000));
 		Assert.Equal("Yours now", QueryDataManager.gbAtkRefreshData.firstClassMent);
 
-		GreatBattleHost.Press("BT_Fight");
+		GameHost.Press("BT_Fight");
 		Assert.True(GameHost.Run(() => GameObject.Find("DmgNumber") != null));
 		Assert.Equal("1", (string)GameHost.Request(HttpProtocol.GreatBattle_Attack_Req).Data["attackcnt"]);
-		Assert.Equal("1500", GreatBattleHost.Text("DmgNumber"));
-		Assert.Equal("65%", GreatBattleHost.Text("Percent"));
-		Assert.Equal("6,500 / 10,000", GreatBattleHost.Text("Hp_Label"));
-		Assert.Equal("4", GreatBattleHost.Text("Hit_Num"));
-		Assert.Equal("2400", GreatBattleHost.Text("damage_num"));
+		Assert.Equal("1500", GameHost.Text("DmgNumber"));
+		Assert.Equal("65%", GameHost.Text("Percent"));
+		Assert.Equal("6,500 / 10,000", GameHost.Text("Hp_Label"));
+		Assert.Equal("4", GameHost.Text("Hit_Num"));
+		Assert.Equal("2400", GameHost.Text("damage_num"));
 		Assert.Equal(new[] { 1f, 0.3f, 0.3f }, Enumerable.Range(0, 3).Select(i => GreatBattleHost.Part<UISprite>(GameObject.Find("GB_Ticket").GetComponent<GreatBattleTicket>(), "tickIcon" + i).alpha));
 		Assert.True(GameHost.Run(() => GameObject.Find("Gold_Label") != null));
-		Assert.Equal("300", GreatBattleHost.Text("Gold_Label"));
+		Assert.Equal("300", GameHost.Text("Gold_Label"));
 
 		// A ticket is left and the area stands: the retry offers the next attack's bonus, and an
 		// attack within the chain time counts as the second of the chain.
 		Assert.True(GameHost.Run(() => GameObject.Find("TextValue") != null));
-		Assert.Equal("Next attack bonus: 20", GreatBattleHost.Text("TextValue"));
-		GreatBattleHost.Press("BT_Battle");
+		Assert.Equal("Next attack bonus: 20", GameHost.Text("TextValue"));
+		GameHost.Press("BT_Battle");
 		Assert.True(GameHost.Run(() => GameHost.Requests.Count(r => r.Cmd == (int)HttpProtocol.GreatBattle_Attack_Req) == 2));
 		Assert.Equal("2", (string)GameHost.Request(HttpProtocol.GreatBattle_Attack_Req).Data["attackcnt"]);
 	}

@@ -15,7 +15,7 @@ public class GreatBattleBakeTests
 	/// </summary>
 	static InventoryEditManager BakeScene(string replies)
 	{
-		WeaponHost.Begin(replies, SCENE_INFO.GREATBATTLE_ATTACK_SCENE);
+		GameHost.BeginWithTexts(replies, SCENE_INFO.GREATBATTLE_ATTACK_SCENE);
 		DataManager.MakeGreatBattleWepInfo();
 		DataManager.MakeGreatBattleWepNameInfo();
 		GPlayer.CharTypeIdx = 20000;
@@ -27,34 +27,34 @@ public class GreatBattleBakeTests
 
 		GameObject root = GameHost.Obj("UIGreatBattleWep");
 		root.SetActive(false);
-		WeaponHost.PopUps(root);
+		GameHost.PopUps(root);
 		WeaponHost.WepIconPrefab();
 		for (int i = 1; i <= 9; i++)
 			GameHost.Obj("Icon_Anchor_Slot_0" + i, root);
 		for (int i = 1; i <= 3; i++)
-			WeaponHost.Tagged<UISprite>("Ace_" + i, "ace_" + i, root);
+			GameHost.Tagged<UISprite>("Ace_" + i, "ace_" + i, root);
 		foreach (string name in new[] { "Sort_Name", "Inven_Cur", "Inven_Max" })
 			GameHost.Label(name, root);
-		WeaponHost.Tagged<Transform>("UIGrid_Inven", "UI_Inven_Grid", root);
+		GameHost.Tagged<Transform>("UIGrid_Inven", "UI_Inven_Grid", root);
 		WeaponHost.Grid(root);
 		GameHost.Add<GamePopMgr>("GamePopMgr", root);
 
 		foreach (string name in new[] { "BT_skip", "BT_BackToMain", "BT_Edit_Confirm", "Comment_set", "Question_set", "BT_Question" })
-			GreatBattleHost.El(name, root, "bt_element");
+			GameHost.Tagged(name, "bt_element", root);
 		foreach (string name in new[] { "1Slot_none", "2Slot_none", "1Slot_use", "2Slot_use", "Anchor_Ch_Ani1", "Anchor_Ch_Ani2", "loading",
 			"exist_Weapon", "none_Weapon", "attribute_fire", "attribute_lightning", "attribute_wind", "GBItem_Anchor", "WepSelecter",
 			"Result_Comment1", "Result_Comment2", "UIAni_Stand" })
-			GreatBattleHost.El(name, root);
+			GameHost.Tagged(name, "element", root);
 		for (int i = 1; i <= 12; i++)
-			GreatBattleHost.El("Q_" + i, root);
+			GameHost.Tagged("Q_" + i, "element", root);
 		for (int i = 1; i <= 6; i++)
-			GreatBattleHost.El("face_" + i, root);
+			GameHost.Tagged("face_" + i, "element", root);
 		for (int i = 1; i <= 3; i++)
-			GameHost.Label("E_Label", GreatBattleHost.El("E_" + i, root));
+			GameHost.Label("E_Label", GameHost.Tagged("E_" + i, "element", root));
 		foreach (string name in new[] { "cost_num2", "minute", "second", "attack", "label_attribute_num", "label_swordname", "Result_WepName1", "Result_WepName2" })
-			GreatBattleHost.El<UILabel>(name, root);
-		GreatBattleHost.El<Animation>("UIAni_Run", root);
-		GameObject white = GreatBattleHost.El("Anchor_white", root);
+			GameHost.Tagged<UILabel>(name, "element", root);
+		GameHost.Tagged<Animation>("UIAni_Run", "element", root);
+		GameObject white = GameHost.Tagged("Anchor_white", "element", root);
 		white.AddComponent<TweenAlpha>();
 		GameHost.Add<UISprite>("White_Sprite", white);
 
@@ -77,11 +77,11 @@ public class GreatBattleBakeTests
 	public void BakingTheKeptSetWithATicketGivesTheGreatWeaponAndItsReward()
 	{
 		InventoryEditManager editor = BakeScene("GreatBattleBake");
-		Assert.Equal("10", GreatBattleHost.Text("cost_num2"));
+		Assert.Equal("10", GameHost.Text("cost_num2"));
 		Assert.Equal(11, editor.myWeaponSlot.SlotSetList[0][0].wepKey);
 		Assert.True(GreatBattleHost.Active("none_Weapon"));
 
-		GreatBattleHost.Press("BT_Edit_Confirm");
+		GameHost.Press("BT_Edit_Confirm");
 		Assert.True(GameHost.Run(() => QueryDataManager.gbWeaponData.greatItemAtk == 6000));
 		var sent = GameHost.Request(HttpProtocol.GreatBattle_WepBaking_Req).Data;
 		Assert.Equal("1", (string)sent["ticketype"]);
@@ -95,25 +95,26 @@ public class GreatBattleBakeTests
 		Assert.True(GameHost.Run(() =>
 		{
 			if (GreatBattleHost.Active("Comment_set") && editor.bDelayEnd)
-				GreatBattleHost.Press("Comment_set");
+				GameHost.Press("Comment_set");
 			return GameObject.Find("Center_label") != null;
 		}, 600));
-		Assert.Equal(name, GreatBattleHost.Text("Center_label"));
+		Assert.Equal(name, GameHost.Text("Center_label"));
 		Assert.True(GreatBattleHost.Active("exist_Weapon"));
-		Assert.Equal("6000", GreatBattleHost.Text("attack"));
-		Assert.Equal("400", GreatBattleHost.Text("label_attribute_num"));
-		Assert.Equal(name, GreatBattleHost.Text("label_swordname"));
+		Assert.Equal("6000", GameHost.Text("attack"));
+		Assert.Equal("400", GameHost.Text("label_attribute_num"));
+		Assert.Equal(name, GameHost.Text("label_swordname"));
 		Assert.True(GreatBattleHost.Active("attribute_fire"));
 		// The next bake waits for the gas: 10 minutes from the bake.
 		Assert.Equal(600, QueryDataManager.gbWepBakingInfo.butanegastime);
-		Assert.Equal("09", GreatBattleHost.Text("minute"));
+		Assert.Equal("09", GameHost.Text("minute"));
 	}
 
 	[Fact]
 	public void ABakeWithNoTicketLeftIsRefusedAndLeavesNoWeapon()
 	{
-		BakeScene(GreatBattleHost.WithReply("GreatBattleBake", HttpProtocol.GreatBattle_WepBaking_Req, "{\"status\":401,\"data\":{\"ticketype\":1}}"));
-		GreatBattleHost.Press("BT_Edit_Confirm");
+		BakeScene("GreatBattleBake");
+		GameHost.SwitchReplies("GreatBattleBakeNoTicket");
+		GameHost.Press("BT_Edit_Confirm");
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Count > 0));
 
 		Assert.Equal("Not enough crafting tickets.", GameHost.PopupTexts().Single());
@@ -126,9 +127,9 @@ public class GreatBattleBakeTests
 	{
 		// The gas refills for 5 more minutes; one gas can is held.
 		BakeScene("GreatBattleBakeGas");
-		GreatBattleHost.Press("BT_Edit_Confirm");
-		Assert.Equal("1", GreatBattleHost.Text("remain_label_num"));
-		GreatBattleHost.Press("BT_Yes");
+		GameHost.Press("BT_Edit_Confirm");
+		Assert.Equal("1", GameHost.Text("remain_label_num"));
+		GameHost.Press("BT_Yes");
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Count > 0));
 
 		Assert.Equal("3", (string)GameHost.Request(HttpProtocol.GreatBattle_WepBaking_Req).Data["ticketype"]);

@@ -1,29 +1,15 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The host's part the great battle scenes share: tagged objects, the components' serialized
-/// references, presses, and reply folders with one reply changed.
+/// The host's part the great battle scenes share: the components' serialized references, the
+/// battle scene (up to its attack phase) and its widgets, and the charge popup.
 /// </summary>
 static class GreatBattleHost
 {
-	/// <summary>An object named name under parent, tagged tag.</summary>
-	public static GameObject El(string name, GameObject parent, string tag = "element")
-	{
-		GameObject go = GameHost.Obj(name, parent);
-		go.tag = tag;
-		return go;
-	}
-
-	public static T El<T>(string name, GameObject parent, string tag = "element") where T : Component
-	{
-		return El(name, parent, tag).AddComponent<T>();
-	}
-
 	/// <summary>
 	/// Fills c's serialized references as the editor would: each gets a child named after the
 	/// field (arrays: three, numbered) carrying the field's component.
@@ -64,82 +50,50 @@ static class GreatBattleHost
 		return c.transform.Search(field).gameObject;
 	}
 
-	/// <summary>NGUI's press on go (its onPress delegates), then a frame.</summary>
-	public static void Press(GameObject go)
-	{
-		UIEventListener.Get(go).onPress(go, true);
-		EngineHost.Step();
-	}
-
-	public static void Press(string name)
-	{
-		Press(GameObject.Find(name));
-	}
-
-	/// <summary>
-	/// A copy of the job's replies with the reply to cmd replaced (GameHost.Begin takes the
-	/// returned full path as the job).
-	/// </summary>
-	public static string WithReply(string job, HttpProtocol cmd, string json)
-	{
-		string dir = Path.Combine(Path.GetTempPath(), "gb-replies-" + Environment.ProcessId, job + "-" + (int)cmd);
-		Directory.CreateDirectory(dir);
-		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Replies", job)))
-			File.Copy(file, Path.Combine(dir, Path.GetFileName(file)), true);
-		File.WriteAllText(Path.Combine(dir, (int)cmd + ".json"), json);
-		return dir;
-	}
-
-	/// <summary>The texts the data sheets name, as the patch scene loaded them.</summary>
-	public static void LoadTexts()
-	{
-		DataManager.MakeGlobalText(DeviceUtil.GetLanguage());
-	}
-
 	/// <summary>The ticket, weather and alarm widgets both battle scenes carry.</summary>
 	public static void Widgets(GameObject root)
 	{
-		Wire(El<GreatBattleTicket>("GB_Ticket", root));
-		Wire(El<GreatBattleWeather>("GB_Weather", root));
-		GameObject alarm = El("GB_Alam", root);
-		El("Exclamationmark", alarm);
-		El("Ellipse", alarm);
-		El("BT_Effect", alarm, "bt_element");
+		Wire(GameHost.Tagged<GreatBattleTicket>("GB_Ticket", "element", root));
+		Wire(GameHost.Tagged<GreatBattleWeather>("GB_Weather", "element", root));
+		GameObject alarm = GameHost.Tagged("GB_Alam", "element", root);
+		GameHost.Tagged("Exclamationmark", "element", alarm);
+		GameHost.Tagged("Ellipse", "element", alarm);
+		GameHost.Tagged("BT_Effect", "bt_element", alarm);
 		alarm.AddComponent<GreatBattleAlarm>();
 		Wire(GameHost.Prefab("Prefabs/Pops/GB_Accident", typeof(GreatBattleAccidentPop)).GetComponent<GreatBattleAccidentPop>());
 		foreach (string name in new[] { "GB_RANK", "rank_now", "rank_final", "GB_Red", "Anchor_Clouds", "Anchor_Face_Icon", "Anchor_WeaponIcon" })
-			El(name, root);
+			GameHost.Tagged(name, "element", root);
 		foreach (string name in new[] { "Level", "RankName", "Hit_Num", "damage_num" })
-			El<UILabel>(name, root);
+			GameHost.Tagged<UILabel>(name, "element", root);
 	}
 
 	/// <summary>
 	/// The great battle scene as its level holds it (built inactive, then woken as a level load
 	/// wakes it): the seven areas, the widgets, the buttons, and the prefabs the scene copies.
+	/// The texts are loaded first (GameHost.BeginWithTexts).
 	/// </summary>
 	public static void BattleScene()
 	{
-		LoadTexts();
 		GameObject root = GameHost.Obj("GreatBattle");
 		root.SetActive(false);
 		for (int i = 0; i < GreatBattleManager.GREAT_EGG_CNT; i++)
 		{
-			El(i + "Egg", root).transform.localPosition = new Vector3(-300 + 100 * i, 0, 0);
-			El(i + "_Fail", root);
+			GameHost.Tagged(i + "Egg", "element", root).transform.localPosition = new Vector3(-300 + 100 * i, 0, 0);
+			GameHost.Tagged(i + "_Fail", "element", root);
 		}
-		El<UIDraggableCamera>("bgCamera", root);
+		GameHost.Tagged<UIDraggableCamera>("bgCamera", "element", root);
 		Widgets(root);
 		foreach (string name in new[] { "FightTitle", "WaitTitle", "Renew_set", "Referesh_set", "GetTicket", "Enter_text2", "Anchor_BG", "PointSelect", "Reward_text" })
-			El(name, root);
+			GameHost.Tagged(name, "element", root);
 		foreach (string name in new[] { "RemainTime", "GetTicketLabel" })
-			El<UILabel>(name, root);
-		El<UISlider>("GetTicketIcon_Slider", root);
-		El<TweenAlpha>("Egg_Select_Effect", root);
-		El<Animation>("Enter_text1", root);
-		GameObject join = El("BT_Join", root, "bt_element");
+			GameHost.Tagged<UILabel>(name, "element", root);
+		GameHost.Tagged<UISlider>("GetTicketIcon_Slider", "element", root);
+		GameHost.Tagged<TweenAlpha>("Egg_Select_Effect", "element", root);
+		GameHost.Tagged<Animation>("Enter_text1", "element", root);
+		GameObject join = GameHost.Tagged("BT_Join", "bt_element", root);
 		GameHost.Add<UISprite>("Join_Sprite", join);
 		GameHost.Label("Join_Label", join);
-		El("BT_BackToMain", root, "bt_element");
+		GameHost.Tagged("BT_BackToMain", "bt_element", root);
 
 		GreatBattleEgg egg = Wire(GameHost.Prefab("Prefabs/CommUI/GB_Egg", typeof(GreatBattleEgg)).GetComponent<GreatBattleEgg>());
 		Part(egg, "eggButon").name = "Egg_BT";
@@ -153,14 +107,22 @@ static class GreatBattleHost
 		root.SetActive(true);
 	}
 
+	/// <summary>The battle scene on the GreatBattle replies, up to its attack phase's rank request.</summary>
+	public static void OpenAttackPhase()
+	{
+		GameHost.BeginWithTexts("GreatBattle", SCENE_INFO.GREATBATTLE_SCENE);
+		BattleScene();
+		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.GreatBattle_Rank_Req) != null));
+	}
+
 	/// <summary>A charge popup prefab: yes and no, the count left and the countdown.</summary>
 	public static void ChargePrefab(string path)
 	{
 		GameObject charge = GameHost.Prefab(path);
-		El("BT_Yes", charge, "bt_element");
-		El("BT_No", charge, "bt_element");
+		GameHost.Tagged("BT_Yes", "bt_element", charge);
+		GameHost.Tagged("BT_No", "bt_element", charge);
 		foreach (string name in new[] { "remain_label_num", "charge_min", "charge_sec" })
-			El<UILabel>(name, charge);
+			GameHost.Tagged<UILabel>(name, "element", charge);
 		charge.AddComponent<GreatBattleChargePop>();
 	}
 
@@ -175,11 +137,6 @@ static class GreatBattleHost
 		GameObject go = GameObject.Find(name);
 		return go != null && go.activeInHierarchy;
 	}
-
-	public static string Text(string name)
-	{
-		return GameObject.Find(name).GetComponent<UILabel>().text;
-	}
 }
 
 /// <summary>
@@ -191,7 +148,7 @@ public class GreatBattleTests
 	[Fact]
 	public void TheWaitPhaseShowsEachAreasResultAndThePlayersFinalRank()
 	{
-		GameHost.Begin("GreatBattleWait", SCENE_INFO.GREATBATTLE_SCENE);
+		GameHost.BeginWithTexts("GreatBattleWait", SCENE_INFO.GREATBATTLE_SCENE);
 		GreatBattleHost.BattleScene();
 		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.GreatBattle_Wait_Req) != null && GreatBattleHost.Active("GB_RANK")));
 
@@ -200,10 +157,10 @@ public class GreatBattleTests
 		Assert.True(GreatBattleHost.Active("WaitTitle"));
 		Assert.False(GreatBattleHost.Active("BT_Join"));
 		Assert.True(GreatBattleHost.Active("rank_final"));
-		Assert.Equal("7", GreatBattleHost.Text("Level"));
-		Assert.Equal("Hunter", GreatBattleHost.Text("RankName"));
-		Assert.Equal("12", GreatBattleHost.Text("Hit_Num"));
-		Assert.Equal("3456", GreatBattleHost.Text("damage_num"));
+		Assert.Equal("7", GameHost.Text("Level"));
+		Assert.Equal("Hunter", GameHost.Text("RankName"));
+		Assert.Equal("12", GameHost.Text("Hit_Num"));
+		Assert.Equal("3456", GameHost.Text("damage_num"));
 		Assert.True(GreatBattleHost.Active("Enter_text2"));
 
 		// Area 1001 held first place, area 1002 (the player's) fell; the player's area is marked.
@@ -220,9 +177,7 @@ public class GreatBattleTests
 	[Fact]
 	public void TheAttackPhaseShowsTheAreasRefreshesThemAndJoinsTheChosenArea()
 	{
-		GameHost.Begin("GreatBattle", SCENE_INFO.GREATBATTLE_SCENE);
-		GreatBattleHost.BattleScene();
-		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.GreatBattle_Rank_Req) != null));
+		GreatBattleHost.OpenAttackPhase();
 		EngineHost.RunFrames(3);
 
 		GreatBattleEgg first = GreatBattleHost.Egg(0);
@@ -233,7 +188,7 @@ public class GreatBattleTests
 		Assert.Equal(40, QueryDataManager.gbMyRank.rank);
 		Assert.True(GreatBattleHost.Part(first, "stateIcon1").activeSelf);
 		Assert.False(GreatBattleHost.Part(first, "stateIcon2").activeSelf);
-		Assert.Equal("50%", GreatBattleHost.Text("GetTicketLabel"));
+		Assert.Equal("50%", GameHost.Text("GetTicketLabel"));
 		Assert.Equal(0.5f, GameObject.Find("GetTicketIcon_Slider").GetComponent<UISlider>().sliderValue);
 		Assert.False(GreatBattleHost.Active("GB_RANK"));
 
@@ -247,18 +202,18 @@ public class GreatBattleTests
 		// The refresh's running event (no wait) is listed by the alarm from the next frame on.
 		EngineHost.Step();
 		Assert.True(GreatBattleHost.Active("Exclamationmark"));
-		GreatBattleHost.Press("BT_Effect");
+		GameHost.Press("BT_Effect");
 		GreatBattleAccidentPop accident = UnityEngine.Object.FindObjectOfType(typeof(GreatBattleAccidentPop)) as GreatBattleAccidentPop;
 		Assert.Equal("Fever", GreatBattleHost.Part<UILabel>(accident, "msgLabel0").text);
 		Assert.True(GreatBattleHost.Part(accident, "feverObj").activeSelf);
 		Assert.False(GreatBattleHost.Part(accident, "msgLabel1").activeSelf);
-		GreatBattleHost.Press(GreatBattleHost.Part(accident, "closeObj"));
+		GameHost.Press(GreatBattleHost.Part(accident, "closeObj"));
 
-		GreatBattleHost.Press(GreatBattleHost.Part(GreatBattleHost.Egg(2), "Egg_BT"));
-		Assert.Equal("Join", GreatBattleHost.Text("Join_Label"));
+		GameHost.Press(GreatBattleHost.Part(GreatBattleHost.Egg(2), "Egg_BT"));
+		Assert.Equal("Join", GameHost.Text("Join_Label"));
 		Assert.True(GreatBattleHost.Part(GreatBattleHost.Egg(2), "cursorPanel").activeSelf);
-		GreatBattleHost.Press("BT_Join");
-		GreatBattleHost.Press("BT_Yes");
+		GameHost.Press("BT_Join");
+		GameHost.Press("BT_Yes");
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Count > 0));
 
 		Assert.Equal("1003", (string)GameHost.Request(HttpProtocol.GreatBattle_Join_Req).Data["mapindex"]);
@@ -269,13 +224,12 @@ public class GreatBattleTests
 	[Fact]
 	public void ARefusedJoinLeavesThePlayerOutsideAndOnTheMap()
 	{
-		GameHost.Begin(GreatBattleHost.WithReply("GreatBattle", HttpProtocol.GreatBattle_Join_Req, "{\"status\":400}"), SCENE_INFO.GREATBATTLE_SCENE);
-		GreatBattleHost.BattleScene();
-		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.GreatBattle_Rank_Req) != null));
+		GreatBattleHost.OpenAttackPhase();
+		GameHost.SwitchReplies("GreatBattleJoinRefused");
 
-		GreatBattleHost.Press(GreatBattleHost.Part(GreatBattleHost.Egg(2), "Egg_BT"));
-		GreatBattleHost.Press("BT_Join");
-		GreatBattleHost.Press("BT_Yes");
+		GameHost.Press(GreatBattleHost.Part(GreatBattleHost.Egg(2), "Egg_BT"));
+		GameHost.Press("BT_Join");
+		GameHost.Press("BT_Yes");
 		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.GreatBattle_Join_Req) != null));
 		EngineHost.RunFrames(10);
 

@@ -8,11 +8,9 @@ using Xunit;
 /// </summary>
 public class GreatBattleWeatherTicketTests
 {
-	static GreatBattleTicket OpenAttackPhase(string replies)
+	static GreatBattleTicket OpenAttackPhase()
 	{
-		GameHost.Begin(replies, SCENE_INFO.GREATBATTLE_SCENE);
-		GreatBattleHost.BattleScene();
-		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.GreatBattle_Rank_Req) != null));
+		GreatBattleHost.OpenAttackPhase();
 		EngineHost.Step();
 		return GameObject.Find("GB_Ticket").GetComponent<GreatBattleTicket>();
 	}
@@ -25,15 +23,15 @@ public class GreatBattleWeatherTicketTests
 	/// <summary>The charge button, then yes on its popup, which shows how many charges are left.</summary>
 	static void Charge(GreatBattleTicket ticket, string left)
 	{
-		GreatBattleHost.Press(GreatBattleHost.Part(ticket, "chargeButton"));
-		Assert.Equal(left, GreatBattleHost.Text("remain_label_num"));
-		GreatBattleHost.Press("BT_Yes");
+		GameHost.Press(GreatBattleHost.Part(ticket, "chargeButton"));
+		Assert.Equal(left, GameHost.Text("remain_label_num"));
+		GameHost.Press("BT_Yes");
 	}
 
 	[Fact]
 	public void TheWeatherShowsItsKindAndCountsDownToItsChange()
 	{
-		OpenAttackPhase("GreatBattle");
+		OpenAttackPhase();
 		GreatBattleWeather weather = GameObject.Find("GB_Weather").GetComponent<GreatBattleWeather>();
 		Assert.True(GreatBattleHost.Part(weather, "windObj").activeSelf);
 		Assert.False(GreatBattleHost.Part(weather, "fireObj").activeSelf);
@@ -52,7 +50,7 @@ public class GreatBattleWeatherTicketTests
 	[Fact]
 	public void AJoinTicketIsSpentFirstThenHunterCoinsChargeTheTickets()
 	{
-		GreatBattleTicket ticket = OpenAttackPhase("GreatBattle");
+		GreatBattleTicket ticket = OpenAttackPhase();
 		Assert.Equal(new[] { 1f, 0.3f, 0.3f }, Lit(ticket));
 		Assert.True(GreatBattleHost.Part(ticket, "minLabel1").activeSelf);
 
@@ -75,7 +73,8 @@ public class GreatBattleWeatherTicketTests
 	[Fact]
 	public void ARefusedChargeSaysWhyAndKeepsTheTickets()
 	{
-		GreatBattleTicket ticket = OpenAttackPhase(GreatBattleHost.WithReply("GreatBattle", HttpProtocol.GreatBattle_TicketChargeJoin_Req, "{\"status\":401}"));
+		GreatBattleTicket ticket = OpenAttackPhase();
+		GameHost.SwitchReplies("GreatBattleChargeRefused");
 		Charge(ticket, "1");
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Count > 0));
 

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -19,13 +18,13 @@ public class LobbyTests
 		Assert.NotNull(GameHost.Request(HttpProtocol.LobbyScene_Req));
 		Assert.Equal(12345, GPlayer.Gold);
 		Assert.Equal(7, GPlayer.CurrentLevel);
-		Assert.Equal("12,345", Element("GoldLabel").GetComponent<UILabel>().text);
-		Assert.Equal("77", Element("HunterCoinLabel").GetComponent<UILabel>().text);
-		Assert.Equal("Lv.7", Element("Level_Label").GetComponent<UILabel>().text);
+		Assert.Equal("12,345", GameHost.ElementText("GoldLabel"));
+		Assert.Equal("77", GameHost.ElementText("HunterCoinLabel"));
+		Assert.Equal("Lv.7", GameHost.ElementText("Level_Label"));
 		Assert.Equal("30/50", GameObject.Find("BT_Stamina").GetComponentInChildren<UILabel>().text);
 		Assert.Equal("7/20", GameObject.Find("BT_Soul").GetComponentInChildren<UILabel>().text);
-		Assert.Equal("10+", Element("FreeGachaTicketCount").GetComponent<UILabel>().text);
-		Assert.Contains(GameObject.Find("NoticeLabel").GetComponent<UILabel>().text, new[] { "Take this!", "You can grow stronger!", "Nice weather for a hunt." });
+		Assert.Equal("10+", GameHost.ElementText("FreeGachaTicketCount"));
+		Assert.Contains(GameHost.Text("NoticeLabel"), new[] { "Take this!", "You can grow stronger!", "Nice weather for a hunt." });
 		Assert.Null(GameObject.Find("BuddyNotice"));
 		Assert.NotNull(GameObject.Find("PostBoxNotice"));
 		Assert.NotNull(GameObject.Find("MenuNotice"));
@@ -33,9 +32,9 @@ public class LobbyTests
 		Assert.True(GameObject.Find("Gacha_Point_02").activeSelf);
 		Assert.Null(GameObject.Find("Gacha_Point_03"));
 
-		Press("BT_PostBox");
+		GameHost.Press("BT_PostBox");
 		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.Mail_Box_SceneData_Req) != null));
-		Press("BT_HunterCoinShop");
+		GameHost.Press("BT_HunterCoinShop");
 		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.HunterCoinShop_info_Req) != null));
 	}
 
@@ -49,12 +48,11 @@ public class LobbyTests
 		GameHost.Obj("BT_Menu");
 		GameHost.Add<GamePopMgr>("GamePopMgr").SetGamePopMrg();
 
-		Click("BT_Menu");
-		EngineHost.Step();
+		GameHost.Click("BT_Menu");
 		Assert.Null(GameObject.Find("Menu_Exit"));
-		Press("Menu6_Notice");
+		GameHost.Press("Menu6_Notice");
 		Assert.Contains(EngineHost.AndroidCalls, c => c.Contains("ShowCSCenter(rh,1,"));
-		Press("Menu_Refresh");
+		GameHost.Press("Menu_Refresh");
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Contains("MAIN_LOBBY")));
 		Assert.NotNull(GameHost.Request(HttpProtocol.LobbyScene_Req));
 		Assert.Equal(12345, GPlayer.Gold);
@@ -65,17 +63,14 @@ public class LobbyTests
 	{
 		BeginLobby(GameStartStep.Tutorial_Step_Done_2);
 		DataManager.MakeBadWordFilterList();
-		GameObject pop = GameHost.Prefab("Prefabs/Pops/EditMessagePopupWindow", typeof(EditMsgPopupMgr));
-		foreach (string name in new[] { "Text_Limit_Notice", "Title" })
-			GameHost.Label(name, pop);
-		GameHost.Add<UIInput>("Input_EditMsg", pop).label = GameHost.Label("InputLabel", pop);
+		GameHost.EditMessagePrefab();
 		MoveIntoLobby(false);
 
-		Press("Btn_EditMessage");
-		Assert.Equal("FaceBook Message", GameObject.Find("Title").GetComponent<UILabel>().text);
+		GameHost.Press("Btn_EditMessage");
+		Assert.Equal("FaceBook Message", GameHost.Text("Title"));
 		GameObject.Find("Input_EditMsg").GetComponent<UIInput>().label.text = "you fool";
 		GameObject.Find("EditMessagePopupWindow(Clone)").SendMessage("msgEditConfirm");
-		Assert.Equal("you ****", Element("Label_ScreenshotMsg").GetComponent<UILabel>().text);
+		Assert.Equal("you ****", GameHost.ElementText("Label_ScreenshotMsg"));
 		EngineHost.Step();
 		Assert.Null(GameObject.Find("EditMessagePopupWindow(Clone)"));
 
@@ -83,7 +78,7 @@ public class LobbyTests
 		string sent = "unset";
 		GameObject like = Extensions.AddChildToParentTypeNGUI("Prefabs/Pops/EditMessagePopupWindow", PopUpSeq.seq_2);
 		like.GetComponent<EditMsgPopupMgr>().SetInitInput("Cheer up!", EditBoxType.Like_box, str => sent = str, null);
-		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_EDIT_FIGHTING_MSG), GameObject.Find("Title").GetComponent<UILabel>().text);
+		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_EDIT_FIGHTING_MSG), GameHost.Text("Title"));
 		GameObject.Find("Input_EditMsg").GetComponent<UIInput>().label.text = "";
 		like.SendMessage("msgEditConfirm");
 		Assert.Null(sent);
@@ -93,8 +88,6 @@ public class LobbyTests
 	public void OptionsFromTheMenuReadTheirDataAndTheUpdateSavesOnlyWhenAccepted()
 	{
 		GameHost.Begin("LobbyOption", SCENE_INFO.MAIN_LOBBY);
-		string replies = Path.Combine(AppContext.BaseDirectory, "Replies", "LobbyOption");
-		File.WriteAllText(Path.Combine(replies, "2102.json"), "{\"status\":400}");
 		OptionManager options = null;
 		EngineHost.SceneLoader = name => { if (name == "OPTION") options = BuildOptions(); return name == "OPTION"; };
 		foreach (string name in new[] { "Menu5_Option", "Menu_Exit", "Menu_Refresh" })
@@ -102,18 +95,18 @@ public class LobbyTests
 		GameHost.Add<MenuPopManager>("MenuPopup");
 		EngineHost.Step();
 
-		Press("Menu5_Option");
+		GameHost.Press("Menu5_Option");
 		Assert.True(GameHost.Run(() => options != null));
 		EngineHost.Step();
-		NoExceptions();
+		GameHost.NoExceptions();
 		Assert.True(QueryDataManager.optionScendData.isMonsterAlram);
-		Assert.Equal(options.ON_Active_Color, Element("MonON_Label").GetComponent<UILabel>().color);
-		Assert.Equal(options.OFF_Active_Color, Element("CheerOFF_Label").GetComponent<UILabel>().color);
+		Assert.Equal(options.ON_Active_Color, GameHost.Element("MonON_Label").GetComponent<UILabel>().color);
+		Assert.Equal(options.OFF_Active_Color, GameHost.Element("CheerOFF_Label").GetComponent<UILabel>().color);
 
-		Click("BT_MonOFF");
-		Click("BT_SoundOFF");
-		Assert.False(Element("SE_Slider").collider.enabled);
-		Click("BT_BackToMain");
+		GameHost.Click("BT_MonOFF");
+		GameHost.Click("BT_SoundOFF");
+		Assert.False(GameHost.Element("SE_Slider").collider.enabled);
+		GameHost.Click("BT_BackToMain");
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Count > 0));
 		Assert.Equal("false", (string)GameHost.Request(HttpProtocol.Option_UpDate_Req).Data["ismonappearalarm"]);
 		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_NET_ERROR_CODE_400), GameHost.PopupTexts().Single());
@@ -121,8 +114,8 @@ public class LobbyTests
 		EngineHost.RunSeconds(3.1f);
 		Assert.Empty(GameHost.PopupTexts());
 
-		File.WriteAllText(Path.Combine(replies, "2102.json"), "{\"status\":100}");
-		Click("BT_BackToMain");
+		GameHost.SwitchReplies("LobbyOptionSaved");
+		GameHost.Click("BT_BackToMain");
 		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.LobbyScene_Req) != null));
 		Assert.False(Extensions.LoadOptionData().isPlayMusic);
 	}
@@ -133,21 +126,19 @@ public class LobbyTests
 		GameHost.Begin("LobbyOption", SCENE_INFO.OPTION);
 		QueryDataManager.optionScendData.SetData(true, true, "hunter01", true);
 		GameHost.Prefab("Prefabs/Pops/CouponPopup");
-		YesNoPrefab("Prefabs/Pops/CommYesNoMsgPop");
+		GameHost.YesNoPrefab();
 		Extensions.SaveUserData("google", "LzLopzt");
 		BuildOptions();
 		EngineHost.Step();
 
-		Click("BT_Coupon");
+		GameHost.Click("BT_Coupon");
 		Assert.True(GameHost.Run(() => GameObject.Find("CouponPopup(Clone)") != null));
 		Assert.NotNull(GameHost.Request(HttpProtocol.Coupon_List_Req));
-		Click("BT_CSLink");
+		GameHost.Click("BT_CSLink");
 		Assert.Contains(EngineHost.AndroidCalls, c => c.Contains("ShowCSCenter(rh,2,"));
 
-		Click("BT_LoginOut");
-		EngineHost.Step();
-		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_KAKAO_LOGOUT), GameObject.Find("YesNoMsgPop_Label_label").GetComponent<UILabel>().text);
-		Press("YesNoMsgPop_Confirm");
+		GameHost.Click("BT_LoginOut");
+		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_KAKAO_LOGOUT), GameHost.AnswerYes());
 		Assert.True(GameHost.Run(() => EngineHost.QuitRequested));
 		Assert.NotNull(GameHost.Request(HttpProtocol.Game_logOut_Req));
 		Assert.Null(Extensions.LoadUserData("LzLopzt"));
@@ -178,7 +169,7 @@ public class LobbyTests
 		Assert.Equal("1", (string)GameHost.Request(HttpProtocol.Tutorial_Reward_Req).Data["rewardtype"]);
 		Assert.Equal("4", (string)GameHost.Request(HttpProtocol.GameStepUpdate_Req).Data["gamestep"]);
 		Assert.True(GameHost.Run(() => GameObject.Find("TutoralBlocker") == null));
-		NoExceptions();
+		GameHost.NoExceptions();
 	}
 
 	[Fact]
@@ -189,7 +180,7 @@ public class LobbyTests
 		AppExitForAndroid.ClearOnBackLikeMsg();
 		AppExitForAndroid.ClearOnBackWebView();
 		AppExitForAndroid.ClearOnBackBtnWepDetail();
-		YesNoPrefab("Prefabs/Pops/ExitMsgPop");
+		GameHost.YesNoPrefab("Prefabs/Pops/ExitMsgPop");
 		GameHost.Obj("PopUp_AppExit");
 		GameHost.Add<AppExitForAndroid>("AppExit");
 		int handled = 0;
@@ -198,9 +189,8 @@ public class LobbyTests
 		AppExitForAndroid.SetOnBackPopBtn(() => handled++);
 		BackKey();
 		Assert.Equal(0, handled);
-		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_APP_EXIT), GameObject.Find("YesNoMsgPop_Label_label").GetComponent<UILabel>().text);
-		Press("YesNoMsgPop_Exit");
-		EngineHost.Step();
+		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_APP_EXIT), GameHost.Text("YesNoMsgPop_Label_label"));
+		GameHost.Press("YesNoMsgPop_Exit");
 		Assert.Null(GameObject.Find("ExitMsgPop(Clone)"));
 
 		GPlayer.gameStarStep = GameStartStep.Tutorial_Step_Done_2;
@@ -208,7 +198,7 @@ public class LobbyTests
 		Assert.Equal(1, handled);
 		Assert.Null(GameObject.Find("ExitMsgPop(Clone)"));
 		BackKey();
-		Press("YesNoMsgPop_Confirm");
+		GameHost.Press("YesNoMsgPop_Confirm");
 		Assert.True(EngineHost.QuitRequested);
 	}
 
@@ -220,20 +210,18 @@ public class LobbyTests
 	public void StaminaPopupUsesAPotionOrSaysThereIsNone()
 	{
 		GameHost.Begin("LobbyPotion", SCENE_INFO.EXPLORE);
-		YesNoPrefab("Prefabs/Pops/CommYesNoMsgPop");
+		GameHost.YesNoPrefab();
 		GameHost.Obj("BT_Use", GameHost.Prefab("Prefabs/Pops/StaminaPopup", typeof(StminaSoulPop)));
 		GameHost.Label("Label", GameHost.Add<StminaManager>("BT_Stamina").gameObject);
 		GPlayer.StminaitemCnt = 3;
 
 		foreach (string job in new[] { "LobbyPotionNone", "LobbyPotion" })
 		{
-			GameServerStandIn.Start(System.IO.Path.Combine(AppContext.BaseDirectory, "Replies", job));
+			GameHost.SwitchReplies(job);
 			Extensions.AddChildToParentTypeNGUI("Prefabs/Pops/StaminaPopup", PopUpSeq.seq_2, true);
 			EngineHost.Step();
-			Click("BT_Use");
-			EngineHost.Step();
-			Assert.Equal("Use a stamina potion?", GameObject.Find("YesNoMsgPop_Label_label").GetComponent<UILabel>().text);
-			Press("YesNoMsgPop_Confirm");
+			GameHost.Click("BT_Use");
+			Assert.Equal("Use a stamina potion?", GameHost.AnswerYes());
 			Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.Stamina_Potion_Use_Req) != null && !SimpleConnecter.Instance.isConnecting));
 			EngineHost.Step();
 			if (job == "LobbyPotionNone")
@@ -243,14 +231,13 @@ public class LobbyTests
 		Assert.Equal(2, GPlayer.StminaitemCnt);
 		Assert.Equal("60/60", GameObject.Find("BT_Stamina").GetComponentInChildren<UILabel>().text);
 		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(StminaSoulPop)));
-		NoExceptions();
+		GameHost.NoExceptions();
 	}
 
 	static void BeginLobby(GameStartStep step)
 	{
-		GameHost.Begin("LobbyMain", SCENE_INFO.OPTION);
+		GameHost.BeginWithTexts("LobbyMain", SCENE_INFO.OPTION);
 		GPlayer.gameStarStep = step;
-		DataManager.MakeGlobalText(DeviceUtil.GetLanguage());
 	}
 
 	/// <summary>
@@ -263,7 +250,7 @@ public class LobbyTests
 		MoveSceneCtrl.Instance.ReqSceneMove(SCENE_INFO.MAIN_LOBBY);
 		Assert.True(GameHost.Run(() => lobby != null));
 		EngineHost.RunFrames(2);
-		NoExceptions();
+		GameHost.NoExceptions();
 	}
 
 	/// <summary>
@@ -286,67 +273,22 @@ public class LobbyTests
 		EngineHost.RunFrames(2);
 	}
 
-	/// <summary>A yes/no popup prefab with its label and two buttons.</summary>
-	static void YesNoPrefab(string path)
-	{
-		GameObject pop = GameHost.Prefab(path, typeof(YesNoMsgPop));
-		GameHost.Label("YesNoMsgPop_Label_label", pop);
-		GameHost.Obj("YesNoMsgPop_Confirm", pop);
-		GameHost.Obj("YesNoMsgPop_Exit", pop);
-	}
-
-	static void Press(string name)
-	{
-		GameObject go = GameObject.Find(name);
-		UIEventListener.Get(go).onPress(go, true);
-	}
-
-	static void Click(string name)
-	{
-		GameObject go = GameObject.Find(name);
-		UIEventListener.Get(go).onClick(go);
-	}
-
-	static void NoExceptions()
-	{
-		string thrown = string.Join("\n", EngineHost.Logs.Where(l => l.StartsWith("Exception")));
-		Assert.True(thrown == "", thrown);
-	}
-
-	static GameObject Element(string name)
-	{
-		return GameObject.FindGameObjectsWithTag("element").First(o => o.name == name);
-	}
-
-	static GameObject Tagged(string name, string tag, GameObject parent, params Type[] components)
-	{
-		GameObject go = GameHost.Obj(name, parent);
-		go.tag = tag;
-		foreach (Type t in components)
-			go.AddComponent(t);
-		return go;
-	}
-
 	/// <summary>
 	/// The lobby scene as Unity loads it: every object first (under an inactive root), then Awake.
 	/// </summary>
 	static MainLobby BuildLobby(bool withTutorial)
 	{
-		GameObject root = GameHost.Obj("LobbyScene");
-		root.SetActive(false);
-		GameHost.Obj("UI Root", root);
-		for (int i = 1; i <= 4; i++)
-			GameHost.Obj("PopUp_" + i, root);
+		GameObject root = GameHost.SceneRoot("LobbyScene");
 		foreach (string name in new[] { "Level_Label", "Name_Label", "HunterCoinLabel", "GoldLabel", "FreeGachaTicketCount", "Label_ScreenshotMsg" })
-			Tagged(name, "element", root, typeof(UILabel));
+			GameHost.Tagged(name, "element", root, typeof(UILabel));
 		foreach (string name in new[] { "HunterLogo", "Anchor_Lobby_Notice", "FreeGachaTicket", "CollectedMark", "Ancho_Lobby_Banner" })
-			Tagged(name, "element", root);
-		Tagged("PlayerEXP_Slider", "element", root, typeof(UISlider));
-		Tagged("HunterLogo_Spr", "element", root, typeof(TweenAlpha));
-		Tagged("Anchor_Player_Sprit", "element", root, typeof(TweenPosition));
+			GameHost.Tagged(name, "element", root);
+		GameHost.Tagged("PlayerEXP_Slider", "element", root, typeof(UISlider));
+		GameHost.Tagged("HunterLogo_Spr", "element", root, typeof(TweenAlpha));
+		GameHost.Tagged("Anchor_Player_Sprit", "element", root, typeof(TweenPosition));
 		foreach (string name in new[] { "BT_Start", "BT_HideMain", "BT_ShowHidedUI", "BT_HunterCoinShop", "BtnSendPost", "Btn_EditMessage" })
-			Tagged(name, "bt_element", root);
-		GameObject infoBtn = Tagged("Anchor_ShowHideInfoBtn", "bt_element", root, typeof(TweenPosition), typeof(TweenPosition));
+			GameHost.Tagged(name, "bt_element", root);
+		GameObject infoBtn = GameHost.Tagged("Anchor_ShowHideInfoBtn", "bt_element", root, typeof(TweenPosition), typeof(TweenPosition));
 		infoBtn.GetComponents<TweenPosition>()[1].tweenGroup = 100;
 		GameHost.Label("Label", GameHost.Add<SoulManager>("BT_Soul", root).gameObject);
 		GameHost.Label("Label", GameHost.Add<StminaManager>("BT_Stamina", root).gameObject);
@@ -355,7 +297,7 @@ public class LobbyTests
 		for (int i = 1; i <= 5; i++)
 		{
 			GameHost.Obj("Gacha_Point_0" + i, root);
-			Tagged("Ace" + i, "ace_" + i, root, typeof(UISprite));
+			GameHost.Tagged("Ace" + i, "ace_" + i, root, typeof(UISprite));
 		}
 		for (int i = 1; i <= 3; i++)
 			GameHost.Obj("Icon_Anchor_Slot_0" + i, root);
@@ -390,23 +332,19 @@ public class LobbyTests
 	/// </summary>
 	static OptionManager BuildOptions()
 	{
-		GameObject root = GameHost.Obj("OptionScene");
-		root.SetActive(false);
-		GameHost.Obj("UI Root", root);
-		for (int i = 1; i <= 4; i++)
-			GameHost.Obj("PopUp_" + i, root);
+		GameObject root = GameHost.SceneRoot("OptionScene");
 		foreach (string name in new[] { "BT_CheerOFF", "BT_CheerON", "BT_MonOFF", "BT_MonON", "BT_SoundOFF", "BT_SoundON", "BT_BackToMain", "BT_LoginOut", "BT_FaceBookSyncOn", "BT_FaceBookSyncOFF" })
-			Tagged(name, "bt_element", root, typeof(TweenScale));
+			GameHost.Tagged(name, "bt_element", root, typeof(TweenScale));
 		foreach (string name in new[] { "BT_CSLink", "BT_Coupon" })
-			Tagged(name, "bt_element", root);
+			GameHost.Tagged(name, "bt_element", root);
 		foreach (string name in new[] { "Ver_Info", "MonON_Label", "MonOFF_Label", "CheerON_Label", "CheerOFF_Label", "SoundON_Label", "SoundOFF_Label" })
-			Tagged(name, "element", root, typeof(UILabel));
+			GameHost.Tagged(name, "element", root, typeof(UILabel));
 		foreach (string name in new[] { "BGM_Slider", "SE_Slider" })
-			Tagged(name, "element", root, typeof(UISlider), typeof(BoxCollider));
+			GameHost.Tagged(name, "element", root, typeof(UISlider), typeof(BoxCollider));
 		foreach (string name in new[] { "BGM_Slider_Controller", "SE_Slider_Controller" })
-			Tagged(name, "element", root, typeof(BoxCollider));
+			GameHost.Tagged(name, "element", root, typeof(BoxCollider));
 		foreach (string name in new[] { "BGM_Slider_Foreground", "SE_Slider_Foreground" })
-			Tagged(name, "element", root, typeof(UISprite));
+			GameHost.Tagged(name, "element", root, typeof(UISprite));
 		GameHost.Add<BGSoundController>("BGSound", root);
 		GameHost.Add<BtnSecenLoadManager>("BtnSecenLoadManager", root);
 		OptionManager options = GameHost.Add<OptionManager>("OptionManager", root);

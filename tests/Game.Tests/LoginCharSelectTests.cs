@@ -15,19 +15,17 @@ public class LoginCharSelectTests
 	/// </summary>
 	static CharSelectManager CharSelectScene(string job)
 	{
-		GameHost.Begin(job, SCENE_INFO.MAIN_LOBBY);
-		DataManager.MakeGlobalText(DeviceUtil.GetLanguage());
+		GameHost.BeginWithTexts(job, SCENE_INFO.MAIN_LOBBY);
 		AudioController.StopAll();
 		CharSpriteChangePop pop = GameHost.Add<CharSpriteChangePop>("PopCharSpirite");
 		GameHost.Obj("BtnCharChange", pop.gameObject);
 		pop.SetPop(null, default(SpiritType), null);
-		LoginTitleTests.Press("BtnCharChange");
+		GameHost.Press("BtnCharChange");
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Count > 0));
 		Assert.Equal("CHAR_SELECT", EngineHost.LoadedScenes.Single());
 
-		AssetBundleLoader.Instance.UnLoad("Chr03_Sel", false);
-		GameHost.Prefab("Chr03_Sel", typeof(UISprite));
-		LoginTitleTests.YesNoPopup();
+		GameHost.Art("Chr03_Sel", typeof(UISprite));
+		GameHost.YesNoPrefab();
 
 		GameObject root = GameHost.Obj("CharSelectRoot");
 		root.SetActive(false);
@@ -60,16 +58,11 @@ public class LoginCharSelectTests
 		return manager;
 	}
 
-	static string Text(string name)
-	{
-		return GameObject.Find(name).GetComponent<UILabel>().text;
-	}
-
 	/// <summary>Presses the right arrow and waits for the page to settle on the named character.</summary>
 	static void NextChar(string name)
 	{
-		LoginTitleTests.Press("BT_Right");
-		Assert.True(GameHost.Run(() => Text("Chr_Name") == name));
+		GameHost.Press("BT_Right");
+		Assert.True(GameHost.Run(() => GameHost.Text("Chr_Name") == name));
 	}
 
 	[Fact]
@@ -77,7 +70,7 @@ public class LoginCharSelectTests
 	{
 		CharSelectScene("LoginCharSelect");
 		Assert.Equal(new[] { 20000, 40000, 30000 }, QueryDataManager.charSelectScendData.CharDataList.Select(c => c.charinfo.index));
-		Assert.Equal("Lea", Text("Chr_Name"));
+		Assert.Equal("Lea", GameHost.Text("Chr_Name"));
 		Assert.NotNull(GameObject.Find("Selected_Chr"));
 		Assert.Null(GameObject.Find("BT_Confirm"));
 		Assert.True(AudioController.IsPlaying("voice_chr01_sel"));
@@ -85,7 +78,7 @@ public class LoginCharSelectTests
 		NextChar("Mio");
 		NextChar("Kai");
 		Assert.Null(GameObject.Find("Selected_Chr"));
-		LoginTitleTests.Press("BT_Confirm");
+		GameHost.Press("BT_Confirm");
 
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Count > 1));
 		Assert.Equal("30000", (string)GameHost.Request(HttpProtocol.CharSelect_Change_Req).Data["selectchartypeidx"]);
@@ -100,12 +93,10 @@ public class LoginCharSelectTests
 		CharSelectScene(job);
 		NextChar("Mio");
 		Assert.NotNull(GameObject.Find("Locked_Chr"));
-		Assert.Equal("200", Text("Price_Value_Label"));
+		Assert.Equal("200", GameHost.Text("Price_Value_Label"));
 
-		LoginTitleTests.Press("BT_BuyChr");
-		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_CHAR_BUY), Text("YesNoMsgPop_Label_label"));
-		EngineHost.Step();
-		LoginTitleTests.Press("YesNoMsgPop_Confirm");
+		GameHost.Press("BT_BuyChr");
+		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_CHAR_BUY), GameHost.AnswerYes());
 		Assert.True(GameHost.Run(() => GameObject.Find("YesNoMsgPop_Confirm") == null));
 
 		Assert.Equal("40000", (string)GameHost.Request(HttpProtocol.CharSelect_BuyReq).Data["selectchartypeidx"]);

@@ -39,20 +39,20 @@ public class LoginNewCharTests
 	public void ChoosingACharacterAndANicknameMakesThemOnTheServer()
 	{
 		NewUserPage();
-		LoginTitleTests.Press("ChrA");
+		GameHost.Press("ChrA");
 		Assert.NotNull(GameObject.Find("A_selectedSprite"));
 		Assert.Null(GameObject.Find("B_selectedSprite"));
 
-		LoginTitleTests.Press("BT_Confirm");
+		GameHost.Press("BT_Confirm");
 		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABE_EMPTY_NICK_INPUT), GameHost.PopupTexts().Single());
 
 		GameObject.Find("InputUserName").GetComponent<UIInput>().text = "Hunter";
-		LoginTitleTests.Press("BT_Confirm");
+		GameHost.Press("BT_Confirm");
 		Assert.True(GameHost.Run(() => GameObject.Find("AnchorNext") != null));
 		GameServerRequest make = GameHost.Request(HttpProtocol.Login_Nick_Char_Sel_Make_Req);
 		Assert.Equal("Hunter", (string)make.Data["nickname"]);
 		Assert.Equal("60000", (string)make.Data["selectcharidx"]);
-		Assert.Equal("Hunter~!!", GameObject.Find("Chrname_Label").GetComponent<UILabel>().text);
+		Assert.Equal("Hunter~!!", GameHost.Text("Chrname_Label"));
 		Assert.Null(GameObject.Find("Anchor_ReqID"));
 	}
 
@@ -60,9 +60,8 @@ public class LoginNewCharTests
 	public void SkippingThePrologueMarksTheStepAndGoesToTheLobby()
 	{
 		NewUserPage();
-		LoginTitleTests.Press("BT_Next");
-		EngineHost.Step();
-		LoginTitleTests.Press("BT_PrologueIsViewPop_Skip");
+		GameHost.Press("BT_Next");
+		GameHost.Press("BT_PrologueIsViewPop_Skip");
 		Assert.False(GameObject.Find("BT_PrologueIsViewPop_Skip").GetComponent<UIButton>().isEnabled);
 
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Count > 0));
@@ -75,9 +74,8 @@ public class LoginNewCharTests
 	public void WatchingThePrologueRunsItsScenario()
 	{
 		NewUserPage();
-		LoginTitleTests.Press("BT_Next");
-		EngineHost.Step();
-		LoginTitleTests.Press("BT_PrologueIsViewPop_Continue");
+		GameHost.Press("BT_Next");
+		GameHost.Press("BT_PrologueIsViewPop_Continue");
 
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Count > 0));
 		Assert.Equal("SCENARIO_PLAY_SCENE", EngineHost.LoadedScenes.Single());

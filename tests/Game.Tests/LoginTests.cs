@@ -34,12 +34,10 @@ public class LoginTests
 	public void AMissingUserIsAskedToRecoverAndTheGameStartsAgain()
 	{
 		LoginTitleTests.TitleScene("LoginRecover");
-		LoginTitleTests.YesNoPopup();
+		GameHost.YesNoPrefab();
 
 		Assert.True(GameHost.Run(() => GameObject.Find("YesNoMsgPop_Confirm") != null));
-		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_RECOVER_ACCOUNT), GameObject.Find("YesNoMsgPop_Label_label").GetComponent<UILabel>().text);
-		EngineHost.Step();
-		LoginTitleTests.Press("YesNoMsgPop_Confirm");
+		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_RECOVER_ACCOUNT), GameHost.AnswerYes());
 
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Count > 0));
 		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_RECOVER_DONE), GameHost.PopupTexts().Single());
@@ -62,7 +60,7 @@ public class LoginTests
 			Assert.Equal(LoginModuleType.FACE_BOOK, LoginMoudle.Instance.getLoginMoudleType());
 			Assert.False(SimpleConnecter.Instance.isConnecting);
 
-			LoginTitleTests.Press("BT_GooglePlusLogin");
+			GameHost.Press("BT_GooglePlusLogin");
 			EngineHost.RunFrames(10);
 			Assert.Equal(LoginModuleType.GOOGLE_PLUS, LoginMoudle.Instance.getLoginMoudleType());
 			Assert.NotNull(GameObject.Find("BT_GooglePlusLogin"));

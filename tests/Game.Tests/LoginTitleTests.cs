@@ -41,20 +41,6 @@ public class LoginTitleTests
 		return login;
 	}
 
-	internal static void Press(string name)
-	{
-		GameObject.Find(name).SendMessage("OnPress", true);
-	}
-
-	/// <summary>The yes/no popup prefab YesNoMsgPop fills.</summary>
-	internal static void YesNoPopup()
-	{
-		GameObject yesNo = GameHost.Prefab("Prefabs/Pops/CommYesNoMsgPop", typeof(YesNoMsgPop));
-		GameHost.Label("YesNoMsgPop_Label_label", yesNo);
-		GameHost.Obj("YesNoMsgPop_Confirm", yesNo);
-		GameHost.Obj("YesNoMsgPop_Exit", yesNo);
-	}
-
 	[Fact]
 	public void OpenServerLogsInByUuidReadsTheStepPatchesAndTouchGoesToTheNewUserPage()
 	{
@@ -70,16 +56,16 @@ public class LoginTitleTests
 		Assert.Equal("key-608", GPlayer.LoginKey);
 		Assert.Equal(77, GPlayer.UserNo);
 		Assert.Equal(GameStartStep.NONE, GPlayer.gameStarStep);
-		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_NEW_DATA_EXIST), GameObject.Find("NewDataExist_Label").GetComponent<UILabel>().text);
+		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_NEW_DATA_EXIST), GameHost.Text("NewDataExist_Label"));
 		Assert.False(File.Exists(patched));
 
-		Press("BT_Pop_ContinueB");
+		GameHost.Press("BT_Pop_ContinueB");
 		Assert.True(GameHost.Run(() => login.AnchorTitle.activeSelf));
 		Assert.Equal("patched data", File.ReadAllText(patched));
 		Assert.Equal(2, PlayerPrefs.GetInt("PatchVer_LoginPatch.bytes"));
 		Assert.True(GameHost.Run(() => GameObject.Find("BT_TouchScreen") != null));
 
-		Press("BT_TouchScreen");
+		GameHost.Press("BT_TouchScreen");
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Count > 0));
 		Assert.Equal("NewUserPage_Scene", EngineHost.LoadedScenes.Single());
 	}
@@ -89,7 +75,7 @@ public class LoginTitleTests
 	{
 		Assert.True(GameHost.Run(() => Object.FindObjectOfType(typeof(ConfirmMsgPop)) != null));
 		GameObject.Find("BT_Confirm").SendMessage("OnClick");
-		return GameObject.Find("Msg").GetComponent<UILabel>().text;
+		return GameHost.Text("Msg");
 	}
 
 	[Theory]
@@ -99,7 +85,7 @@ public class LoginTitleTests
 	{
 		TitleScene(job);
 		Assert.Equal(notice, ConfirmPopup());
-		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABE_BTN_NAME_EXIT), GameObject.Find("BT_Label").GetComponent<UILabel>().text);
+		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABE_BTN_NAME_EXIT), GameHost.Text("BT_Label"));
 		Assert.True(EngineHost.QuitRequested);
 		Assert.Null(GameHost.Request(HttpProtocol.AppVerCheck_Req));
 	}
@@ -128,17 +114,17 @@ public class LoginTitleTests
 				GameHost.Obj(name, terms);
 
 			Assert.True(GameHost.Run(() => GameObject.Find("BT_AgreeA") != null));
-			Assert.StartsWith("이용약관", GameObject.Find("Agree_LabelA").GetComponent<UILabel>().text);
-			Assert.StartsWith("개인정보", GameObject.Find("Agree_LabelB").GetComponent<UILabel>().text);
+			Assert.StartsWith("이용약관", GameHost.Text("Agree_LabelA"));
+			Assert.StartsWith("개인정보", GameHost.Text("Agree_LabelB"));
 			Assert.Null(GameObject.Find("CheckmarkA"));
 
-			Press("BT_AgreeA");
-			Press("BT_AgreeA");
+			GameHost.Press("BT_AgreeA");
+			GameHost.Press("BT_AgreeA");
 			EngineHost.RunFrames(10);
 			Assert.NotNull(GameObject.Find("CheckmarkA"));
 			Assert.Null(GameHost.Request(HttpProtocol.Login_UUID));
 
-			Press("BT_AgreeB");
+			GameHost.Press("BT_AgreeB");
 			Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.Login_UUID) != null));
 			Assert.Null(GameObject.Find("BT_AgreeA"));
 			Assert.Equal("ArgeeDone", PlayerPrefs.GetString("ArgeeCheck"));

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -27,17 +26,17 @@ public class ShopTests : IDisposable
 		Assert.NotNull(GameHost.Request(HttpProtocol.ItemShop_Info_Req));
 		Assert.Equal(ShopViewType.Item_shop, QueryDataManager.itemShopSceneData.shopViewType);
 		Assert.Equal(new[] { 9500, 9501 }, QueryDataManager.itemShopSceneData.itemShopList.Select(i => i.itemInfo.Idx));
-		Assert.Equal("500", Text("cur_coin"));
-		Assert.Equal("2", Text("ItemShopData_0/CurNum_Label"));
-		Assert.Equal("90", Text("ItemShopData_1/HunterCoin_Value"));
+		Assert.Equal("500", GameHost.Text("cur_coin"));
+		Assert.Equal("2", GameHost.Text("ItemShopData_0/CurNum_Label"));
+		Assert.Equal("90", GameHost.Text("ItemShopData_1/HunterCoin_Value"));
 		Assert.False(Find("ItemShopData_1/Anchor_HaveCount").activeSelf);
 
 		Assert.Equal("Buy for 90 hunter coins?\nSoul Potion", BuyItem("ItemShopData_1"));
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Contains("Purchase complete.")));
 		Assert.Equal("12", (string)GameHost.Request(HttpProtocol.ItemShop_Buy_Req).Data["itemkey"]);
 		Assert.Equal(410, QueryDataManager.itemShopSceneData.HaveHunterCoinCount);
-		Assert.Equal("410", Text("cur_coin"));
-		Assert.Equal("12", Text("ItemShopData_0/CurNum_Label"));
+		Assert.Equal("410", GameHost.Text("cur_coin"));
+		Assert.Equal("12", GameHost.Text("ItemShopData_0/CurNum_Label"));
 	}
 
 	[Theory]
@@ -46,11 +45,11 @@ public class ShopTests : IDisposable
 	public void ItemShopShowsTheServersRefusalAndKeepsTheCoins(string refusal, string message)
 	{
 		OpenShop("ShopItem", SCENE_INFO.ITEM_SHOP);
-		GameServerStandIn.Start(Path.Combine(AppContext.BaseDirectory, "Replies", refusal));
+		GameHost.SwitchReplies(refusal);
 		BuyItem("ItemShopData_1");
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Contains(message)));
 		Assert.Equal(500, QueryDataManager.itemShopSceneData.HaveHunterCoinCount);
-		Assert.Equal("2", Text("ItemShopData_0/CurNum_Label"));
+		Assert.Equal("2", GameHost.Text("ItemShopData_0/CurNum_Label"));
 	}
 
 	[Fact]
@@ -61,13 +60,13 @@ public class ShopTests : IDisposable
 		Assert.NotNull(GameHost.Request(HttpProtocol.HunterCoinShop_info_Req));
 		Assert.Equal(ShopViewType.hunter_coin_shop, QueryDataManager.itemShopSceneData.shopViewType);
 		Assert.Equal(new[] { "coin100", "coin550" }, QueryDataManager.itemShopSceneData.hunterCoinShopList.Select(c => c.ItemPid));
-		Assert.Equal("550 Hunter Coin", Text("CoinShopData_1/Name_Label"));
-		Assert.Empty(Text("CoinShopData_0/explain"));
-		Assert.Equal("300", Text("nextneedhuntercoin"));
+		Assert.Equal("550 Hunter Coin", GameHost.Text("CoinShopData_1/Name_Label"));
+		Assert.Empty(GameHost.Text("CoinShopData_0/explain"));
+		Assert.Equal("300", GameHost.Text("nextneedhuntercoin"));
 		Assert.True(Find("vip_0").activeSelf);
 		Assert.Null(GameObject.Find("vip_1"));
 
-		Tap("CoinShopData_1");
+		GameHost.Click("CoinShopData_1");
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Contains("Please sign in with Google first.")));
 		Assert.Contains(EngineHost.AndroidCalls, c => c.Contains(".initInapp("));
 		Assert.DoesNotContain(EngineHost.AndroidCalls, c => c.Contains(".purchaseProduct("));
@@ -83,7 +82,7 @@ public class ShopTests : IDisposable
 		GameObject shop = OpenShop("ShopCoin", SCENE_INFO.COIN_SHOP);
 		GameServerStandIn.ReceiptsPaid = paid;
 		shop.SendMessage("recvInitInapp", "");
-		Tap("CoinShopData_1");
+		GameHost.Click("CoinShopData_1");
 		Assert.True(GameHost.Run(() => EngineHost.AndroidCalls.Any(c => c.EndsWith(".purchaseProduct(coin550, )"))));
 		shop.SendMessage("recvPurchaseData", "order-7;game.package;coin550;1400000000;0;token-7;signature-7");
 
@@ -92,7 +91,7 @@ public class ShopTests : IDisposable
 		Assert.Equal("coin550", (string)GameHost.Request(HttpProtocol.CoinShopItem_verify_Receipt).Data["coinpid"]);
 		Assert.Contains(EngineHost.AndroidCalls, c => c.EndsWith(".consumeSkuAsync(coin550)"));
 		Assert.Equal(coins, QueryDataManager.itemShopSceneData.HaveHunterCoinCount);
-		Assert.Equal(toNextVip, Text("nextneedhuntercoin"));
+		Assert.Equal(toNextVip, GameHost.Text("nextneedhuntercoin"));
 	}
 
 	[Theory]
@@ -121,9 +120,9 @@ public class ShopTests : IDisposable
 	[Fact]
 	public void PointShopBuysWithPointsAndRefusesWhatThePointsDoNotCover()
 	{
-		GameHost.Begin("ShopPoint", SCENE_INFO.EXPLORE_LIST);
-		LoadSheets();
-		YesNoPopPrefab();
+		GameHost.BeginWithTexts("ShopPoint", SCENE_INFO.EXPLORE_LIST);
+		DataManager.MakeItemSheetInfo();
+		GameHost.YesNoPrefab();
 		GameObject pop = GameHost.Prefab("Prefabs/Pops/PopPointShop", typeof(PointShop));
 		Tagged("bt_element", pop, null, "BT_Left", "BT_Right", "BT_BuyPointItem", "BT_PointShopExit");
 		Tagged("element", pop, typeof(SpringPosition), "Anchor_Item");
@@ -134,21 +133,21 @@ public class ShopTests : IDisposable
 		list.SendMessage("ReqPointShopItemList");
 
 		Assert.True(GameHost.Run(() => GameObject.Find("PopPointShop(Clone)") != null));
-		Assert.Equal("Soul Potion", Text("Label_ItemName"));
-		Assert.Equal("15 points", Text("Label_SellCount"));
-		Assert.Equal("20pt", Text("Label_Cur_Point"));
-		Press("BT_BuyPointItem");
-		Assert.Equal("Use 15 points to buy Soul Potion x1?", Confirm());
+		Assert.Equal("Soul Potion", GameHost.Text("Label_ItemName"));
+		Assert.Equal("15 points", GameHost.Text("Label_SellCount"));
+		Assert.Equal("20pt", GameHost.Text("Label_Cur_Point"));
+		GameHost.Press("BT_BuyPointItem");
+		Assert.Equal("Use 15 points to buy Soul Potion x1?", GameHost.AnswerYes());
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Contains("Purchase complete.")));
 		Assert.Equal("501", (string)GameHost.Request(HttpProtocol.PointShopList_Item_Buy_Req).Data["itemkey"]);
 		Assert.Equal(5, GPlayer.CurHonorPoint);
-		Assert.Equal("3", Text("Label_HaveCount"));
-		Assert.Equal("5pt", Text("Label_Cur_Point"));
+		Assert.Equal("3", GameHost.Text("Label_HaveCount"));
+		Assert.Equal("5pt", GameHost.Text("Label_Cur_Point"));
 
-		Press("BT_Right");
-		Assert.Equal("Mystery Box", Text("Label_ItemName"));
-		Press("BT_BuyPointItem");
-		Confirm();
+		GameHost.Press("BT_Right");
+		Assert.Equal("Mystery Box", GameHost.Text("Label_ItemName"));
+		GameHost.Press("BT_BuyPointItem");
+		GameHost.AnswerYes();
 		Assert.Contains("Not enough points.", GameHost.PopupTexts());
 		Assert.Single(GameHost.Requests, r => r.Cmd == (int)HttpProtocol.PointShopList_Item_Buy_Req);
 		Assert.Equal(5, GPlayer.CurHonorPoint);
@@ -163,8 +162,8 @@ public class ShopTests : IDisposable
 	/// </summary>
 	static GameObject OpenShop(string job, SCENE_INFO scene)
 	{
-		GameHost.Begin(job, SCENE_INFO.MAIN_LOBBY);
-		LoadSheets();
+		GameHost.BeginWithTexts(job, SCENE_INFO.MAIN_LOBBY);
+		DataManager.MakeItemSheetInfo();
 		EngineHost.SceneLoader = name => name == scene.ToString() && ShopScene();
 		MoveSceneCtrl.Instance.ReqSceneMove(scene);
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Contains(scene.ToString())));
@@ -174,9 +173,8 @@ public class ShopTests : IDisposable
 
 	static bool ShopScene()
 	{
-		for (int i = 1; i <= 4; i++)
-			GameHost.Obj("PopUp_" + i);
-		YesNoPopPrefab();
+		GameHost.PopUps();
+		GameHost.YesNoPrefab();
 		GameObject item = GameHost.Prefab("Prefabs/CommUI/Base_ItemShop", typeof(ItemStorage), typeof(TweenScale));
 		Tagged("Untagged", item, null, "ItemAnchor", "Anchor_HaveCount");
 		Tagged("Untagged", item, typeof(UILabel), "HunterCoin_Value", "CurNum_Label", "explain_Label", "Name_Label");
@@ -191,20 +189,6 @@ public class ShopTests : IDisposable
 		shop.AddComponent<PurchaseManager>();
 		shop.AddComponent<ItemShopManager>().grid = GameHost.Add<UIGrid>("UIGrid");
 		return true;
-	}
-
-	// The sheets the earlier scenes have read by the time a shop opens.
-	static void LoadSheets()
-	{
-		DataManager.MakeGlobalText(DeviceUtil.GetLanguage());
-		DataManager.MakeItemSheetInfo();
-	}
-
-	static void YesNoPopPrefab()
-	{
-		GameObject pop = GameHost.Prefab("Prefabs/Pops/CommYesNoMsgPop", typeof(YesNoMsgPop));
-		Tagged("Untagged", pop, null, "YesNoMsgPop_Confirm", "YesNoMsgPop_Exit");
-		Tagged("Untagged", pop, typeof(UILabel), "YesNoMsgPop_Label_label");
 	}
 
 	/// <summary>Objects named names under parent, each with the component (if any) and the tag.</summary>
@@ -227,36 +211,10 @@ public class ShopTests : IDisposable
 		return names.Length == 1 ? t.gameObject : t.Search(names[1]).gameObject;
 	}
 
-	static string Text(string path)
-	{
-		return Find(path).GetComponent<UILabel>().text;
-	}
-
-	static void Press(string name)
-	{
-		GameObject go = GameObject.Find(name);
-		UIEventListener.Get(go).onPress(go, true);
-	}
-
 	/// <summary>Taps an item row, answers yes to the shop's question and gives the question.</summary>
 	static string BuyItem(string row)
 	{
-		Tap(row);
-		return Confirm();
-	}
-
-	static void Tap(string row)
-	{
-		GameObject go = GameObject.Find(row);
-		UIEventListener.Get(go).onClick(go);
-	}
-
-	/// <summary>Answers yes in the open confirm popup (once its Start has hooked the buttons); its question.</summary>
-	static string Confirm()
-	{
-		EngineHost.Step();
-		string question = GameObject.Find("YesNoMsgPop_Label_label").GetComponent<UILabel>().text;
-		Press("YesNoMsgPop_Confirm");
-		return question;
+		GameHost.Click(row);
+		return GameHost.AnswerYes();
 	}
 }

@@ -10,14 +10,14 @@ public class WeaponBoxTests
 {
 	static BoxItemController OpenBoxWindow(int gold, int haveCnt)
 	{
-		WeaponHost.Begin("WeaponBox", SCENE_INFO.MAIL_SCENE);
+		GameHost.BeginWithTexts("WeaponBox", SCENE_INFO.MAIL_SCENE);
 		DataManager.MakeItemSheetInfo();
 		GPlayer.Gold = gold;
 		QueryDataManager.mailSceneData.TotalBoxItemCount = haveCnt;
 		foreach (string name in new[] { "BT_BoxBACK", "BT_BoxOpen" })
-			WeaponHost.Tagged<UIButton>(name, "bt_element");
-		WeaponHost.Tagged<UILabel>("Box_HaveGold", "element");
-		WeaponHost.Tagged<UIGrid>("UIGrid_For_Box", "element").cellWidth = 120;
+			GameHost.Tagged<UIButton>(name, "bt_element");
+		GameHost.Tagged<UILabel>("Box_HaveGold", "element");
+		GameHost.Tagged<UIGrid>("UIGrid_For_Box", "element").cellWidth = 120;
 		GameHost.Obj("Box_LargeAnchor");
 		foreach (string name in new[] { "Box_NameLabel", "Box_ExplainLabel", "Box_OpenPriceLabel" })
 			GameHost.Label(name);
@@ -25,7 +25,7 @@ public class WeaponBoxTests
 		GameHost.Obj("AnchorBoxIcon", cell);
 		GameHost.Label("HaveCount", cell);
 		GameHost.Add<UISprite>("SelectedIcon", cell);
-		WeaponHost.YesNoPrefab();
+		GameHost.YesNoPrefab();
 		GameHost.Label("Center_label", GameHost.Prefab("Prefabs/Pops/RewardPopUpB", typeof(MsgPop)));
 
 		BoxItemController box = GameHost.Add<BoxItemController>("BoxItemPopupWindow");
@@ -39,27 +39,27 @@ public class WeaponBoxTests
 	public void OpeningABoxPaysItsPriceAddsTheGoldRewardAndCountsTheBoxDown()
 	{
 		OpenBoxWindow(1000, 2);
-		Assert.Equal("Mystery Box", GameObject.Find("Box_NameLabel").GetComponent<UILabel>().text);
-		Assert.Equal("100G", GameObject.Find("Box_OpenPriceLabel").GetComponent<UILabel>().text);
-		Assert.Equal("x 2", GameObject.Find("HaveCount").GetComponent<UILabel>().text);
+		Assert.Equal("Mystery Box", GameHost.Text("Box_NameLabel"));
+		Assert.Equal("100G", GameHost.Text("Box_OpenPriceLabel"));
+		Assert.Equal("x 2", GameHost.Text("HaveCount"));
 
-		WeaponHost.Press("BT_BoxOpen");
-		WeaponHost.Press("YesNoMsgPop_Confirm");
+		GameHost.Press("BT_BoxOpen");
+		GameHost.AnswerYes();
 		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.BOx_Item_Open_Req) != null && GPlayer.Gold != 1000));
 
 		Assert.Equal("9000", (string)GameHost.Request(HttpProtocol.BOx_Item_Open_Req).Data["boxidx"]);
 		Assert.Equal(1000 - 100 + 50, GPlayer.Gold);
-		Assert.Equal("950G", GameObject.Find("Box_HaveGold").GetComponent<UILabel>().text);
-		Assert.Equal("x 1", GameObject.Find("HaveCount").GetComponent<UILabel>().text);
+		Assert.Equal("950G", GameHost.Text("Box_HaveGold"));
+		Assert.Equal("x 1", GameHost.Text("HaveCount"));
 		Assert.Equal(1, QueryDataManager.mailSceneData.TotalBoxItemCount);
-		Assert.Equal("Gold x 50", GameObject.Find("Center_label").GetComponent<UILabel>().text);
+		Assert.Equal("Gold x 50", GameHost.Text("Center_label"));
 	}
 
 	[Fact]
 	public void ABoxThePlayerCannotPayForIsNotOpened()
 	{
 		OpenBoxWindow(50, 1);
-		WeaponHost.Press("BT_BoxOpen");
+		GameHost.Press("BT_BoxOpen");
 		EngineHost.RunFrames(5);
 
 		Assert.Contains(EtcTextManager.GetEtcText(InfoText.NOT_ENOUGH_GOLD), GameHost.PopupTexts());

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -14,11 +13,11 @@ public class WeaponGachaTests
 	static void OpenGacha()
 	{
 		WeaponHost.MoveInto("WeaponGacha", SCENE_INFO.MAIN_LOBBY, SCENE_INFO.GACHA);
-		WeaponHost.PopUps();
-		WeaponHost.YesNoPrefab();
+		GameHost.PopUps();
+		GameHost.YesNoPrefab();
 		foreach (string name in new[] { "Paid_Coin_Count", "Stuff_count", "Ticket_Count", "cur_wep_cnt", "max_wep_cnt", "1Gacha_name",
 			"11Gacha_name", "StuffName", "Max_count", "Ticket_active_1", "Ticket_active_2", "Ticket_active_3", "Ticket_active_4", "Ticket_active_5" })
-			WeaponHost.Tagged<UILabel>(name, "gacha_scene");
+			GameHost.Tagged<UILabel>(name, "gacha_scene");
 		foreach (string name in new[] { "BT_Ticket", "BT_11Gacha", "BT_PointGacha", "BT_CoinShop", "BT_BackToMain" })
 			GameHost.Obj(name);
 		GameHost.Add<BtnSecenLoadManager>("BtnSecenLoadManager");
@@ -26,26 +25,17 @@ public class WeaponGachaTests
 		EngineHost.Step();
 	}
 
-	static void Click(string name)
-	{
-		GameObject go = GameObject.Find(name);
-		UIEventListener.Get(go).onClick(go);
-		EngineHost.Step();
-	}
-
 	[Fact]
 	public void ElevenDrawsBringTheirWeaponsToTheRewardView()
 	{
 		OpenGacha();
-		Assert.Equal("1,500", GameObject.Find("Paid_Coin_Count").GetComponent<UILabel>().text);
-		Assert.Equal("Eleven Draws", GameObject.Find("11Gacha_name").GetComponent<UILabel>().text);
+		Assert.Equal("1,500", GameHost.Text("Paid_Coin_Count"));
+		Assert.Equal("Eleven Draws", GameHost.Text("11Gacha_name"));
 		Assert.NotNull(GameObject.Find("Ticket_active_2"));
 		Assert.Null(GameObject.Find("Ticket_active_3"));
 
-		Click("BT_11Gacha");
-		Assert.Equal(string.Format(EtcTextManager.GetEtcText(InfoText.LABEL_GACHA_CONTINUE), 1000),
-			GameObject.Find("YesNoMsgPop_Label_label").GetComponent<UILabel>().text);
-		WeaponHost.Press("YesNoMsgPop_Confirm");
+		GameHost.Click("BT_11Gacha");
+		Assert.Equal(string.Format(EtcTextManager.GetEtcText(InfoText.LABEL_GACHA_CONTINUE), 1000), GameHost.AnswerYes());
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Contains("CRAFTING_11")));
 		Assert.NotNull(GameHost.Request(HttpProtocol.Gacha_11_Req));
 		Assert.Equal(GachaType.Gacha_11, QueryDataManager.gachaType);
@@ -53,7 +43,7 @@ public class WeaponGachaTests
 		EngineHost.Step();
 
 		// The crafting level: the effect, the first weapon drawn, and (after skip) the reward view.
-		WeaponHost.PopUps();
+		GameHost.PopUps();
 		CraftingEffCTRL effect = GameHost.Add<CraftingEffCTRL>("CraftingEff");
 		GameHost.Add<GachaMakingManager>("GachaMakingManager").crafting = effect;
 		GameHost.Prefab("Prefabs/CommUI/RareText", typeof(UISprite));
@@ -62,16 +52,16 @@ public class WeaponGachaTests
 			GameHost.Obj(name);
 		GameObject detail = GameHost.Obj("UIdetail_2d_Panel");
 		GameHost.Add<WeaponDetailController>("WeaponDetailController");
-		WeaponHost.Tagged<Transform>("BT_detial", "bt_element", detail);
+		GameHost.Tagged<Transform>("BT_detial", "bt_element", detail);
 		foreach (string name in new[] { "Fire_SkillName", "Fire_SkillExplain" })
-			WeaponHost.Tagged<UILabel>(name, "element", detail);
+			GameHost.Tagged<UILabel>(name, "element", detail);
 		GameHost.Add<ScrollWepaonExplain>("ScrollWepaonExplain", detail);
 		foreach (string name in new[] { "UI_Bt", "UI_BtSingle", "AutoUpgradeMsg", "WeaponGradeText", "Star_00" })
-			WeaponHost.Tagged<Transform>(name, "Gacha_Reward");
+			GameHost.Tagged<Transform>(name, "Gacha_Reward");
 		foreach (string name in new[] { "upgrade_text", "Hp_Value", "Atk_Value", "Cost_Max", "upgrade_rate" })
-			WeaponHost.Tagged<UILabel>(name, "Gacha_Reward");
-		WeaponHost.Tagged<UISprite>("Wep_Icon_Sprite", "Gacha_Reward");
-		WeaponHost.Tagged<Transform>("RewardGrid", "UI_Base_Select_Grid");
+			GameHost.Tagged<UILabel>(name, "Gacha_Reward");
+		GameHost.Tagged<UISprite>("Wep_Icon_Sprite", "Gacha_Reward");
+		GameHost.Tagged<Transform>("RewardGrid", "UI_Base_Select_Grid");
 		WeaponHost.Grid();
 		GaChaRewardManager reward = GameHost.Add<GaChaRewardManager>("GaChaRewardManager");
 		reward.Anchor = GameHost.Obj("Anchor_Reward");
@@ -83,16 +73,16 @@ public class WeaponGachaTests
 		Assert.True(GameObject.Find("new_Sprite").activeSelf);
 		Assert.Equal("SPlus", GameObject.Find("Anchor_Grade").GetComponentInChildren<UISprite>().spriteName);
 
-		WeaponHost.Press("BT_Skip");
+		GameHost.Press("BT_Skip");
 		Assert.Equal(GaChaRewardState.Reward_View, reward.state);
 		Assert.Equal(2, reward.GachaItem.Count);
 		Assert.Equal("Case_Gun", GameObject.Find("Wep_Icon_Sprite").GetComponent<UISprite>().spriteName);
-		Assert.Equal("4", GameObject.Find("Cost_Max").GetComponent<UILabel>().text);
+		Assert.Equal("4", GameHost.Text("Cost_Max"));
 		Assert.Equal("\"" + string.Format(EtcTextManager.GetEtcText(InfoText.LABEL_WEAPON_CRAFTING_FINSH), 1) + "\"",
-			GameObject.Find("upgrade_text").GetComponent<UILabel>().text);
+			GameHost.Text("upgrade_text"));
 
-		WeaponHost.Press("BT_detial");
-		Assert.Equal("Flame Edge", GameObject.Find("Fire_SkillName").GetComponent<UILabel>().text);
+		GameHost.Press("BT_detial");
+		Assert.Equal("Flame Edge", GameHost.Text("Fire_SkillName"));
 		Assert.Equal("[6EE3F7][Musket][-]An old but strong gun.", GameObject.Find("ScrollWepaonExplain").GetComponentInChildren<UILabel>().text);
 	}
 
@@ -100,7 +90,7 @@ public class WeaponGachaTests
 	public void AStuffDrawTheServerRefusesLeavesTheGachaScene()
 	{
 		OpenGacha();
-		Click("BT_PointGacha");
+		GameHost.Click("BT_PointGacha");
 		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.Gacha_Stuff_Req) != null));
 		EngineHost.RunFrames(5);
 

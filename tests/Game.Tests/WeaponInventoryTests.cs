@@ -21,27 +21,27 @@ public class WeaponInventoryTests
 
 		GameObject root = GameHost.Obj("UIInventoryEdit");
 		root.SetActive(false);
-		WeaponHost.PopUps(root);
+		GameHost.PopUps(root);
 		WeaponHost.WepIconPrefab();
 
 		foreach (string name in new[] { "MarkSprite", "TypeSprite_ko", "TypeSprite_en", "ComboMark_1", "ComboMark_2" })
-			WeaponHost.Tagged<UISprite>(name, "element", root);
+			GameHost.Tagged<UISprite>(name, "element", root);
 		foreach (string name in new[] { "Rating_Anchor_Slot_01", "Rating_Anchor_Slot_02", "Rating_Anchor_Slot_03", "WepA", "WepB", "WepC",
 			"Anchor_Player_Sprit", "UIInventoryEdit_2D", "2DChar_Anchor", "SelWepIconAnchor" })
-			WeaponHost.Tagged<Transform>(name, "element", root);
+			GameHost.Tagged<Transform>(name, "element", root);
 		for (int i = 1; i <= 3; i++)
 		{
 			GameHost.Obj("Icon_Anchor_Slot_0" + i, root);
-			WeaponHost.Tagged<UISprite>("Ace_" + i, "ace_" + i, root);
+			GameHost.Tagged<UISprite>("Ace_" + i, "ace_" + i, root);
 		}
-		WeaponHost.Tagged<UILabel>("Cost_Weapon", "UI_Cost_Weapon_Label", root);
+		GameHost.Tagged<UILabel>("Cost_Weapon", "UI_Cost_Weapon_Label", root);
 		foreach (string name in new[] { "Sort_Name", "Inven_Cur", "Inven_Max" })
 			GameHost.Label(name, root);
 		GameHost.Obj("MainLobby_Anchor", root);
 		GameHost.Obj("CompareCard", root);
-		WeaponHost.Tagged<Transform>("UIGrid_Inven", "UI_Inven_Grid", root);
+		GameHost.Tagged<Transform>("UIGrid_Inven", "UI_Inven_Grid", root);
 		foreach (string name in new[] { "BT_Edit_Confirm", "BT_BackToMain", "BT_ChangePet" })
-			WeaponHost.Tagged<Transform>(name, "bt_element", root);
+			GameHost.Tagged<Transform>(name, "bt_element", root);
 
 		WeaponHost.Grid(root);
 		GameHost.Add<GamePopMgr>("GamePopMgr", root);
@@ -52,15 +52,15 @@ public class WeaponInventoryTests
 		InventoryEditManager editor = editorObj.AddComponent<InventoryEditManager>();
 		editor.spritsEditor = GameHost.Add<SpritsEditController>("SpritsEditController", root);
 		editor.scrollweptext = GameHost.Add<ScrollWepaonExplain>("ScrollWepaonExplain", root);
-		WeaponSelecterController selecter = WeaponHost.Tagged<WeaponSelecterController>("WepSelecter", "element", root);
+		WeaponSelecterController selecter = GameHost.Tagged<WeaponSelecterController>("WepSelecter", "element", root);
 		selecter.InvenEditerObj = editorObj;
-		UISprite selecterSprite = WeaponHost.Tagged<UISprite>("WepSelecterSprite", "element", selecter.gameObject);
+		UISprite selecterSprite = GameHost.Tagged<UISprite>("WepSelecterSprite", "element", selecter.gameObject);
 		selecterSprite.spriteName = "NotAble";
 		selecterSprite.gameObject.AddComponent<TweenAlpha>();
 
 		root.SetActive(true);
 		EngineHost.Step();
-		WeaponHost.NoExceptions();
+		GameHost.NoExceptions();
 		return editor;
 	}
 
@@ -70,7 +70,7 @@ public class WeaponInventoryTests
 		InventoryEditManager editor = OpenInventoryEdit("WeaponInventory");
 		Assert.NotNull(GameHost.Request(HttpProtocol.InvenScene_Req));
 		Assert.Equal(3, editor.InvenItem.Count);
-		Assert.Equal("3", GameObject.Find("Inven_Cur").GetComponent<UILabel>().text);
+		Assert.Equal("3", GameHost.Text("Inven_Cur"));
 		WeaponSlot slot = editor.myWeaponSlot;
 		Assert.Equal(11, slot.SlotSetList[0][0].wepKey);
 		Assert.Equal("1", GameObject.FindWithTag("UI_Cost_Weapon_Label").GetComponent<UILabel>().text);
@@ -87,7 +87,7 @@ public class WeaponInventoryTests
 		Assert.Equal(CardProperty.EQUIPED, bow.isEquiped);
 		Assert.Equal("4", GameObject.FindWithTag("UI_Cost_Weapon_Label").GetComponent<UILabel>().text);
 
-		WeaponHost.Press("BT_Edit_Confirm");
+		GameHost.Press("BT_Edit_Confirm");
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Contains("MAIN_LOBBY")));
 		var sent = GameHost.Request(HttpProtocol.Inven_Edit_Update_Req).Data;
 		Assert.Equal("1", (string)sent["activesetnum"]);
@@ -107,74 +107,28 @@ public class WeaponInventoryTests
 		EngineHost.Step();
 		editor.WepSelecterBody.SendMessage("OnClick");
 
-		WeaponHost.Press("BT_Edit_Confirm");
+		GameHost.Press("BT_Edit_Confirm");
 		Assert.Contains("1" + EtcTextManager.GetEtcText(InfoText.LABEL_259) + "\n" + EtcTextManager.GetEtcText(InfoText.COST_OVER), GameHost.PopupTexts());
 		Assert.Null(GameHost.Request(HttpProtocol.Inven_Edit_Update_Req));
 	}
 }
 
 /// <summary>
-/// The host's part the weapon scenes share: tagged NGUI objects, presses on buttons, the yes/no
-/// popup prefab.
+/// The host's part the weapon scenes share: the move into a scene, the weapon icon prefab and the
+/// sliding card grid.
 /// </summary>
 static class WeaponHost
 {
-	/// <summary>GameHost.Begin, with the texts the boot scene loads.</summary>
-	public static void Begin(string job, SCENE_INFO scene)
-	{
-		GameHost.Begin(job, scene);
-		DataManager.MakeGlobalText(DeviceUtil.GetLanguage());
-	}
-
-	/// <summary>An object named name, tagged tag, with a T component.</summary>
-	public static T Tagged<T>(string name, string tag, GameObject parent = null) where T : Component
-	{
-		T c = GameHost.Add<T>(name, parent);
-		c.gameObject.tag = tag;
-		return c;
-	}
-
-	/// <summary>NGUI's press on the active object named name (its onPress delegates), then a frame.</summary>
-	public static void Press(string name)
-	{
-		GameObject go = GameObject.Find(name);
-		UIEventListener.Get(go).onPress(go, true);
-		EngineHost.Step();
-	}
-
-	/// <summary>The yes/no popup prefab the scripts open, with its two buttons and its text.</summary>
-	public static void YesNoPrefab()
-	{
-		GameObject pop = GameHost.Prefab("Prefabs/Pops/CommYesNoMsgPop", typeof(YesNoMsgPop));
-		foreach (string name in new[] { "YesNoMsgPop_Confirm", "YesNoMsgPop_Exit" })
-			GameHost.Obj(name, pop);
-		GameHost.Label("YesNoMsgPop_Label_label", pop);
-	}
-
 	/// <summary>
 	/// A run that starts in from and moves into scene the way the game does (the scene's own
 	/// request and reply), up to the frame the new level is in place.
 	/// </summary>
 	public static void MoveInto(string job, SCENE_INFO from, SCENE_INFO scene)
 	{
-		Begin(job, from);
+		GameHost.BeginWithTexts(job, from);
 		MoveSceneCtrl.Instance.ReqSceneMove(scene);
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Contains(scene.ToString())));
 		EngineHost.Step();
-	}
-
-	/// <summary>Nothing the scene's scripts ran threw (the engine logs what they throw).</summary>
-	public static void NoExceptions()
-	{
-		string thrown = string.Join("\n", EngineHost.Logs.FindAll(l => l.StartsWith("Exception")));
-		Assert.True(thrown == "", thrown);
-	}
-
-	/// <summary>The popup layers of a scene, after a scene load cleared them.</summary>
-	public static void PopUps(GameObject parent = null)
-	{
-		for (int i = 1; i <= 4; i++)
-			GameHost.Obj("PopUp_" + i, parent);
 	}
 
 	/// <summary>The weapon icon prefab cards are drawn with: its equip mark, stats and picture anchor.</summary>

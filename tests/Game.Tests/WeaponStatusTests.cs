@@ -15,7 +15,7 @@ public class WeaponStatusTests
 	/// </summary>
 	static GameObject OpenStatusEdit(string job)
 	{
-		WeaponHost.Begin(job, SCENE_INFO.EXPLORE);
+		GameHost.BeginWithTexts(job, SCENE_INFO.EXPLORE);
 		GameHost.Add<TutorialManager>("TutorialManager");
 		GameHost.Add<GamePopMgr>("GamePopMgr").StateusEditPopHideActiveList.Add(GameHost.Obj("Anchor_Explore"));
 		GameObject prefab = GameHost.Prefab("Prefabs/Pops/StatusEditPopupWindow", typeof(StatusEditManager));
@@ -41,13 +41,13 @@ public class WeaponStatusTests
 	{
 		GameObject pop = OpenStatusEdit("WeaponStatus");
 		Assert.False(GameObject.Find("Anchor_Explore") != null);
-		WeaponHost.Press("BT_StaminaPlus");
-		WeaponHost.Press("BT_StaminaPlus");
-		WeaponHost.Press("BT_StaminaMinus");
-		WeaponHost.Press("BT_SoulAll");
-		Assert.Equal("0", GameObject.Find("Point_Label").GetComponent<UILabel>().text);
-		Assert.Equal("1", GameObject.Find("Added_Sta_Num").GetComponent<UILabel>().text);
-		Assert.Equal("2", GameObject.Find("Added_Soul_Num").GetComponent<UILabel>().text);
+		GameHost.Press("BT_StaminaPlus");
+		GameHost.Press("BT_StaminaPlus");
+		GameHost.Press("BT_StaminaMinus");
+		GameHost.Press("BT_SoulAll");
+		Assert.Equal("0", GameHost.Text("Point_Label"));
+		Assert.Equal("1", GameHost.Text("Added_Sta_Num"));
+		Assert.Equal("2", GameHost.Text("Added_Soul_Num"));
 
 		pop.SendMessage("msgEditConfirm");
 		Assert.True(GameHost.Run(() => closedStamina != -1));
@@ -62,13 +62,13 @@ public class WeaponStatusTests
 	public void ARefusedDivisionKeepsThePopupOpen()
 	{
 		GameObject pop = OpenStatusEdit("WeaponStatusRefused");
-		WeaponHost.Press("BT_SoulPlus");
+		GameHost.Press("BT_SoulPlus");
 		pop.SendMessage("msgEditConfirm");
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Count > 0));
 
 		Assert.Contains(EtcTextManager.GetEtcText(InfoText.LABEL_STATE_DIV_ERR), GameHost.PopupTexts());
 		Assert.Equal(-1, closedStamina);
-		Assert.Equal("2", GameObject.Find("Point_Label").GetComponent<UILabel>().text);
+		Assert.Equal("2", GameHost.Text("Point_Label"));
 	}
 
 	[Fact]
@@ -79,10 +79,10 @@ public class WeaponStatusTests
 		UICamera.currentCamera = GameHost.Add<Camera>("Camera");
 		GameObject window = GameHost.Prefab("Prefabs/Pops/SpritsPopupWindow");
 		foreach (string name in new[] { "FireTab_BlackBox", "thunTab_BlackBox", "windTab_BlackBox" })
-			WeaponHost.Tagged<UISprite>(name, "element", window);
-		WeaponHost.Tagged<UIGrid>("UIGrid_For_Spirte", "element", window);
+			GameHost.Tagged<UISprite>(name, "element", window);
+		GameHost.Tagged<UIGrid>("UIGrid_For_Spirte", "element", window);
 		foreach (string name in new[] { "BT_exit", "BT_windTab" })
-			WeaponHost.Tagged<Transform>(name, "bt_element", window);
+			GameHost.Tagged<Transform>(name, "bt_element", window);
 		GameHost.Obj("SpritsEditerLargeAnchor", window);
 		GameHost.Label("SpritsEditerSpritNameLabel", window);
 		GameHost.Label("SpritsEditerSpritSkillLabel", window);
@@ -90,18 +90,18 @@ public class WeaponStatusTests
 		GameHost.Obj("AnchorSpritsIcon", item);
 		GameHost.Add<UISprite>("SelectedIcon", item);
 
-		WeaponHost.Press("BT_ChangePet");
-		Assert.Equal("Salamander", GameObject.Find("SpritsEditerSpritNameLabel").GetComponent<UILabel>().text);
+		GameHost.Press("BT_ChangePet");
+		Assert.Equal("Salamander", GameHost.Text("SpritsEditerSpritNameLabel"));
 		GameObject second = GameObject.Find("spirite_1");
 		second.SendMessage("OnPress", true);
 		second.SendMessage("OnPress", false);
-		Assert.Equal("Sylph", GameObject.Find("SpritsEditerSpritNameLabel").GetComponent<UILabel>().text);
-		WeaponHost.Press("BT_windTab");
+		Assert.Equal("Sylph", GameHost.Text("SpritsEditerSpritNameLabel"));
+		GameHost.Press("BT_windTab");
 		Assert.Equal(1f, GameObject.Find("windTab_BlackBox").GetComponent<UISprite>().alpha);
-		WeaponHost.Press("BT_exit");
+		GameHost.Press("BT_exit");
 		Assert.Equal(2, editor.playerSpirite_Idx);
 
-		WeaponHost.Press("BT_Edit_Confirm");
+		GameHost.Press("BT_Edit_Confirm");
 		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.Inven_Edit_Update_Req) != null));
 		Assert.Equal("2", (string)GameHost.Request(HttpProtocol.Inven_Edit_Update_Req).Data["equipspiriteidx"]);
 	}

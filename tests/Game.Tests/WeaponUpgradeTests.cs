@@ -27,7 +27,7 @@ public class WeaponUpgradeTests
 
 		GameObject root = GameHost.Obj("UIUpgrade");
 		root.SetActive(false);
-		WeaponHost.PopUps(root);
+		GameHost.PopUps(root);
 		WeaponHost.WepIconPrefab();
 		GameHost.Obj("Added_Mark", (GameObject)Resources.Load("Prefabs/WepPrefabs/WepIcon"));
 		for (int i = 1; i <= 3; i++)
@@ -39,15 +39,15 @@ public class WeaponUpgradeTests
 			"BT_AutoSelStuff30", "BT_AutoReleaseStuff30", "UIdetail_2d_Panel", "BT_Sell_Tab", "BT_Card_Sell_Confirm" })
 			GameHost.Obj(name, root);
 		// The sell tab, hidden until its tab button is pressed, and its texts.
-		GameObject sellTab = WeaponHost.Tagged<Transform>("UI_Sell_Tab", "SellTab", root).gameObject;
+		GameObject sellTab = GameHost.Tagged<Transform>("UI_Sell_Tab", "SellTab", root).gameObject;
 		foreach (string name in new[] { "BT_Change_SellSource", "BT_Sell_Confirm", "UP_Sell_Message_Box", "BT_Sell_NonConfirm" })
 			GameHost.Obj(name, sellTab);
 		GameHost.Add<BoxCollider>("BT_SellSource_Box", sellTab);
 		foreach (string name in new[] { "Label_Sourece_01", "Label_Sourece_02", "Star_00" })
-			WeaponHost.Tagged<Transform>(name, "Sell_tab_element", root);
+			GameHost.Tagged<Transform>(name, "Sell_tab_element", root);
 		foreach (string name in new[] { "PlayerGold", "Sell_Number", "TotalSellPrice", "Sel_Wep_Sell_Price" })
-			WeaponHost.Tagged<UILabel>(name, "Sell_tab_element", root);
-		WeaponHost.Tagged<UISprite>("Wep_Icon_Sprite", "Sell_tab_element", root);
+			GameHost.Tagged<UILabel>(name, "Sell_tab_element", root);
+		GameHost.Tagged<UISprite>("Wep_Icon_Sprite", "Sell_tab_element", root);
 		foreach (string name in new[] { "Sell_Tab_BG", "Upgrade_Tab_BG" })
 			GameHost.Add<UISlicedSprite>(name, root);
 		foreach (string name in new[] { "L_Sell", "L_Upgrade" })
@@ -58,16 +58,16 @@ public class WeaponUpgradeTests
 		GameHost.Add<UIGrid>("Card_Selected_Grid", root);
 		foreach (string name in new[] { "UI_Target_WepGrid", "UpgradeCount", "Label_Target_01", "Label_Target_02", "Label_Sourece_01",
 			"Label_Sourece_02", "Star_00", "BaseItemEmptyBox", "Anchor_BaseIcon", "Show_RareView", "Hide_RareView" })
-			WeaponHost.Tagged<Transform>(name, "Enchance_Tab_element", root);
+			GameHost.Tagged<Transform>(name, "Enchance_Tab_element", root);
 		foreach (string name in new[] { "Count_Msg_Label", "Select_Item_Count", "TotalNeedGold", "SelWepNeedGold", "Stuff_Player_Gold" })
-			WeaponHost.Tagged<UILabel>(name, "Enchance_Tab_element", root);
+			GameHost.Tagged<UILabel>(name, "Enchance_Tab_element", root);
 		foreach (string name in new[] { "UpgradeMsg", "Wep_Icon_Sprite" })
-			WeaponHost.Tagged<UISprite>(name, "Enchance_Tab_element", root);
+			GameHost.Tagged<UISprite>(name, "Enchance_Tab_element", root);
 		foreach (string name in new[] { "SellAndEnchance_Gold_Label", "Charge_Label" })
-			WeaponHost.Tagged<UILabel>(name, "Upgrade_UserGold", root);
-		WeaponHost.Tagged<UILabel>("Lv_Label", "BaseWeaponSel", root);
-		WeaponHost.Tagged<Transform>("UI_Grid_source_base", "UI_Grid_source_base", root);
-		WeaponHost.Tagged<Transform>("UpgradeGrid", "UI_Base_Select_Grid", root);
+			GameHost.Tagged<UILabel>(name, "Upgrade_UserGold", root);
+		GameHost.Tagged<UILabel>("Lv_Label", "BaseWeaponSel", root);
+		GameHost.Tagged<Transform>("UI_Grid_source_base", "UI_Grid_source_base", root);
+		GameHost.Tagged<Transform>("UpgradeGrid", "UI_Base_Select_Grid", root);
 		WeaponHost.Grid(root);
 		GameHost.Add<GamePopMgr>("GamePopMgr", root);
 		GameHost.Add<BtnSecenLoadManager>("BtnSecenLoadManager", root);
@@ -87,7 +87,7 @@ public class WeaponUpgradeTests
 
 		root.SetActive(true);
 		EngineHost.Step();
-		WeaponHost.NoExceptions();
+		GameHost.NoExceptions();
 		return buttons.upgradeMrg;
 	}
 
@@ -96,7 +96,7 @@ public class WeaponUpgradeTests
 	/// </summary>
 	static void PressAndWait(string name, string phaseObject)
 	{
-		WeaponHost.Press(name);
+		GameHost.Press(name);
 		Assert.True(GameHost.Run(() => GameObject.Find(phaseObject) != null, 60));
 		EngineHost.Step();
 	}
@@ -110,7 +110,7 @@ public class WeaponUpgradeTests
 		PressAndWait("BT_Target_Box", "Anchor_UI_Item_Select_Phase");
 		PressAndWait("BT_Target_Confirm", "Anchor_UI_Upgrade_Main");
 		PressAndWait("BT_Source_Box", "Anchor_UI_Item_Select_Phase");
-		WeaponHost.Press("BT_AutoSelStuff30");
+		GameHost.Press("BT_AutoSelStuff30");
 		PressAndWait("BT_Source_Confirm", "Anchor_UI_Upgrade_Main");
 		return upgrade;
 	}
@@ -121,10 +121,10 @@ public class WeaponUpgradeTests
 		UpGradManager upgrade = ChooseBaseAndStuff("WeaponUpgrade");
 		Assert.Equal(11, upgrade.BaseItemCard.wepKey);
 		Assert.Equal(new[] { 13, 12 }, upgrade.stuffItem.Select(o => o.GetComponent<WeaponCard>().wepKey));
-		Assert.Equal("30 G", GameObject.Find("Charge_Label").GetComponent<UILabel>().text);
-		Assert.Equal("1,000 G", GameObject.Find("SellAndEnchance_Gold_Label").GetComponent<UILabel>().text);
+		Assert.Equal("30 G", GameHost.Text("Charge_Label"));
+		Assert.Equal("1,000 G", GameHost.Text("SellAndEnchance_Gold_Label"));
 
-		WeaponHost.Press("BT_Upgrade_Confirm");
+		GameHost.Press("BT_Upgrade_Confirm");
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Contains("UPGRADING")));
 		var sent = GameHost.Request(HttpProtocol.Upgrade_Item_req).Data;
 		Assert.Equal(new[] { "11", "1001", "2" }, new[] { (string)sent["basewepkey"], (string)sent["basewepidx"], (string)sent["stuffwepcnt"] });
@@ -137,13 +137,13 @@ public class WeaponUpgradeTests
 		// effects, and the reward scene follows.
 		EngineHost.Step();
 		foreach (string name in new[] { "Anchor_Label", "Anchor_Arrow", "Anchor_text", "Anchor" })
-			WeaponHost.Tagged<Transform>(name, "element");
+			GameHost.Tagged<Transform>(name, "element");
 		foreach (string name in new[] { "Experience_NumPersent_Label", "Text_2", "Text_3", "Text_4" })
-			WeaponHost.Tagged<UILabel>(name, "element");
-		UILabel percent = WeaponHost.Tagged<UILabel>("Experience_Num_Label", "element");
-		UILabel effect = WeaponHost.Tagged<UILabel>("Text_1", "element");
-		WeaponHost.Tagged<UISprite>("SliderBar", "element");
-		UISlider gauge = WeaponHost.Tagged<UISlider>("Experience_gage", "element");
+			GameHost.Tagged<UILabel>(name, "element");
+		UILabel percent = GameHost.Tagged<UILabel>("Experience_Num_Label", "element");
+		UILabel effect = GameHost.Tagged<UILabel>("Text_1", "element");
+		GameHost.Tagged<UISprite>("SliderBar", "element");
+		UISlider gauge = GameHost.Tagged<UISlider>("Experience_gage", "element");
 		gauge.gameObject.AddComponent<TweenSlider>();
 		GameHost.Obj("Forge_UpgradingRingEff");
 		GameHost.Add<CraftingEffCTRL>("CraftingEff");
@@ -178,7 +178,7 @@ public class WeaponUpgradeTests
 		UpGradManager upgrade = OpenUpgrade(job);
 		UICamera.currentCamera = GameHost.Add<Camera>("UICamera");
 		UICamera.currentCamera.transform.position = new Vector3(0, 0, -50);
-		WeaponHost.Press("BT_Sell_Tab");
+		GameHost.Press("BT_Sell_Tab");
 		PressAndWait("BT_SellSource_Box", "Anchor_UI_Item_Select_Phase");
 		RideGridManager grid = (RideGridManager)Object.FindObjectOfType(typeof(RideGridManager));
 		foreach (int wepKey in new[] { 11, 12, 13 })
@@ -187,38 +187,33 @@ public class WeaponUpgradeTests
 		return upgrade;
 	}
 
-	static string Text(string name)
-	{
-		return GameObject.Find(name).GetComponent<UILabel>().text;
-	}
-
 	[Fact]
 	public void WeaponsPickedInTheSellGridAreSoldAndTheInventoryIsReadBack()
 	{
 		UpGradManager upgrade = PickToSell("WeaponSell");
 		Assert.Contains(EtcTextManager.GetEtcText(InfoText.LABEL_UPGRADE_ERR_ACTIVE_SET_WEP_NO_SELL), GameHost.PopupTexts());
 		Assert.Equal(new[] { 12, 13 }, upgrade.sellItem.Select(o => o.GetComponent<WeaponCard>().wepKey));
-		Assert.Equal(new[] { "2", "15", "10" }, new[] { Text("Sell_Number"), Text("TotalSellPrice"), Text("Sel_Wep_Sell_Price") });
-		Assert.Equal("15 G", Text("Charge_Label"));
+		Assert.Equal(new[] { "2", "15", "10" }, new[] { GameHost.Text("Sell_Number"), GameHost.Text("TotalSellPrice"), GameHost.Text("Sel_Wep_Sell_Price") });
+		Assert.Equal("15 G", GameHost.Text("Charge_Label"));
 
-		WeaponHost.Press("BT_Sell_Confirm");
+		GameHost.Press("BT_Sell_Confirm");
 		Assert.True(GameHost.Run(() => GPlayer.Gold == 1015));
 		var sent = GameHost.Request(HttpProtocol.Item_Sell_Req).Data;
 		Assert.Equal("2", (string)sent["sellwepcnt"]);
 		Assert.Equal(new[] { "12", "13" }, sent["sellweplist"].AsArray().Select(w => (string)w["wepkey"]));
 		Assert.Equal(11, QueryDataManager.ReciveWeaponCardList.Single().wepKey);
 		Assert.Equal(1, GPlayer.CurInvenWepCount);
-		Assert.Equal(new[] { "1,015 G", "0 G" }, new[] { Text("SellAndEnchance_Gold_Label"), Text("Charge_Label") });
+		Assert.Equal(new[] { "1,015 G", "0 G" }, new[] { GameHost.Text("SellAndEnchance_Gold_Label"), GameHost.Text("Charge_Label") });
 		Assert.Null(GameObject.Find("BT_Sell_Confirm"));
 		Assert.Contains(EtcTextManager.GetEtcText(InfoText.LABEL_SELL_FINSH), GameHost.PopupTexts());
-		WeaponHost.NoExceptions();
+		GameHost.NoExceptions();
 	}
 
 	[Fact]
 	public void ASaleTheServerRefusesKeepsTheWeaponsAndTheGold()
 	{
 		UpGradManager upgrade = PickToSell("WeaponSell/Refused");
-		WeaponHost.Press("BT_Sell_Confirm");
+		GameHost.Press("BT_Sell_Confirm");
 		string refused = EtcTextManager.GetEtcText(InfoText.LABEL_SELL_ERR_SELLED);
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Contains(refused)));
 		Assert.Equal(3, QueryDataManager.ReciveWeaponCardList.Count);
@@ -229,7 +224,7 @@ public class WeaponUpgradeTests
 	public void AnUpgradeRefusedForGoldShowsWhy()
 	{
 		ChooseBaseAndStuff("WeaponUpgradeRefused");
-		WeaponHost.Press("BT_Upgrade_Confirm");
+		GameHost.Press("BT_Upgrade_Confirm");
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Count > 0));
 
 		Assert.Contains(EtcTextManager.GetEtcText(InfoText.LABEL_UPGRADE_NOT_ENOUGH_GOLD), GameHost.PopupTexts());

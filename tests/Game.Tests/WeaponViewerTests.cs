@@ -13,12 +13,12 @@ public class WeaponViewerTests
 		WeaponHost.MoveInto("WeaponViewer", SCENE_INFO.INVENTROYEDIT, SCENE_INFO.MAIN_LOBBY);
 
 		// The lobby's slots and the viewer's prefabs: the popup with its buttons, and the blocker.
-		WeaponHost.PopUps();
+		GameHost.PopUps();
 		WeaponHost.WepIconPrefab();
 		for (int i = 1; i <= 3; i++)
 		{
 			GameHost.Obj("Icon_Anchor_Slot_0" + i);
-			WeaponHost.Tagged<UISprite>("Ace_" + i, "ace_" + i);
+			GameHost.Tagged<UISprite>("Ace_" + i, "ace_" + i);
 		}
 		GameHost.Obj("CenterAnchor");
 		GameObject window = GameHost.Prefab("Prefabs/temp/Wep_View_Cam");
@@ -39,18 +39,18 @@ public class WeaponViewerTests
 		slot.RegistSlotBtn();
 		EngineHost.Step();
 
-		WeaponHost.Press("Icon_Anchor_Slot_02");
+		GameHost.Press("Icon_Anchor_Slot_02");
 		Assert.True(viewer.isShow);
 		Assert.NotNull(GameObject.Find("BT_SetAce"));
 		Assert.Null(GameObject.Find("Spr_Ace_Mark"));
 
-		WeaponHost.Press("BT_SetAce");
+		GameHost.Press("BT_SetAce");
 		Assert.Equal(CardProperty.ACE_CARD, slot.getCard(1).Ace);
 		Assert.Equal(CardProperty.NOT_ACE_CARD, slot.getCard(0).Ace);
 		Assert.Equal(1f, GameObject.FindWithTag("ace_2").GetComponent<UISprite>().alpha);
 		Assert.NotNull(GameObject.Find("Spr_Ace_Mark"));
 
-		WeaponHost.Press("BT_ExitTo");
+		GameHost.Press("BT_ExitTo");
 		Assert.True(GameHost.Run(() => !viewer.isShow));
 		var sent = GameHost.Request(HttpProtocol.LobbyAceAndSetChange).Data;
 		Assert.Equal(new[] { "1", "14" }, new[] { (string)sent["activesetnum"], (string)sent["acewepkey"] });
