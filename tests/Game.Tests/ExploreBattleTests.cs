@@ -59,7 +59,6 @@ public class ExploreBattleTests
 	{
 		ExploreHost.Begin("ExploreBattleReady", SCENE_INFO.SELECTMONSTER, "MON_BATTLE_READY_MOVE_SCENE", () => BuildBattleReady());
 		GPlayer.RemainPosionCapsuleTime = 600;
-		QueryDataManager.DestoryWeponSlotData();
 		WeaponManager.Instance.SetWeaponManager();
 		QueryDataManager.AddWeaponSlotData(1001, 77, 5, 0, false, 0, 0, CardProperty.ACE_CARD);
 

@@ -273,8 +273,7 @@ public class ExploreQuestTests
 		GPlayer.gameStarStep = GameStartStep.MakeNickAndSelectChar_Done;
 		GPlayer.CharTypeIdx = 20000;
 		DataManager.MakeCharInfo();
-		if (DataManager.ScenarioMainList.Count == 0)
-			DataManager.MakeMainScenarioList();
+		DataManager.MakeMainScenarioList();
 		GameObject pop = GameHost.Obj("PrologueIsViewPop");
 		GameHost.Add<UIButton>("BT_PrologueIsViewPop_Continue", pop);
 		GameHost.Add<UIButton>("BT_PrologueIsViewPop_Skip", pop);

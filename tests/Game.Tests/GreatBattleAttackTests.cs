@@ -20,7 +20,6 @@ public class GreatBattleAttackTests
 		DataManager.MakeGreatBattleWepNameInfo();
 		GPlayer.CharTypeIdx = 20000;
 		QueryDataManager.gbBaseData.isAttackProcess = true;
-		QueryDataManager.gbProcessData.ResetMonsterHP();
 		QueryDataManager.gbProcessData.AddMonsterHP(1003, 10000);
 		QueryDataManager.gbProcessData.joinMapIndex = 1003;
 

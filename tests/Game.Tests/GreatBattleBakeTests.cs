@@ -19,7 +19,6 @@ public class GreatBattleBakeTests
 		DataManager.MakeGreatBattleWepInfo();
 		DataManager.MakeGreatBattleWepNameInfo();
 		GPlayer.CharTypeIdx = 20000;
-		QueryDataManager.gbWeaponData.ResetData();
 		Extensions.SaveUserData("11|0|", "gb");
 		MoveSceneCtrl.Instance.ReqSceneMove(SCENE_INFO.GREATBATTLE_WEP_SCENE);
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Contains("GREATBATTLE_WEP_SCENE")));

@@ -15,8 +15,6 @@ public class ShopTests : IDisposable
 	public void Dispose()
 	{
 		EngineHost.Platform = RuntimePlatform.WindowsEditor;
-		PurchaseManager._bInitInapp = false;
-		DirectPurchaseManager._bInitInapp = false;
 	}
 
 	[Fact]
