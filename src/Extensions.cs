@@ -617,7 +617,7 @@ public static class Extensions
 	}
 	#endregion
 
-	// ---- protocol helpers (GetJSJONData, GetRevStatus, SetConnecter) ----
+	#region protocol helpers
 	/// <summary>
 	/// A server reply comes encrypted as requests go (MakeProtocol); it is decrypted, the cipher's
 	/// zero padding cut, and parsed.
@@ -654,5 +654,5 @@ public static class Extensions
 		SimpleConnecter.Instance.isConnecting = isConnect;
 	}
 
-	// ---- end of protocol helpers ----
+	#endregion
 }

@@ -774,7 +774,7 @@ public class FriendListManager : MonoBehaviour                                  
 
     void EditOnConfirm(string str)
     {
-        if (string.IsNullOrEmpty(str))
+        if (str == null)
         {
 
             Extensions.SetPopToSetMessage(InfoText.LABEL_LIKE_MSG_EMPTY, MSG_POP_TYPE.Warning);

@@ -689,11 +689,12 @@ public class FriendProfile : MonoBehaviour
     void EditOnConfirm(string str)
     {
 
-        if (!string.IsNullOrEmpty(str))
+        // Only null is rejected here; an empty string is still sent to the server.
+        if (str != null)
         {
             EditMsgSend(str);
         }
-        else if (string.IsNullOrEmpty(str))
+        else if (str == null)
         {
             Extensions.SetPopToSetMessage(InfoText.LABEL_LIKE_MSG_EMPTY, MSG_POP_TYPE.Warning);
         }

@@ -124,7 +124,6 @@ public static class SceneManager
 		case SCENE_INFO.DAILYQUEST_SCENE: ReadDayQuest(wwwText.GetJSJONData()); break;
 		// ---- great battle ----
 		case SCENE_INFO.GREATBATTLE_WEP_SCENE: ReadGreatBattleWepBake(json); break;
-		// ---- push, test screens ----
 		}
 	}
 
@@ -166,7 +165,6 @@ public static class SceneManager
 		case SCENE_INFO.DAILYQUEST_SCENE: return HttpProtocol.Quest_Scene_Req;
 		// ---- great battle ----
 		case SCENE_INFO.GREATBATTLE_WEP_SCENE: return HttpProtocol.GreatBattle_WepBakeInfo_Req;
-		// ---- push, test screens ----
 		default:
 			return HttpProtocol.None;
 		}
@@ -186,7 +184,7 @@ public static class SceneManager
 			onMoveDoneEvent();
 	}
 
-	// ---- readers of the scenes' replies (one region a group, in the order above) ----
+	// ---- readers of the scenes' replies, by group ----
 
 	// ---- title, login, character select ----
 
