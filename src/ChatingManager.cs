@@ -13,8 +13,6 @@ public class ChatingManager : MonoBehaviour
 	}
 
 	private bool isActive;
-	private string serverTime;
-	private string timeZoneType;
 
 	public void Init()
 	{
@@ -42,12 +40,11 @@ public class ChatingManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The server's time and time zone, for the times shown with messages.
+	/// The server's time and time zone, for the times shown with messages; no message is shown
+	/// here, so they are not kept.
 	/// </summary>
 	public void setServerTime(string _serverTime, string _timeZoneType)
 	{
-		serverTime = _serverTime;
-		timeZoneType = _timeZoneType;
 	}
 
 	void SetChildActive(bool isShow)

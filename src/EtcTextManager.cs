@@ -22,17 +22,8 @@ public static class EtcTextManager
     static void MakeEtcText()
     {
         EtcTextDic = new Dictionary<int, string>();
-        TextAsset tempTextData = Resources.Load("Data/EtcText") as TextAsset;
-        string[] linesOfCsv = tempTextData.text.Split('\n');
-        for (int i = 1; i < linesOfCsv.Length - 1; i++)
-        {
-            string[] oneLineArray = linesOfCsv[i].TrimEnd('\r').Split('|');
-            if (oneLineArray[0].Equals(string.Empty))
-                break;
-            if (oneLineArray[0].Equals("empty"))
-                continue;
-            // Sheets store line breaks as the two characters backslash and n.
-            EtcTextDic[System.Convert.ToInt32(oneLineArray[0])] = oneLineArray[1].Replace("\\n", "\n");
-        }
+        // Sheets store line breaks as the two characters backslash and n.
+        foreach (string[] row in LoadAB.SheetRows(Resources.Load("Data/EtcText") as TextAsset))
+            EtcTextDic[System.Convert.ToInt32(row[0])] = row[1].Replace("\\n", "\n");
     }
 }

@@ -46,6 +46,27 @@ public class LoadAB
 
         return Resources.Load("Data/" + assetName) as TextAsset;
     }
+
+    /// <summary>
+    /// The rows of a sheet, by DataManager's rules: pipe-separated, first line a header, a row whose
+    /// first column is empty ends the read, "empty" skips a row.
+    /// </summary>
+    public static List<string[]> SheetRows(TextAsset sheet)
+    {
+        List<string[]> rows = new List<string[]>();
+        string[] linesOfCsv = sheet.text.Split('\n');
+        // Line 0 is the header; the piece after the last '\n' is not a row.
+        for (int i = 1; i < linesOfCsv.Length - 1; i++)
+        {
+            string[] oneLineArray = linesOfCsv[i].TrimEnd('\r').Split('|');
+            if (oneLineArray[0].Equals(string.Empty))
+                break;
+            if (oneLineArray[0].Equals("empty"))
+                continue;
+            rows.Add(oneLineArray);
+        }
+        return rows;
+    }
     #endregion text
 
     #region art

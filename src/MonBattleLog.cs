@@ -33,8 +33,8 @@ public class MonBattleLog
     /// <summary>
     /// Reads one "loglist" entry: attacker (0 player, 1 monster), wepidx, weplv, islegend, skillidx
     /// (0 for none) and the numbers under their own names. The skill is the one on the weapon's
-    /// spirits with that index. A player entry with a skill starts at the eye flash; any other
-    /// starts at the weak-point check.
+    /// spirits with that index. An entry with a skill starts at the eye flash; any other starts at
+    /// the weak-point check.
     /// </summary>
     public MonBattleLog(JSONNode log)
     {

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Scene moves. A move first sends the caller's request (if any) and waits for the reply: the
 /// caller's handler gets the reply text, and only status 100 goes on. Then the exit animations play
-/// to their end, the reply and data are handed to SceneManager, and the scene's level loads. A
+/// to their end, the reply is handed to SceneManager, and the scene's level loads. A
 /// failed connection ends the move (or, for the retrying moves, sends the request again). Lives
 /// across scenes.
 /// </summary>
@@ -42,22 +42,22 @@ public class MoveSceneCtrl : MonoBehaviour
 
 	public void ReqSceneMove(SCENE_INFO scene, WWWForm form = null, bool isRetry = false)
 	{
-		StartCoroutine(MoveScene(scene, null, form, null, null, isRetry));
+		StartCoroutine(MoveScene(scene, null, form, null, isRetry));
 	}
 
 	public void ReqSceneMove(SCENE_INFO scene, AddEventHandler handler)
 	{
-		StartCoroutine(MoveScene(scene, null, null, handler, null, false));
+		StartCoroutine(MoveScene(scene, null, null, handler, false));
 	}
 
 	public void ReqSceneMove(SCENE_INFO scene, AddEventHandler handler, WWWForm form, string data = null, bool isRetry = false)
 	{
-		StartCoroutine(MoveScene(scene, null, form, handler, data, isRetry));
+		StartCoroutine(MoveScene(scene, null, form, handler, isRetry));
 	}
 
 	public void ReqSceneMoveOutAni(SCENE_INFO scene, List<Animation> outAni, WWWForm form = null, AddEventHandler handler = null, string data = null)
 	{
-		StartCoroutine(MoveScene(scene, outAni, form, handler, data, false));
+		StartCoroutine(MoveScene(scene, outAni, form, handler, false));
 	}
 
 	/// <summary>
@@ -65,10 +65,10 @@ public class MoveSceneCtrl : MonoBehaviour
 	/// </summary>
 	public void ReqSceneMoveOutAniRetry(SCENE_INFO scene, List<Animation> outAni, WWWForm form = null, AddEventHandler handler = null, string data = null)
 	{
-		StartCoroutine(MoveScene(scene, outAni, form, handler, data, true));
+		StartCoroutine(MoveScene(scene, outAni, form, handler, true));
 	}
 
-	private IEnumerator MoveScene(SCENE_INFO scene, List<Animation> outAni, WWWForm form, AddEventHandler handler, string data, bool isRetry)
+	private IEnumerator MoveScene(SCENE_INFO scene, List<Animation> outAni, WWWForm form, AddEventHandler handler, bool isRetry)
 	{
 		string wwwText = null;
 		if (form == null && SceneManager.GetSceneReq(scene) != HttpProtocol.None)
@@ -102,7 +102,7 @@ public class MoveSceneCtrl : MonoBehaviour
 				yield return null;
 		}
 
-		SceneManager.SetData(scene, wwwText, data);
-		yield return StartCoroutine(SceneManager.MoveSceneFromName(scene, data));
+		SceneManager.SetData(scene, wwwText);
+		yield return StartCoroutine(SceneManager.MoveSceneFromName(scene));
 	}
 }

@@ -24,11 +24,6 @@ public static class SceneManager
 	private static SCENE_INFO cur_scene_info = SCENE_INFO.NONE;
 	private static List<SCENE_INFO> sceneHistory = new List<SCENE_INFO>();
 
-	// What the move into the current scene brought: the server's reply and the caller's extra data
-	// (an area index, a view to open ...).
-	private static string sceneRevText;
-	private static string sceneData;
-
 	public static SCENE_INFO GetCurrentSceneInfo()
 	{
 		return cur_scene_info;
@@ -44,9 +39,6 @@ public static class SceneManager
 			sceneHistory.RemoveRange(idx + 1, sceneHistory.Count - idx - 1);
 		else
 			sceneHistory.Add(info);
-
-		if (data != null)
-			sceneData = data;
 	}
 
 	/// <summary>
@@ -72,14 +64,11 @@ public static class SceneManager
 	}
 
 	/// <summary>
-	/// Keeps what the move into info brought (the reply text of its request and the extra data)
-	/// and reads the reply's data into QueryDataManager for the scene.
+	/// Reads the reply to the move into info into QueryDataManager for the scene. No scene reads
+	/// the caller's extra data (here or in SetCurrentScene), so it is not kept.
 	/// </summary>
 	public static void SetData(SCENE_INFO info, string wwwText, string data = null)
 	{
-		sceneRevText = wwwText;
-		if (data != null)
-			sceneData = data;
 		if (wwwText == null)
 			return;
 
@@ -176,7 +165,7 @@ public static class SceneManager
 	/// </summary>
 	public static IEnumerator MoveSceneFromName(SCENE_INFO info, string data = null)
 	{
-		SetCurrentScene(info, data);
+		SetCurrentScene(info);
 		Application.LoadLevel(info.ToString());
 		yield return null;
 

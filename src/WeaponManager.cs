@@ -3,9 +3,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Holds the weapon sheet (WeaponList), the weapon grade sheet (WeaponBaseList) and the weapon
-/// skill sheet. SetWeaponManager reads them once; scenes call it before their first lookup. The
-/// sheets follow DataManager's rules: pipe-separated, first line a header, a row whose first
-/// column is empty ends the read, "empty" skips a row.
+/// skill sheet. SetWeaponManager reads them once (LoadAB.SheetRows); scenes call it before their
+/// first lookup.
 /// </summary>
 public class WeaponManager
 {
@@ -145,18 +144,6 @@ public class WeaponManager
 
     static List<string[]> ReadSheet(string sheetName)
     {
-        List<string[]> rows = new List<string[]>();
-        string[] linesOfCsv = LoadAB.Instance.GetBundleAssetTextAsset(sheetName).text.Split('\n');
-        // Line 0 is the header; the piece after the last '\n' is not a row.
-        for (int i = 1; i < linesOfCsv.Length - 1; i++)
-        {
-            string[] oneLineArray = linesOfCsv[i].TrimEnd('\r').Split('|');
-            if (oneLineArray[0].Equals(string.Empty))
-                break;
-            if (oneLineArray[0].Equals("empty"))
-                continue;
-            rows.Add(oneLineArray);
-        }
-        return rows;
+        return LoadAB.SheetRows(LoadAB.Instance.GetBundleAssetTextAsset(sheetName));
     }
 }

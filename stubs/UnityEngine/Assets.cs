@@ -1,6 +1,6 @@
 // Stand-in for Unity's assets: Resources (registered assets, text assets read from
 // EngineHost.ResourcesPath, blank placeholders for the rest), TextAsset, Texture, Texture2D,
-// TextureFormat, Material, Shader and AudioClip.
+// TextureFormat and Material.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,17 +10,15 @@ namespace UnityEngine
 {
 	/// <summary>
 	/// Loads assets by path: a registered one (EngineHost.RegisterAsset), else a text asset
-	/// (path + .txt/.bytes/.json/.csv under EngineHost.ResourcesPath), else a blank placeholder named
+	/// (path + .txt/.bytes under EngineHost.ResourcesPath), else a blank placeholder named
 	/// after the last part of the path (a GameObject unless another type is asked).
 	/// </summary>
 	public static class Resources
 	{
-		static readonly string[] s_TextExtensions = { ".txt", ".bytes", ".json", ".csv" };
+		static readonly string[] s_TextExtensions = { ".txt", ".bytes" };
 		internal static Dictionary<string, Object> s_Placeholders = new Dictionary<string, Object>();
 
 		public static Object Load (string path) { return Load(path, typeof(GameObject)); }
-
-		public static T Load<T> (string path) where T : Object { return Load(path, typeof(T)) as T; }
 
 		public static Object Load (string path, Type systemTypeInstance)
 		{
@@ -68,7 +66,6 @@ namespace UnityEngine
 		internal TextAsset (byte[] bytes) { m_Bytes = bytes; }
 
 		public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
-		public byte[] bytes { get { return m_Bytes; } }
 	}
 
 	/// <summary>
@@ -76,8 +73,6 @@ namespace UnityEngine
 	/// </summary>
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
 	}
 
 	/// <summary>
@@ -85,14 +80,11 @@ namespace UnityEngine
 	/// </summary>
 	public enum TextureFormat
 	{
-		Alpha8 = 1,
 		RGB24 = 3,
-		RGBA32 = 4,
-		ARGB32 = 5,
 	}
 
 	/// <summary>
-	/// A blank texture: its size and the image bytes loaded into it.
+	/// A blank texture: the image bytes loaded into it.
 	/// </summary>
 	public class Texture2D : Texture
 	{
@@ -100,17 +92,15 @@ namespace UnityEngine
 
 		Texture2D () { }
 
-		public Texture2D (int width, int height) { this.width = width; this.height = height; }
+		public Texture2D (int width, int height) { }
 
-		public Texture2D (int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+		public Texture2D (int width, int height, TextureFormat format, bool mipmap) { }
 
-		/// <summary>Takes the bytes of a PNG (its size is read from the header); false when they are not a PNG.</summary>
+		/// <summary>Takes the bytes of a PNG; false when they are not a PNG.</summary>
 		public bool LoadImage (byte[] data)
 		{
 			if (data == null || data.Length < 24 || data[1] != 'P' || data[2] != 'N' || data[3] != 'G') return false;
 			m_Image = data;
-			width = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-			height = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
 			return true;
 		}
 
@@ -124,31 +114,11 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// A shader, by name.
-	/// </summary>
-	public class Shader : Object
-	{
-	}
-
-	/// <summary>
-	/// A material: its shader, main texture and colour.
+	/// A material: its main texture and colour.
 	/// </summary>
 	public class Material : Object
 	{
-		public Shader shader;
 		public Texture mainTexture;
 		public Color color = Color.white;
-
-		Material () { }
-
-		public Material (Shader shader) { this.shader = shader; }
-	}
-
-	/// <summary>
-	/// A sound clip: a name and a length.
-	/// </summary>
-	public class AudioClip : Object
-	{
-		public float length { get; set; }
 	}
 }

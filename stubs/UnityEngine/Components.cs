@@ -39,7 +39,6 @@ namespace UnityEngine
 	/// </summary>
 	public enum QueueMode
 	{
-		CompleteOthers = 0,
 		PlayNow = 2,
 	}
 
@@ -184,12 +183,6 @@ namespace UnityEngine
 			foreach (AnimationState s in m_States) s.Stop();
 		}
 
-		public void Stop (string name)
-		{
-			AnimationState s = State(name, false);
-			if (s != null) s.Stop();
-		}
-
 		public void Rewind ()
 		{
 			foreach (AnimationState s in m_States) s.time = 0f;
@@ -207,22 +200,15 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// A sound source: play state only.
+	/// A sound source: nothing plays (sound goes through the AudioController stand-in).
 	/// </summary>
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
-		public float volume = 1f;
-		public bool loop;
-
-		public bool isPlaying { get; private set; }
-
-		public void Play () { isPlaying = clip != null; }
-		public void Stop () { isPlaying = false; }
+		public void Stop () { }
 	}
 
 	/// <summary>
-	/// A collider: hit by nothing here (Physics finds no hits).
+	/// A collider (Physics rays hit the box ones).
 	/// </summary>
 	public class Collider : Component
 	{
@@ -239,21 +225,19 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Draws a mesh with a material; holds the flag and the material only (a blank one until set).
+	/// Draws a mesh with a material; holds the material only (a blank one until set).
 	/// </summary>
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		Material m_Material;
 
 		public Material material
 		{
 			get
 			{
-				if (m_Material == null) m_Material = new Material((Shader)null);
+				if (m_Material == null) m_Material = new Material();
 				return m_Material;
 			}
-			set { m_Material = value; }
 		}
 	}
 
@@ -289,8 +273,6 @@ namespace UnityEngine
 
 		public Ray (Vector3 origin, Vector3 direction) { m_Origin = origin; m_Direction = direction.normalized; }
 
-		public Vector3 origin { get { return m_Origin; } }
-		public Vector3 direction { get { return m_Direction; } }
 		public Vector3 GetPoint (float distance) { return m_Origin + m_Direction * distance; }
 	}
 
@@ -300,7 +282,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Transform transform { get { return collider == null ? null : collider.transform; } }
 	}
 
 	/// <summary>

@@ -42,7 +42,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour m_Owner;
 		internal IEnumerator m_Routine;
-		internal string m_Name;
 		internal bool m_Done;
 		internal object m_Wait;
 		internal int m_Frame;
@@ -66,7 +65,7 @@ namespace UnityEngine
 		static List<MonoBehaviour> s_StartQueue = new List<MonoBehaviour>();
 		static List<InvokeCall> s_Invokes = new List<InvokeCall>();
 		static List<Coroutine> s_Coroutines = new List<Coroutine>();
-		static List<KeyValuePair<Object, float>> s_Destroys = new List<KeyValuePair<Object, float>>();
+		static List<Object> s_Destroys = new List<Object>();
 		static Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
 		internal static Dictionary<string, Object> s_Assets = new Dictionary<string, Object>();
 		internal static HashSet<KeyCode> s_PendingKeys = new HashSet<KeyCode>();
@@ -146,7 +145,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Input.GetKeyDown/GetKey/GetKeyUp report the key during the next frame.</summary>
+		/// <summary>Input.GetKeyUp and GetMouseButtonDown report the key during the next frame.</summary>
 		public static void PressKey (KeyCode key) { s_PendingKeys.Add(key); }
 
 		/// <summary>The next OnGUI pass's GUILayout.Button with that label returns true once.</summary>
@@ -205,7 +204,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Steps frames until done() is true (checked before each frame); false if it never was.</summary>
-		public static bool RunUntil (Func<bool> done, int maxFrames = 3000)
+		public static bool RunUntil (Func<bool> done, int maxFrames)
 		{
 			for (int i = 0; i < maxFrames; i++)
 			{
@@ -247,7 +246,6 @@ namespace UnityEngine
 			AndroidCalls.Clear();
 			Logs.Clear();
 			QuitRequested = false;
-			Application.loadedLevelName = "";
 			Time.Reset();
 			Random.Reseed();
 			PlayerPrefs.Clear();
@@ -294,7 +292,7 @@ namespace UnityEngine
 				if (active) Wake(b);
 				else
 				{
-					if (b is MonoBehaviour) StopCoroutines((MonoBehaviour)b, null, null);
+					if (b is MonoBehaviour) StopCoroutines((MonoBehaviour)b);
 					if (b.m_Awoken && b.enabled) Message(b, "OnDisable");
 				}
 			}
@@ -314,7 +312,7 @@ namespace UnityEngine
 				if (next.m_Destroyed) continue;
 				next.m_Started = true;
 				IEnumerator routine = Message(next, "Start") as IEnumerator;
-				if (routine != null) StartCoroutine(next, routine, "Start");
+				if (routine != null) StartCoroutine(next, routine);
 			}
 		}
 
@@ -335,14 +333,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls a parameterless message if the component has it; exceptions are logged as Unity does.</summary>
-		internal static object Message (Component c, string name) { return Call(c, name, null, false); }
-
-		/// <summary>Calls the named method with the value (or without, if it takes none).</summary>
-		internal static object Call (Component c, string name, object value, bool withValue)
+		internal static object Message (Component c, string name)
 		{
-			MethodInfo m = withValue ? FindMethod(c.GetType(), name, 1) : null;
-			if (m == null) m = FindMethod(c.GetType(), name, 0);
-			else return Invoke(c, m, new object[] { value });
+			MethodInfo m = FindMethod(c.GetType(), name, 0);
 			return m == null ? null : Invoke(c, m, null);
 		}
 
@@ -381,16 +374,6 @@ namespace UnityEngine
 			s_Invokes.Add(new InvokeCall { owner = owner, name = name, time = Time.time + time });
 		}
 
-		internal static void CancelInvoke (MonoBehaviour owner, string name)
-		{
-			s_Invokes.RemoveAll(i => i.owner == (object)owner && (name == null || i.name == name));
-		}
-
-		internal static bool IsInvoking (MonoBehaviour owner, string name)
-		{
-			return s_Invokes.Exists(i => i.owner == (object)owner && (name == null || i.name == name));
-		}
-
 		static void RunInvokes ()
 		{
 			foreach (InvokeCall i in s_Invokes.Where(i => i.time <= Time.time).OrderBy(i => i.time).ToList())
@@ -402,24 +385,23 @@ namespace UnityEngine
 
 		// ---- coroutines ----
 
-		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator routine, string name)
+		internal static Coroutine StartCoroutine (MonoBehaviour owner, IEnumerator routine)
 		{
 			if (!owner.gameObject.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { m_Owner = owner, m_Routine = routine, m_Name = name };
+			Coroutine co = new Coroutine { m_Owner = owner, m_Routine = routine };
 			s_Coroutines.Add(co);
 			Resume(co);
 			return co;
 		}
 
-		internal static void StopCoroutines (MonoBehaviour owner, string name, IEnumerator routine)
+		internal static void StopCoroutines (MonoBehaviour owner)
 		{
 			foreach (Coroutine co in s_Coroutines)
-				if (co.m_Owner == (object)owner && (name == null || co.m_Name == name) && (routine == null || co.m_Routine == routine))
-					co.m_Done = true;
+				if (co.m_Owner == (object)owner) co.m_Done = true;
 		}
 
 		static void Resume (Coroutine co)
@@ -437,7 +419,7 @@ namespace UnityEngine
 			if (!more) { co.m_Done = true; return; }
 			object y = co.m_Routine.Current;
 			co.m_Frame = Time.frameCount;
-			if (y is IEnumerator) y = StartCoroutine(co.m_Owner, (IEnumerator)y, null);
+			if (y is IEnumerator) y = StartCoroutine(co.m_Owner, (IEnumerator)y);
 			if (y is WaitForSeconds) co.m_ResumeAt = Time.time + ((WaitForSeconds)y).m_Seconds;
 			if (y is WaitForEndOfFrame && InFrame && !s_EndOfFrame) co.m_Frame--;
 			co.m_Wait = y;
@@ -465,16 +447,16 @@ namespace UnityEngine
 
 		// ---- destroy ----
 
-		internal static void ScheduleDestroy (Object obj, float t)
+		internal static void ScheduleDestroy (Object obj)
 		{
-			if ((object)obj != null) s_Destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+			if ((object)obj != null) s_Destroys.Add(obj);
 		}
 
 		static void RunDestroys ()
 		{
-			List<KeyValuePair<Object, float>> due = s_Destroys.FindAll(d => d.Value <= Time.time);
-			s_Destroys.RemoveAll(d => d.Value <= Time.time);
-			foreach (KeyValuePair<Object, float> d in due) DestroyNow(d.Key);
+			List<Object> due = s_Destroys;
+			s_Destroys = new List<Object>();
+			foreach (Object d in due) DestroyNow(d);
 		}
 
 		/// <summary>Destroys at once: OnDisable and OnDestroy, then the object and its children compare equal to null.</summary>
@@ -646,7 +628,6 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in s_Objects.ToArray())
 				if (go.transform.parent == null && !go.m_Keep) DestroyNow(go);
-			Application.loadedLevelName = name;
 			LoadedScenes.Add(name);
 			if (SceneLoader == null || !SceneLoader(name))
 			{

@@ -1,6 +1,5 @@
-// Stand-in for Unity's math types (Vector2/3/4, Quaternion, Color, Color32, Rect, Mathf, Random,
-// AnimationCurve):
-// plain value types with the members the scripts and plug-in stand-ins call.
+// Stand-in for Unity's math types (Vector2/3/4, Quaternion, Color, Rect, Mathf, Random,
+// AnimationCurve): plain value types with the members the scripts and plug-in stand-ins call.
 using System;
 
 namespace UnityEngine
@@ -20,7 +19,6 @@ namespace UnityEngine
 		public static bool operator == (Vector2 a, Vector2 b) { return a.x == b.x && a.y == b.y; }
 		public static bool operator != (Vector2 a, Vector2 b) { return !(a == b); }
 		public static implicit operator Vector3 (Vector2 v) { return new Vector3(v.x, v.y, 0f); }
-		public static implicit operator Vector2 (Vector3 v) { return new Vector2(v.x, v.y); }
 		public override bool Equals (object o) { return o is Vector2 && this == (Vector2)o; }
 		public override int GetHashCode () { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
 		public override string ToString () { return string.Format("({0:F1}, {1:F1})", x, y); }
@@ -53,7 +51,6 @@ namespace UnityEngine
 		public static Vector3 operator - (Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator - (Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
 		public static Vector3 operator * (Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static Vector3 operator * (float d, Vector3 a) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static Vector3 operator / (Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
 		public static bool operator == (Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 1e-10f; }
 		public static bool operator != (Vector3 a, Vector3 b) { return !(a == b); }
@@ -144,7 +141,6 @@ namespace UnityEngine
 				}
 				return new Vector3(Deg(ex), Deg(ey), Deg(ez));
 			}
-			set { this = Euler(value); }
 		}
 
 		static float Deg (double rad)
@@ -201,30 +197,9 @@ namespace UnityEngine
 
 		public static bool operator == (Color a, Color b) { return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a; }
 		public static bool operator != (Color a, Color b) { return !(a == b); }
-		public static implicit operator Color (Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
 		public override bool Equals (object o) { return o is Color && this == (Color)o; }
 		public override int GetHashCode () { return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1); }
 		public override string ToString () { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
-	}
-
-	/// <summary>
-	/// An RGBA colour with byte components.
-	/// </summary>
-	public struct Color32
-	{
-		public byte r;
-		public byte g;
-		public byte b;
-		public byte a;
-
-		public Color32 (byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-
-		public static implicit operator Color32 (Color c)
-		{
-			return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
-		}
-
-		static byte ToByte (float f) { return (byte)Math.Round(Mathf.Clamp01(f) * 255f); }
 	}
 
 	/// <summary>
@@ -255,18 +230,13 @@ namespace UnityEngine
 		public const float Rad2Deg = 180f / PI;
 
 		public static float Abs (float f) { return Math.Abs(f); }
-		public static int Abs (int i) { return Math.Abs(i); }
 		public static float Min (float a, float b) { return a < b ? a : b; }
 		public static int Min (int a, int b) { return a < b ? a : b; }
 		public static float Max (float a, float b) { return a > b ? a : b; }
 		public static int Max (int a, int b) { return a > b ? a : b; }
 		public static float Clamp (float value, float min, float max) { return value < min ? min : (value > max ? max : value); }
-		public static int Clamp (int value, int min, int max) { return value < min ? min : (value > max ? max : value); }
 		public static float Clamp01 (float value) { return Clamp(value, 0f, 1f); }
 		public static float Round (float f) { return (float)Math.Round(f, MidpointRounding.ToEven); }
-		public static float Floor (float f) { return (float)Math.Floor(f); }
-		public static float Sin (float f) { return (float)Math.Sin(f); }
-		public static float Cos (float f) { return (float)Math.Cos(f); }
 	}
 
 	/// <summary>

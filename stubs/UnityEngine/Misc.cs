@@ -66,8 +66,6 @@ namespace UnityEngine
 	public enum RuntimePlatform
 	{
 		OSXEditor = 0,
-		OSXPlayer = 1,
-		WindowsPlayer = 2,
 		WindowsEditor = 7,
 		IPhonePlayer = 8,
 		Android = 11,
@@ -78,11 +76,9 @@ namespace UnityEngine
 	/// </summary>
 	public enum SystemLanguage
 	{
-		Chinese = 6,
 		English = 10,
 		Japanese = 22,
 		Korean = 23,
-		Unknown = 42,
 	}
 
 	/// <summary>
@@ -91,11 +87,9 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return EngineHost.Platform; } }
-		public static bool isPlaying { get { return true; } }
 		public static SystemLanguage systemLanguage { get { return EngineHost.Language; } }
 		public static string version { get { return EngineHost.Version; } }
 		public static string persistentDataPath { get { return EngineHost.PersistentDataPath; } }
-		public static string loadedLevelName { get; internal set; } = "";
 
 		/// <summary>Loads the level at the end of this frame (at once outside a frame).</summary>
 		public static void LoadLevel (string name) { EngineHost.LoadLevel(name); }
@@ -118,17 +112,8 @@ namespace UnityEngine
 	/// </summary>
 	public enum KeyCode
 	{
-		None = 0,
-		Backspace = 8,
-		Tab = 9,
-		Return = 13,
 		Escape = 27,
-		Space = 32,
-		Home = 278,
-		Menu = 319,
 		Mouse0 = 323,
-		Mouse1 = 324,
-		Mouse2 = 325,
 	}
 
 	/// <summary>
@@ -137,8 +122,6 @@ namespace UnityEngine
 	/// </summary>
 	public static class Input
 	{
-		public static bool GetKeyDown (KeyCode key) { return EngineHost.s_Keys.Contains(key); }
-		public static bool GetKey (KeyCode key) { return EngineHost.s_Keys.Contains(key); }
 		public static bool GetKeyUp (KeyCode key) { return EngineHost.s_Keys.Contains(key); }
 		public static bool GetMouseButtonDown (int button) { return EngineHost.s_Keys.Contains(KeyCode.Mouse0 + button); }
 	}
@@ -218,7 +201,6 @@ namespace UnityEngine
 	/// </summary>
 	public sealed class GUILayoutOption
 	{
-		internal float m_Value;
 	}
 
 	/// <summary>
@@ -249,8 +231,8 @@ namespace UnityEngine
 		public static void EndArea () { }
 		public static Vector2 BeginScrollView (Vector2 scrollPosition, bool alwaysShowHorizontal, bool alwaysShowVertical, params GUILayoutOption[] options) { return scrollPosition; }
 		public static void EndScrollView () { }
-		public static GUILayoutOption Width (float width) { return new GUILayoutOption { m_Value = width }; }
-		public static GUILayoutOption Height (float height) { return new GUILayoutOption { m_Value = height }; }
+		public static GUILayoutOption Width (float width) { return new GUILayoutOption(); }
+		public static GUILayoutOption Height (float height) { return new GUILayoutOption(); }
 	}
 
 	/// <summary>Marks a private field as saved with the object (and so copied by Instantiate).</summary>
@@ -295,13 +277,7 @@ namespace UnityEngine
 	{
 		internal string m_ClassName;
 
-		public AndroidJavaObject (string className, params object[] args)
-		{
-			m_ClassName = className;
-			Record("new", args);
-		}
-
-		internal AndroidJavaObject (string className, bool unused) { m_ClassName = className; }
+		internal AndroidJavaObject (string className) { m_ClassName = className; }
 
 		internal void Record (string member, object[] args)
 		{
@@ -310,14 +286,12 @@ namespace UnityEngine
 
 		public void Call (string methodName, params object[] args) { Record(methodName, args); }
 		public T Call<T> (string methodName, params object[] args) { Record(methodName, args); return default(T); }
-		public void CallStatic (string methodName, params object[] args) { Record(methodName, args); }
-		public T CallStatic<T> (string methodName, params object[] args) { Record(methodName, args); return default(T); }
 
 		/// <summary>A static field; a Java object field answers an object of the field's name, so calls on it are recorded too.</summary>
 		public T GetStatic<T> (string fieldName)
 		{
 			Record(fieldName, null);
-			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(m_ClassName + "." + fieldName, false);
+			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(m_ClassName + "." + fieldName);
 			return default(T);
 		}
 
@@ -329,7 +303,7 @@ namespace UnityEngine
 	/// </summary>
 	public class AndroidJavaClass : AndroidJavaObject
 	{
-		public AndroidJavaClass (string className) : base(className, false) { }
+		public AndroidJavaClass (string className) : base(className) { }
 	}
 
 	/// <summary>
@@ -347,7 +321,6 @@ namespace UnityEngine
 
 		class LocalUser : ILocalUser
 		{
-			public bool authenticated { get { return false; } }
 			public void Authenticate (Action<bool> callback) { callback?.Invoke(false); }
 		}
 	}
@@ -360,17 +333,14 @@ namespace UnityEngine.SocialPlatforms
 	/// </summary>
 	public interface ILocalUser
 	{
-		bool authenticated { get; }
 		void Authenticate (Action<bool> callback);
 	}
 
 	/// <summary>
-	/// One achievement's progress.
+	/// One achievement.
 	/// </summary>
 	public interface IAchievement
 	{
 		string id { get; set; }
-		double percentCompleted { get; set; }
-		bool completed { get; }
 	}
 }

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	/// <summary>
-	/// Options for SendMessage and its relatives.
+	/// Options for SendMessage.
 	/// </summary>
 	public enum SendMessageOptions
 	{
@@ -49,11 +49,9 @@ namespace UnityEngine
 
 		public override string ToString () { return name + " (" + GetType().FullName + ")"; }
 
-		/// <summary>Destroys the object at the end of the frame (or once t seconds of game time pass).</summary>
-		public static void Destroy (Object obj, float t) { EngineHost.ScheduleDestroy(obj, t); }
-		public static void Destroy (Object obj) { EngineHost.ScheduleDestroy(obj, 0f); }
-		public static void DestroyObject (Object obj, float t) { EngineHost.ScheduleDestroy(obj, t); }
-		public static void DestroyObject (Object obj) { EngineHost.ScheduleDestroy(obj, 0f); }
+		/// <summary>Destroys the object at the end of the frame.</summary>
+		public static void Destroy (Object obj) { EngineHost.ScheduleDestroy(obj); }
+		public static void DestroyObject (Object obj) { EngineHost.ScheduleDestroy(obj); }
 		public static void DestroyImmediate (Object obj) { EngineHost.DestroyNow(obj); }
 
 		/// <summary>Keeps the object's root through level loads.</summary>
@@ -65,19 +63,6 @@ namespace UnityEngine
 		}
 
 		public static Object Instantiate (Object original) { return EngineHost.Clone(original); }
-
-		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation)
-		{
-			Object o = EngineHost.Clone(original);
-			GameObject go = o as GameObject;
-			if (go == null && o is Component) go = ((Component)o).gameObject;
-			if (go != null)
-			{
-				go.transform.position = position;
-				go.transform.rotation = rotation;
-			}
-			return o;
-		}
 
 		/// <summary>The first component of that type on an active object of the scene.</summary>
 		public static Object FindObjectOfType (Type type)
@@ -233,34 +218,6 @@ namespace UnityEngine
 		public void SendMessage (string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage (string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
-		/// <summary>Calls the named method on this object and every active child.</summary>
-		public void BroadcastMessage (string methodName, object value, SendMessageOptions options)
-		{
-			bool any = false;
-			foreach (Transform t in GetComponentsInChildren<Transform>())
-				any |= EngineHost.Send(t.gameObject, methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-
-		public void BroadcastMessage (string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage (string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage (string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-		/// <summary>Calls the named method on this object and each of its parents.</summary>
-		public void SendMessageUpwards (string methodName, object value, SendMessageOptions options)
-		{
-			bool any = false;
-			for (Transform t = m_Transform; t != null; t = t.parent)
-				any |= EngineHost.Send(t.gameObject, methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-		}
-
-		public void SendMessageUpwards (string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards (string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards (string methodName, SendMessageOptions options) { SendMessageUpwards(methodName, null, options); }
-
 		/// <summary>An active object by name, or by a path "a/b" (a leading '/' means from a root).</summary>
 		public static GameObject Find (string name)
 		{
@@ -311,26 +268,13 @@ namespace UnityEngine
 		/// <summary>A copy made by Instantiate: the engine's own stand-ins copy their inner state here.</summary>
 		internal virtual void Cloned () { }
 
-		public bool CompareTag (string tag) { return m_GameObject.tag == tag; }
 		public T GetComponent<T> () where T : Component { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent (Type type) { return m_GameObject.GetComponent(type); }
-		public T[] GetComponents<T> () where T : Component { return m_GameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T> () where T : Component { return m_GameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T> () where T : Component { return m_GameObject.GetComponentsInChildren<T>(); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive) where T : Component { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 
 		public void SendMessage (string methodName) { m_GameObject.SendMessage(methodName); }
 		public void SendMessage (string methodName, object value) { m_GameObject.SendMessage(methodName, value); }
-		public void SendMessage (string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessage(methodName, value, options); }
-		public void SendMessage (string methodName, SendMessageOptions options) { m_GameObject.SendMessage(methodName, options); }
-		public void BroadcastMessage (string methodName) { m_GameObject.BroadcastMessage(methodName); }
-		public void BroadcastMessage (string methodName, object value) { m_GameObject.BroadcastMessage(methodName, value); }
-		public void BroadcastMessage (string methodName, object value, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, value, options); }
-		public void BroadcastMessage (string methodName, SendMessageOptions options) { m_GameObject.BroadcastMessage(methodName, options); }
-		public void SendMessageUpwards (string methodName) { m_GameObject.SendMessageUpwards(methodName); }
-		public void SendMessageUpwards (string methodName, object value) { m_GameObject.SendMessageUpwards(methodName, value); }
-		public void SendMessageUpwards (string methodName, object value, SendMessageOptions options) { m_GameObject.SendMessageUpwards(methodName, value, options); }
-		public void SendMessageUpwards (string methodName, SendMessageOptions options) { m_GameObject.SendMessageUpwards(methodName, options); }
 	}
 
 	/// <summary>
@@ -364,24 +308,8 @@ namespace UnityEngine
 		public static void print (object message) { Debug.Log(message); }
 
 		public void Invoke (string methodName, float time) { EngineHost.AddInvoke(this, methodName, time); }
-		public void CancelInvoke () { EngineHost.CancelInvoke(this, null); }
-		public void CancelInvoke (string methodName) { EngineHost.CancelInvoke(this, methodName); }
-		public bool IsInvoking () { return EngineHost.IsInvoking(this, null); }
-		public bool IsInvoking (string methodName) { return EngineHost.IsInvoking(this, methodName); }
 
-		public Coroutine StartCoroutine (IEnumerator routine) { return EngineHost.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine (string methodName) { return StartRoutine(methodName, null, false); }
-		public Coroutine StartCoroutine (string methodName, object value) { return StartRoutine(methodName, value, true); }
-
-		Coroutine StartRoutine (string methodName, object value, bool withValue)
-		{
-			IEnumerator routine = EngineHost.Call(this, methodName, value, withValue) as IEnumerator;
-			return routine == null ? null : EngineHost.StartCoroutine(this, routine, methodName);
-		}
-
-		public void StopCoroutine (string methodName) { EngineHost.StopCoroutines(this, methodName, null); }
-		public void StopCoroutine (IEnumerator routine) { EngineHost.StopCoroutines(this, null, routine); }
-		public void StopCoroutine (Coroutine routine) { if (routine != null) routine.m_Done = true; }
+		public Coroutine StartCoroutine (IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
 	}
 
 	/// <summary>
@@ -403,7 +331,6 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		public void SetParent (Transform parent) { SetParent(parent, true); }
 
 		public void SetParent (Transform parent, bool worldPositionStays)
 		{

@@ -29,8 +29,6 @@ namespace UnityEngine
 
 		public WWW (string url, WWWForm form) : this(url, form.data, form.headers) { }
 
-		public WWW (string url, byte[] postData) : this(url, postData, null) { }
-
 		public WWW (string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			this.url = url;
@@ -86,7 +84,6 @@ namespace UnityEngine
 
 		public string url { get; private set; }
 		public bool isDone { get { return m_Task.IsCompleted; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? m_Error : null; } }
 		public byte[] bytes { get { return isDone ? m_Bytes : new byte[0]; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
@@ -105,7 +102,6 @@ namespace UnityEngine
 		readonly List<Tuple<string, byte[], string>> m_Files = new List<Tuple<string, byte[], string>>();
 
 		public void AddField (string fieldName, string value) { m_Fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
-		public void AddField (string fieldName, int i) { AddField(fieldName, i.ToString()); }
 		public void AddBinaryData (string fieldName, byte[] contents, string fileName) { m_Files.Add(Tuple.Create(fieldName, contents, fileName)); }
 
 		/// <summary>The fields url-encoded (name=value&amp;name=value), or multipart when binary data was added.</summary>

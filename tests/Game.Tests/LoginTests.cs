@@ -60,9 +60,12 @@ public class LoginTests
 			Assert.Equal(LoginModuleType.FACE_BOOK, LoginMoudle.Instance.getLoginMoudleType());
 			Assert.False(SimpleConnecter.Instance.isConnecting);
 
+			DevSetting.isONDebug = true;
 			GameHost.Press("BT_GooglePlusLogin");
 			EngineHost.RunFrames(10);
 			Assert.Equal(LoginModuleType.GOOGLE_PLUS, LoginMoudle.Instance.getLoginMoudleType());
+			// The sign-in's failure comes back to the title, which shows the button again.
+			Assert.Contains("LOGIN SIGN_IN_FAIL", EngineHost.Logs);
 			Assert.NotNull(GameObject.Find("BT_GooglePlusLogin"));
 			Assert.Null(GameHost.Request(HttpProtocol.Login_UUID));
 		}

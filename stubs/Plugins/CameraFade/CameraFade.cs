@@ -1,19 +1,15 @@
-// Stand-in for the CameraFade script: a full-screen colour overlay whose alpha fades over game time
-// (nothing is drawn here) and that calls back when the fade ends.
+// Stand-in for the CameraFade script: a full-screen colour overlay that fades over game time and
+// calls back when the fade ends. Nothing is drawn here, so only the fade's timing is kept.
 using System;
 using UnityEngine;
 
 /// <summary>
-/// Lives on its own "CameraFade" object, made on first use. A fade in goes from the colour to clear,
-/// a fade out from clear to the colour; a new fade replaces the one running.
+/// Lives on its own "CameraFade" object, made on first use; a new fade replaces the one running.
 /// </summary>
 public class CameraFade : MonoBehaviour
 {
 	static CameraFade instance;
 
-	Color overlay;
-	float fromAlpha;
-	float toAlpha;
 	float duration;
 	float delay;
 	float elapsed;
@@ -21,26 +17,22 @@ public class CameraFade : MonoBehaviour
 	Action onFadeFinish;
 	bool destroyOnFinish;
 
-	/// <summary>Fades, then calls OnFadeFinish; the overlay stays at its end colour.</summary>
+	/// <summary>Fades, then calls OnFadeFinish.</summary>
 	public static void StartAlphaFade(Color newScreenOverlayColor, bool isFadeIn, float fadeDuration, float fadeDelay, Action OnFadeFinish)
 	{
-		Begin(newScreenOverlayColor, isFadeIn, fadeDuration, fadeDelay).onFadeFinish = OnFadeFinish;
+		Begin(fadeDuration, fadeDelay).onFadeFinish = OnFadeFinish;
 	}
 
 	/// <summary>Fades with no callback; when isDestroyOnFinish the overlay object goes once the fade ends.</summary>
 	public static void StartAlphaFade(Color newScreenOverlayColor, bool isFadeIn, float fadeDuration, float fadeDelay, bool isDestroyOnFinish)
 	{
-		Begin(newScreenOverlayColor, isFadeIn, fadeDuration, fadeDelay).destroyOnFinish = isDestroyOnFinish;
+		Begin(fadeDuration, fadeDelay).destroyOnFinish = isDestroyOnFinish;
 	}
 
-	static CameraFade Begin(Color color, bool isFadeIn, float fadeDuration, float fadeDelay)
+	static CameraFade Begin(float fadeDuration, float fadeDelay)
 	{
 		if (instance == null)
 			instance = new GameObject("CameraFade").AddComponent<CameraFade>();
-		instance.fromAlpha = isFadeIn ? color.a : 0f;
-		instance.toAlpha = isFadeIn ? 0f : color.a;
-		instance.overlay = color;
-		instance.overlay.a = instance.fromAlpha;
 		instance.duration = fadeDuration;
 		instance.delay = fadeDelay;
 		instance.elapsed = 0f;
@@ -57,9 +49,7 @@ public class CameraFade : MonoBehaviour
 		elapsed += Time.deltaTime;
 		if (elapsed < delay)
 			return;
-		float t = duration <= 0f ? 1f : Math.Min(1f, (elapsed - delay) / duration);
-		overlay.a = fromAlpha + (toAlpha - fromAlpha) * t;
-		if (t < 1f)
+		if (duration > 0f && (elapsed - delay) / duration < 1f)
 			return;
 
 		fading = false;

@@ -69,12 +69,12 @@ public sealed class FB
 		Fail(callback);
 	}
 
-	public static void AppRequest(string message, string filters = "", string[] excludeIds = null, int? maxRecipients = null, string data = "", string title = "", Facebook.FacebookDelegate callback = null)
+	public static void AppRequest(string message, string filters, string[] excludeIds, int? maxRecipients, string data, string title, Facebook.FacebookDelegate callback)
 	{
 		Fail(callback);
 	}
 
-	public static void Feed(string toId = "", string link = "", string linkName = "", string linkCaption = "", string linkDescription = "", string picture = "", string mediaSource = "", string actionName = "", string actionLink = "", string reference = "", Dictionary<string, string[]> properties = null, Facebook.FacebookDelegate callback = null)
+	public static void Feed(string toId, string link, string linkName, string linkCaption, string linkDescription, string picture, string mediaSource, string actionName, string actionLink, string reference, Dictionary<string, string[]> properties, Facebook.FacebookDelegate callback)
 	{
 		Fail(callback);
 	}

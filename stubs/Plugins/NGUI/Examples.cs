@@ -25,12 +25,10 @@ public class InvGameItem
 
 	public Quality quality;
 	public int itemLevel = 1;
-	public readonly int baseItemID;
 	public readonly InvBaseItem baseItem;
 
 	public InvGameItem (int id, InvBaseItem bi)
 	{
-		baseItemID = id;
 		baseItem = bi;
 	}
 }

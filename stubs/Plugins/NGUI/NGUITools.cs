@@ -1,5 +1,5 @@
-// Stand-in for NGUI's NGUITools helpers: the ones the scripts call, plus the child and parent
-// look-ups the other NGUI stand-ins share.
+// Stand-in for NGUI's NGUITools helpers: the ones the scripts call, plus the parent look-up and
+// the spring step the other NGUI stand-ins share.
 using UnityEngine;
 
 /// <summary>
@@ -22,38 +22,6 @@ static public class NGUITools
 	static public bool GetActive (GameObject go)
 	{
 		return go != null && go.activeInHierarchy;
-	}
-
-	/// <summary>
-	/// A new empty object under parent, at its origin, on its layer.
-	/// </summary>
-	static public GameObject AddChild (GameObject parent)
-	{
-		GameObject go = new GameObject();
-		Attach(go, parent);
-		return go;
-	}
-
-	/// <summary>
-	/// A copy of prefab under parent, at its origin with no rotation and a scale of one, on its
-	/// layer.
-	/// </summary>
-	static public GameObject AddChild (GameObject parent, GameObject prefab)
-	{
-		GameObject go = Object.Instantiate(prefab) as GameObject;
-		Attach(go, parent);
-		return go;
-	}
-
-	static void Attach (GameObject go, GameObject parent)
-	{
-		if (go == null || parent == null) return;
-		Transform t = go.transform;
-		t.parent = parent.transform;
-		t.localPosition = Vector3.zero;
-		t.localRotation = Quaternion.identity;
-		t.localScale = Vector3.one;
-		go.layer = parent.layer;
 	}
 
 	/// <summary>

@@ -1,30 +1,24 @@
 // Stand-in for NGUI's tweens (UITweener, TweenAlpha, TweenPosition, TweenScale, TweenColor) and
 // SpringPosition: each frame they move their value by the frame's time and, at the end, call
-// back and stop (Once) or go round again (Loop, PingPong).
+// back and stop.
 using UnityEngine;
 
 /// <summary>
-/// Base of the tweens. After delay seconds the factor runs from 0 to 1 (or back, when played in
-/// reverse) over duration seconds, eased by method, and each step is
-/// handed to OnUpdate. At the end of a Once tween, or after LoopCount rounds of a Loop or PingPong
-/// tween when isUseLoopCount is on, it disables itself and sends callWhenFinished to
-/// eventReceiver.
+/// Base of the tweens. After delay seconds the factor runs linearly from 0 to 1 (or back, when
+/// played in reverse) over duration seconds, and each step is handed to OnUpdate. At the end it
+/// disables itself and sends callWhenFinished to eventReceiver. Only the Once style and the
+/// Linear method are ever set here, so the other fields are held, not read.
 /// </summary>
 public abstract class UITweener : MonoBehaviour
 {
 	public enum Method
 	{
 		Linear,
-		EaseIn,
-		EaseOut,
-		EaseInOut,
 	}
 
 	public enum Style
 	{
 		Once,
-		Loop,
-		PingPong,
 	}
 
 	public Method method = Method.Linear;
@@ -43,7 +37,6 @@ public abstract class UITweener : MonoBehaviour
 	float waitLeft = 0f;
 	float direction = 1f;
 	float position = 0f;
-	int roundsDone = 0;
 
 	void Update ()
 	{
@@ -64,30 +57,10 @@ public abstract class UITweener : MonoBehaviour
 
 		position += direction * ((duration > 0f) ? delta / duration : 1f);
 
-		bool ended = position > 1f || position < 0f;
-		bool finished = false;
+		bool finished = position > 1f || position < 0f;
+		if (finished) position = Mathf.Clamp01(position);
 
-		if (ended && style == Style.Once)
-		{
-			position = Mathf.Clamp01(position);
-			finished = true;
-		}
-		else if (ended && isUseLoopCount && ++roundsDone >= LoopCount)
-		{
-			position = (position > 1f) ? 1f : 0f;
-			finished = true;
-		}
-		else if (ended && style == Style.Loop)
-		{
-			position -= Mathf.Floor(position);
-		}
-		else if (ended)
-		{
-			position = (position > 1f) ? 2f - position : -position;
-			direction = -direction;
-		}
-
-		Sample(position, finished);
+		OnUpdate(position, finished);
 
 		if (finished)
 		{
@@ -97,19 +70,8 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	void Sample (float factor, bool isFinished)
-	{
-		float val = Mathf.Clamp01(factor);
-
-		if (method == Method.EaseIn) val = 1f - Mathf.Cos(val * Mathf.PI * 0.5f);
-		else if (method == Method.EaseOut) val = Mathf.Sin(val * Mathf.PI * 0.5f);
-		else if (method == Method.EaseInOut) val = 0.5f - 0.5f * Mathf.Cos(val * Mathf.PI);
-
-		OnUpdate(val, isFinished);
-	}
-
 	/// <summary>
-	/// Sets the tweened value for the eased factor (0 is from, 1 is to).
+	/// Sets the tweened value for the factor (0 is from, 1 is to).
 	/// </summary>
 	abstract protected void OnUpdate (float factor, bool isFinished);
 
@@ -128,9 +90,8 @@ public abstract class UITweener : MonoBehaviour
 	public void Reset ()
 	{
 		started = false;
-		roundsDone = 0;
 		position = (direction < 0f) ? 1f : 0f;
-		Sample(position, false);
+		OnUpdate(position, false);
 	}
 
 	/// <summary>

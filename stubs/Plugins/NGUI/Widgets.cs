@@ -80,13 +80,11 @@ public class UISprite : UIWidget
 		Tiled,
 	}
 
-	Type spriteType;
-
 	public UIAtlas atlas { get; set; }
 
 	public string spriteName { get; set; }
 
-	public virtual Type type { get { return spriteType; } set { spriteType = value; } }
+	public virtual Type type { get { return Type.Simple; } }
 }
 
 /// <summary>
@@ -104,9 +102,8 @@ public class UISlicedSprite : UISprite
 }
 
 /// <summary>
-/// A sprite sheet: its material (whose main texture names the sheet; a blank one until the host
-/// sets it) and its list of sprites. With a replacement set, the replacement's material and
-/// sprites are used instead.
+/// A sprite sheet: its material (a blank one, whose main texture names the sheet) and its list of
+/// sprites. With a replacement set, the replacement's material and sprites are used instead.
 /// </summary>
 public class UIAtlas : MonoBehaviour
 {
@@ -118,30 +115,14 @@ public class UIAtlas : MonoBehaviour
 		public string name = "";
 	}
 
-	Material material = new Material((Shader)null) { mainTexture = new Texture2D(1, 1) };
+	Material material = new Material() { mainTexture = new Texture2D(1, 1) };
 	List<Sprite> sprites = new List<Sprite>();
 
 	public UIAtlas replacement;
 
-	public Material spriteMaterial
-	{
-		get { return (replacement != null) ? replacement.spriteMaterial : material; }
-		set
-		{
-			if (replacement != null) replacement.spriteMaterial = value;
-			else material = value;
-		}
-	}
+	public Material spriteMaterial { get { return (replacement != null) ? replacement.spriteMaterial : material; } }
 
-	public List<Sprite> spriteList
-	{
-		get { return (replacement != null) ? replacement.spriteList : sprites; }
-		set
-		{
-			if (replacement != null) replacement.spriteList = value;
-			else sprites = value;
-		}
-	}
+	public List<Sprite> spriteList { get { return (replacement != null) ? replacement.spriteList : sprites; } }
 }
 
 /// <summary>

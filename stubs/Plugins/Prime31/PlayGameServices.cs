@@ -1,8 +1,9 @@
 // Stand-in for Prime31's Play Game Services plug-in (PlayGameServices, GPGManager and its data
-// classes): no Google account here, so nobody signs in, there are no achievements, nothing is sent,
-// and the GPGManager events never fire by themselves.
+// classes): no Google account here, so nobody signs in, there are no achievements and nothing is
+// sent; a sign-in, unlock or increment is answered a frame later by its failure event.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// The plug-in's calls. The player is never signed in; submits, unlocks and increments go nowhere.
@@ -15,6 +16,7 @@ public class PlayGameServices
 
 	public static void authenticate()
 	{
+		GPGManager.AnswerFailed("authentication", null);
 	}
 
 	public static bool isSignedIn()
@@ -46,10 +48,12 @@ public class PlayGameServices
 
 	public static void unlockAchievement(string achievementId, bool showsCompletionNotification)
 	{
+		GPGManager.AnswerFailed("unlock", achievementId);
 	}
 
 	public static void incrementAchievement(string achievementId, int numSteps)
 	{
+		GPGManager.AnswerFailed("increment", achievementId);
 	}
 
 	public static List<GPGAchievementMetadata> getAllAchievementMetadata()
@@ -59,18 +63,41 @@ public class PlayGameServices
 }
 
 /// <summary>
-/// The plug-in's events, raised only by the service (never here).
+/// The plug-in's events, raised by the service's answers on the frame after a call (its callers add
+/// their handlers right after calling). Only failures are ever answered here.
 /// </summary>
-public class GPGManager
+public class GPGManager : MonoBehaviour
 {
 #pragma warning disable 0067
 	public static event Action<string> authenticationSucceededEvent;
-	public static event Action<string> authenticationFailedEvent;
 	public static event Action<string, bool> unlockAchievementSucceededEvent;
-	public static event Action<string, string> unlockAchievementFailedEvent;
 	public static event Action<string, bool> incrementAchievementSucceededEvent;
-	public static event Action<string, string> incrementAchievementFailedEvent;
 #pragma warning restore 0067
+	public static event Action<string> authenticationFailedEvent;
+	public static event Action<string, string> unlockAchievementFailedEvent;
+	public static event Action<string, string> incrementAchievementFailedEvent;
+
+	string call;
+	string achievementId;
+
+	/// <summary>Raises the failure event of call ("authentication", "unlock" or "increment") next frame.</summary>
+	internal static void AnswerFailed(string call, string achievementId)
+	{
+		GPGManager answer = new GameObject("GPGManager").AddComponent<GPGManager>();
+		answer.call = call;
+		answer.achievementId = achievementId;
+	}
+
+	void Update()
+	{
+		if (call == "authentication" && authenticationFailedEvent != null)
+			authenticationFailedEvent("not signed in");
+		else if (call == "unlock" && unlockAchievementFailedEvent != null)
+			unlockAchievementFailedEvent(achievementId, "not signed in");
+		else if (call == "increment" && incrementAchievementFailedEvent != null)
+			incrementAchievementFailedEvent(achievementId, "not signed in");
+		Destroy(gameObject);
+	}
 }
 
 /// <summary>
