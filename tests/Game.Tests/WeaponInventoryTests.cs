@@ -74,6 +74,7 @@ public class WeaponInventoryTests
 		WeaponSlot slot = editor.myWeaponSlot;
 		Assert.Equal(11, slot.SlotSetList[0][0].wepKey);
 		Assert.Equal("1", GameObject.FindWithTag("UI_Cost_Weapon_Label").GetComponent<UILabel>().text);
+		Assert.Empty(slot.AdjustComboList);
 
 		// The strongest weapon is first in the grid; a tap on it opens the selecter, the selecter
 		// dropped on the second slot and clicked equips it there.
@@ -86,6 +87,10 @@ public class WeaponInventoryTests
 		Assert.Equal(12, slot.SlotSetList[0][1].wepKey);
 		Assert.Equal(CardProperty.EQUIPED, bow.isEquiped);
 		Assert.Equal("4", GameObject.FindWithTag("UI_Cost_Weapon_Label").GetComponent<UILabel>().text);
+		// Two weapons in the set make the pair combo; one rare weapon is not the two the rare
+		// combo wants.
+		Assert.Equal(new[] { "Pair Attack" }, slot.AdjustComboList.Select(c => c.name));
+		Assert.Equal(1f, GameObject.Find("ComboMark_1").GetComponent<UISprite>().alpha);
 
 		GameHost.Press("BT_Edit_Confirm");
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Contains("MAIN_LOBBY")));
