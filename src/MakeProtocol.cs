@@ -4,7 +4,7 @@ using SimpleJSON;
 
 /// <summary>
 /// Builds a request form: {"cmd": "&lt;number&gt;", "data": {...}} encrypted with WWWCryptography
-/// into the one field "raidhunter". The fields every request of that cmd carries are added to the
+/// into the one form field, as TestProtocol.TestSendData sends it. The fields every request of that cmd carries are added to the
 /// caller's data: the login key, or for the start-up requests the device's fields.
 /// </summary>
 public static class MakeProtocol

@@ -96,7 +96,7 @@ public static class GameServerStandIn
 				else
 				{
 					string form = new StreamReader(ctx.Request.InputStream).ReadToEnd();
-					body = Encoding.UTF8.GetBytes(Encrypt(Reply(Decrypt(FormField(form, "raidhunter")))));
+					body = Encoding.UTF8.GetBytes(Encrypt(Reply(Decrypt(OneFormField(form)))));
 				}
 			}
 			catch (Exception e)
@@ -110,15 +110,10 @@ public static class GameServerStandIn
 		}
 	}
 
-	static string FormField(string form, string name)
+	/// <summary>The value of the request's one form field (url-encoded).</summary>
+	static string OneFormField(string form)
 	{
-		foreach (string pair in form.Split('&'))
-		{
-			string[] kv = pair.Split('=', 2);
-			if (WebUtility.UrlDecode(kv[0]) == name)
-				return WebUtility.UrlDecode(kv[1]);
-		}
-		return null;
+		return WebUtility.UrlDecode(form.Split('&')[0].Split('=', 2)[1]);
 	}
 
 	static string Reply(string requestJson)
