@@ -330,17 +330,16 @@ public static class GPlayer  {
 				}
 				else
 				{
-					// Other servers' tables also carry the time rules and limit columns, but these
-					// are stepped over, leaving those fields at 0.
-					index++;
+					// Other servers' tables step over the capsule time column only.
+					playerBasicInfoValue.StminaTimeRule = System.Convert.ToInt32(temp[index++]);
 					playerBasicInfoValue.StminaChargeValue = System.Convert.ToInt32(temp[index++]);
-					index++;
+					playerBasicInfoValue.SoulTimeRule = System.Convert.ToInt32(temp[index++]);
 					playerBasicInfoValue.SoulChargeValue = System.Convert.ToInt32(temp[index++]);
 					index++;
 					playerBasicInfoValue.PoisonCapsuleChargeValue = System.Convert.ToInt32(temp[index++]);
-					index++;
+					playerBasicInfoValue.MaxInvenWepCount = System.Convert.ToInt32(temp[index++]);
 					playerBasicInfoValue.MaxSlotCount = System.Convert.ToInt32(temp[index++]);
-					index++;
+					playerBasicInfoValue.MaxStuffCount = System.Convert.ToInt32(temp[index++]);
 					playerBasicInfoValue.MaxSoulPotion = System.Convert.ToInt32(temp[index++]);
 					playerBasicInfoValue.MaxStminaPotion = System.Convert.ToInt32(temp[index++]);
 					playerBasicInfoValue.MaxPowerUpStone = System.Convert.ToInt32(temp[index++]);

@@ -497,6 +497,7 @@ public static class SceneManager
 	private static void ReadExploreList(JSONNode json)
 	{
 		ExploreDataManager.MakeExploreList();
+		DataManager.MakeItemSheetInfo();
 		QueryDataManager.DestortExploreListSceneData();
 		for (int i = 0; i < json["explorelist"].Count; i++)
 		{
@@ -664,6 +665,7 @@ public static class SceneManager
 	private static void ReadGreatBattleWepBake(JSONNode json)
 	{
 		ReadWeaponInventory(json);
+		DataManager.MakeItemSheetInfo();
 		GreatBattleWepBakeInfo bake = QueryDataManager.gbWepBakingInfo;
 		bake.ResetAllData();
 		bake.maxcost = json["maxcost"].AsInt;

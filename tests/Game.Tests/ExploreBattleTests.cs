@@ -266,7 +266,9 @@ public class ExploreBattleTests
 		GameHost.Tagged("UICamera", "element", root, typeof(Camera));
 		MonsterHpPrefab();
 		GameHost.Art("Mon_Goblin_Ready", typeof(SetMonsterValue));
-		GameHost.Art("Chr01_3D", typeof(Animation));
+		// The battle is played as Kai, the replay as Mio.
+		GameHost.Art("Chr02_3D", typeof(Animation));
+		GameHost.Art("Chr03_3D", typeof(Animation));
 		foreach (string path in new[] { "PosionCapsuleEff", "BattleStart" })
 			GameHost.Prefab("Prefabs/BattleUI/" + path, typeof(DestoryParentGameObject));
 		GameObject combo = ExploreHost.LabelPrefab("Prefabs/BattleUI/ComboActionParent", "ComboName", "ComboEffLabel");

@@ -140,6 +140,7 @@ public class ExploreQuestTests
 	{
 		TypewriterEffectExtend typer = null;
 		ExploreHost.Begin("ExploreScenario", SCENE_INFO.EXPLORE, "SCENARIO_PLAY_SCENE", () => typer = BuildScenario());
+		EngineHost.Language = SystemLanguage.Korean;
 		GameObject gift = ExploreHost.LabelPrefab("Prefabs/Pops/ScenarioGiftPopOne", "AItemName");
 		GameHost.Obj("IconAnchorA", gift);
 		GameHost.Obj("BT_GetLater", gift);
@@ -270,6 +271,7 @@ public class ExploreQuestTests
 	{
 		TypewriterEffectExtend typer = null;
 		ExploreHost.Begin("ExplorePrologue", SCENE_INFO.CHAR_SELECT, "SCENARIO_PLAY_SCENE", () => typer = BuildScenario());
+		EngineHost.Language = SystemLanguage.Japanese;
 		GPlayer.gameStarStep = GameStartStep.MakeNickAndSelectChar_Done;
 		GPlayer.CharTypeIdx = 20000;
 		DataManager.MakeCharInfo();

@@ -64,6 +64,8 @@ public class FriendMailTests
 		EngineHost.Step();
 		Assert.Equal("10", GameHost.Text("cur_wep"));
 		Assert.Equal("1,500", GameHost.Text("cur_stuff"));
+		Assert.Equal("/ 100", GameHost.Text("max_wep"));
+		Assert.Equal("/100", GameHost.Text("max_stuff"));
 		Assert.Equal("2", GameHost.Text("Label_Have_BoxCount"));
 		Assert.Equal("Event gift", GameHost.RowText("MailItem_0", "Name_Label"));
 		Assert.Equal("x3", GameHost.RowText("MailItem_0", "Num_Label"));

@@ -31,6 +31,7 @@ public static class GameHost
 	public static void Begin(string job, SCENE_INFO scene)
 	{
 		EngineHost.Reset();
+		EngineHost.Language = SystemLanguage.English;
 		ResetStatics();
 		EngineHost.SceneLoader = name => false;
 		GameServerStandIn.ReceiptsPaid = false;

@@ -38,12 +38,15 @@ public class GreatBattleBakeTests
 		WeaponHost.Grid(root);
 		GameHost.Add<GamePopMgr>("GamePopMgr", root);
 
-		foreach (string name in new[] { "BT_skip", "BT_BackToMain", "BT_Edit_Confirm", "Comment_set", "Question_set", "BT_Question" })
+		foreach (string name in new[] { "BT_skip", "BT_BackToMain", "BT_Edit_Confirm", "Comment_set", "Question_set", "BT_Question", "BT_1slot", "BT_2slot" })
 			GameHost.Tagged(name, "bt_element", root);
 		foreach (string name in new[] { "1Slot_none", "2Slot_none", "1Slot_use", "2Slot_use", "Anchor_Ch_Ani1", "Anchor_Ch_Ani2", "loading",
 			"exist_Weapon", "none_Weapon", "attribute_fire", "attribute_lightning", "attribute_wind", "GBItem_Anchor", "WepSelecter",
 			"Result_Comment1", "Result_Comment2", "UIAni_Stand" })
 			GameHost.Tagged(name, "element", root);
+		GameHost.Add<UISprite>("Icon", root.transform.Search("1Slot_use").gameObject);
+		GameHost.Add<UISprite>("Icon", root.transform.Search("2Slot_use").gameObject);
+		GameHost.Prefab("Prefabs/Pops/GB_ItemPop", typeof(GreatBattleItemPop));
 		for (int i = 1; i <= 12; i++)
 			GameHost.Tagged("Q_" + i, "element", root);
 		for (int i = 1; i <= 6; i++)
@@ -80,9 +83,17 @@ public class GreatBattleBakeTests
 		Assert.Equal(11, editor.myWeaponSlot.SlotSetList[0][0].wepKey);
 		Assert.True(GreatBattleHost.Active("none_Weapon"));
 
+		// A cookie and a drink the player has, from the item sheet.
+		GameHost.Press("BT_1slot");
+		GameHost.Click("item_9800");
+		GameHost.Press("BT_2slot");
+		GameHost.Click("item_9810");
+		Assert.Equal("item_cookie", GameObject.Find("1Slot_use").GetComponentInChildren<UISprite>().spriteName);
 		GameHost.Press("BT_Edit_Confirm");
 		Assert.True(GameHost.Run(() => QueryDataManager.gbWeaponData.greatItemAtk == 6000));
 		var sent = GameHost.Request(HttpProtocol.GreatBattle_WepBaking_Req).Data;
+		Assert.Equal("9800", (string)sent["cookieitemidx"]);
+		Assert.Equal("9810", (string)sent["drinkitemidx"]);
 		Assert.Equal("1", (string)sent["ticketype"]);
 		Assert.Equal("11", (string)sent["wepinfolist"][0]["wepkey"]);
 		Assert.Equal("0", (string)sent["wepinfolist"][1]["wepkey"]);

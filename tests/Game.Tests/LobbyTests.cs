@@ -23,6 +23,13 @@ public class LobbyTests
 		Assert.Equal("Lv.7", GameHost.ElementText("Level_Label"));
 		Assert.Equal("30/50", GameObject.Find("BT_Stamina").GetComponentInChildren<UILabel>().text);
 		Assert.Equal("7/20", GameObject.Find("BT_Soul").GetComponentInChildren<UILabel>().text);
+		// The next point is due in 2 s, and then one more every 300 s (PlayerBasicInfoValue).
+		EngineHost.RunSeconds(2.1f);
+		Assert.Equal("31/50", GameObject.Find("BT_Stamina").GetComponentInChildren<UILabel>().text);
+		EngineHost.RunSeconds(299f);
+		Assert.Equal("31/50", GameObject.Find("BT_Stamina").GetComponentInChildren<UILabel>().text);
+		EngineHost.RunSeconds(1f);
+		Assert.Equal("32/50", GameObject.Find("BT_Stamina").GetComponentInChildren<UILabel>().text);
 		Assert.Equal("10+", GameHost.ElementText("FreeGachaTicketCount"));
 		Assert.Contains(GameHost.Text("NoticeLabel"), new[] { "Take this!", "You can grow stronger!", "Nice weather for a hunt." });
 		Assert.Null(GameObject.Find("BuddyNotice"));

@@ -96,7 +96,7 @@ public class LoginCharSelectTests
 		Assert.Equal("200", GameHost.Text("Price_Value_Label"));
 
 		GameHost.Press("BT_BuyChr");
-		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_CHAR_BUY), GameHost.AnswerYes());
+		Assert.Equal("Buy Mio for 200 hunter coins?\nGets more gold.", GameHost.AnswerYes());
 		Assert.True(GameHost.Run(() => GameObject.Find("YesNoMsgPop_Confirm") == null));
 
 		Assert.Equal("40000", (string)GameHost.Request(HttpProtocol.CharSelect_BuyReq).Data["selectchartypeidx"]);

@@ -103,10 +103,10 @@ public class LoginTitleTests
 	[Fact]
 	public void KoreanPlayersLogInOnlyOnceBothTermsAreChecked()
 	{
-		EngineHost.Language = SystemLanguage.Korean;
 		try
 		{
 			TitleScene("LoginTitle");
+			EngineHost.Language = SystemLanguage.Korean;
 			GameObject terms = GameHost.Prefab("Prefabs/Pops/AgreementPopup");
 			foreach (string name in new[] { "Agree_LabelA", "Agree_LabelB" })
 				GameHost.Label(name, terms);

@@ -18,7 +18,7 @@ public class ShopTests : IDisposable
 	}
 
 	[Fact]
-	public void ItemShopListsItsItemsAndABoughtPackCountsOnItsParentItem()
+	public void ItemShopListsItsItemsAndABoughtItemCountsOnItsParentItem()
 	{
 		OpenShop("ShopItem", SCENE_INFO.ITEM_SHOP);
 		Assert.NotNull(GameHost.Request(HttpProtocol.ItemShop_Info_Req));
@@ -29,12 +29,13 @@ public class ShopTests : IDisposable
 		Assert.Equal("90", GameHost.Text("ItemShopData_1/HunterCoin_Value"));
 		Assert.False(Find("ItemShopData_1/Anchor_HaveCount").activeSelf);
 
-		Assert.Equal("Buy for 90 hunter coins?\nSoul Potion", BuyItem("ItemShopData_1"));
+		// A plain item is its own parent.
+		Assert.Equal("Buy for 10 hunter coins?\nSoul Potion", BuyItem("ItemShopData_0"));
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Contains("Purchase complete.")));
-		Assert.Equal("12", (string)GameHost.Request(HttpProtocol.ItemShop_Buy_Req).Data["itemkey"]);
-		Assert.Equal(410, QueryDataManager.itemShopSceneData.HaveHunterCoinCount);
-		Assert.Equal("410", GameHost.Text("cur_coin"));
-		Assert.Equal("12", GameHost.Text("ItemShopData_0/CurNum_Label"));
+		Assert.Equal("11", (string)GameHost.Request(HttpProtocol.ItemShop_Buy_Req).Data["itemkey"]);
+		Assert.Equal(490, QueryDataManager.itemShopSceneData.HaveHunterCoinCount);
+		Assert.Equal("490", GameHost.Text("cur_coin"));
+		Assert.Equal("3", GameHost.Text("ItemShopData_0/CurNum_Label"));
 	}
 
 	[Theory]
@@ -118,8 +119,11 @@ public class ShopTests : IDisposable
 	[Fact]
 	public void PointShopBuysWithPointsAndRefusesWhatThePointsDoNotCover()
 	{
-		GameHost.BeginWithTexts("ShopPoint", SCENE_INFO.EXPLORE_LIST);
-		DataManager.MakeItemSheetInfo();
+		// The first shop opened in the run: the move from the lobby into the explore list.
+		GameHost.BeginWithTexts("ShopPoint", SCENE_INFO.MAIN_LOBBY);
+		MoveSceneCtrl.Instance.ReqSceneMove(SCENE_INFO.EXPLORE_LIST);
+		Assert.True(GameHost.Run(() => SceneManager.GetCurrentSceneInfo() == SCENE_INFO.EXPLORE_LIST));
+		GameHost.PopUps();
 		GameHost.YesNoPrefab();
 		GameObject pop = GameHost.Prefab("Prefabs/Pops/PopPointShop", typeof(PointShop));
 		Tagged("bt_element", pop, null, "BT_Left", "BT_Right", "BT_BuyPointItem", "BT_PointShopExit");

@@ -78,8 +78,7 @@ public class WeaponGachaTests
 		Assert.Equal(2, reward.GachaItem.Count);
 		Assert.Equal("Case_Gun", GameObject.Find("Wep_Icon_Sprite").GetComponent<UISprite>().spriteName);
 		Assert.Equal("4", GameHost.Text("Cost_Max"));
-		Assert.Equal("\"" + string.Format(EtcTextManager.GetEtcText(InfoText.LABEL_WEAPON_CRAFTING_FINSH), 1) + "\"",
-			GameHost.Text("upgrade_text"));
+		Assert.Equal("\"Weapon crafted! Auto-upgrades: 1\"", GameHost.Text("upgrade_text"));
 
 		GameHost.Press("BT_detial");
 		Assert.Equal("Flame Edge", GameHost.Text("Fire_SkillName"));

@@ -71,6 +71,7 @@ public class WeaponInventoryTests
 		Assert.NotNull(GameHost.Request(HttpProtocol.InvenScene_Req));
 		Assert.Equal(3, editor.InvenItem.Count);
 		Assert.Equal("3", GameHost.Text("Inven_Cur"));
+		Assert.Equal("100", GameHost.Text("Inven_Max"));
 		WeaponSlot slot = editor.myWeaponSlot;
 		Assert.Equal(11, slot.SlotSetList[0][0].wepKey);
 		Assert.Equal("1", GameObject.FindWithTag("UI_Cost_Weapon_Label").GetComponent<UILabel>().text);
@@ -113,7 +114,7 @@ public class WeaponInventoryTests
 		editor.WepSelecterBody.SendMessage("OnClick");
 
 		GameHost.Press("BT_Edit_Confirm");
-		Assert.Contains("1" + EtcTextManager.GetEtcText(InfoText.LABEL_259) + "\n" + EtcTextManager.GetEtcText(InfoText.COST_OVER), GameHost.PopupTexts());
+		Assert.Contains("1 (set) \nThe total cost is over the limit.", GameHost.PopupTexts());
 		Assert.Null(GameHost.Request(HttpProtocol.Inven_Edit_Update_Req));
 	}
 }
