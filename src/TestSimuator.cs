@@ -512,9 +512,7 @@ public class TestSimuator : MonoBehaviour
 	{
 		int ret=0;
 		TestWepSlotList.ForEach(tempCard=>{
-			// WeaponBasicInfo is read before wep_idx is checked, so an empty slot with null info
-			// throws here.
-			if(tempCard.WeaponBasicInfo.uniq_idx==checkTerm.compareValue&&tempCard.wep_idx>0)
+			if(tempCard.wep_idx>0&&tempCard.WeaponBasicInfo.uniq_idx==checkTerm.compareValue)
 			{
 				
 				ret++;
@@ -542,7 +540,7 @@ public class TestSimuator : MonoBehaviour
 	{
 		int ret=0;
 		TestWepSlotList.ForEach(tempCard=>{
-			if(tempCard.WeaponBasicInfo.SpendCost==checkTerm.compareValue&&tempCard.wep_idx>0)
+			if(tempCard.wep_idx>0&&tempCard.WeaponBasicInfo.SpendCost==checkTerm.compareValue)
 			{
 				ret++;
 			}
@@ -592,7 +590,7 @@ public class TestSimuator : MonoBehaviour
 	{
 		int ret=0;
 		TestWepSlotList.ForEach(tempCard=>{
-			if(tempCard.WeaponBasicInfo.weaponGrade==(WeaponGrade)checkTerm.compareValue&&tempCard.wep_idx>0)
+			if(tempCard.wep_idx>0&&tempCard.WeaponBasicInfo.weaponGrade==(WeaponGrade)checkTerm.compareValue)
 			{
 				ret++;
 			}
@@ -642,7 +640,7 @@ public class TestSimuator : MonoBehaviour
 		
 		int ret=0;
 		TestWepSlotList.ForEach(tempCard=>{
-			if(tempCard.WeaponBasicInfo.weaponType==(WeaponType)checkTerm.compareValue&&tempCard.wep_idx>0)
+			if(tempCard.wep_idx>0&&tempCard.WeaponBasicInfo.weaponType==(WeaponType)checkTerm.compareValue)
 			{
 				ret++;
 			}
@@ -731,8 +729,7 @@ public class TestSimuator : MonoBehaviour
 				isFirstCard=false;
 			}
 
-			// This reads WeaponBasicInfo on empty slots too, which throws if it is null.
-			if(wepGrownType==tempCard.WeaponBasicInfo.GrowthIdx&&tempCard.wep_idx>0)
+			if(tempCard.wep_idx>0&&wepGrownType==tempCard.WeaponBasicInfo.GrowthIdx)
 			{	
 					
 				ret++;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -28,7 +29,7 @@ public class DevScreenPushTests
 	{
 		GameHost.BeginWithTexts("DevScreenPush", SCENE_INFO.MAIN_LOBBY);
 		PushPopup();
-		GCMMannager gcm = GameHost.Add<GCMMannager>("GCMMannager");
+		GameHost.Add<GCMMannager>("GCMMannager");
 		DevSetting.isONDebug = true;
 		try
 		{
@@ -40,7 +41,7 @@ public class DevScreenPushTests
 		}
 		Assert.Contains("Error!!! SERVICE_NOT_AVAILABLE", EngineHost.Logs);
 
-		gcm.OnMessage("100,30000,Kim");
+		GCM.Deliver(new Dictionary<string, object> { { "content_text", "100,30000,Kim" } });
 		Assert.Equal("Kim", GameHost.Text("PushPopup_IDLabel"));
 		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_PUSH_MSG_FIX_CHEERUP), GameHost.Text("PushPopup_Cheerup_Label"));
 		Assert.Equal("chr_02", GameObject.Find("PushPopup_FaceAnchor").GetComponentInChildren<UISprite>().spriteName);

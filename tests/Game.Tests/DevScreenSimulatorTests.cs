@@ -44,7 +44,7 @@ public class DevScreenSimulatorTests
 		Assert.Equal("0", GameHost.Text("Wep_IDX_Data_1"));
 		Assert.Empty(GameObject.Find("Combo_UIGrid").transform.Cast<Transform>());
 
-		string[] weapons = { "1001", "1002", "1004" };
+		string[] weapons = { "1001", "1002", "0" };
 		for (int i = 1; i <= 3; i++)
 		{
 			SetText("Wep_IDX_Data_" + i, weapons[i - 1]);
@@ -61,7 +61,7 @@ public class DevScreenSimulatorTests
 		GameHost.Press("Save");
 		Assert.Equal(new[] { "저장완료!" }, GameHost.PopupTexts());
 		Assert.Equal(new[] { "2001", "7", "20000", "1", "True", "False", "10" }, File.ReadAllLines(Path.Combine(Application.persistentDataPath, "etcTestSumuator.txt")));
-		Assert.Equal(new[] { "2", "False", "1.5", "1004", "5" }, File.ReadAllLines(Path.Combine(Application.persistentDataPath, "EditorWepSlot.txt")).Skip(10));
+		Assert.Equal(new[] { "2", "False", "1.5", "0", "5" }, File.ReadAllLines(Path.Combine(Application.persistentDataPath, "EditorWepSlot.txt")).Skip(10));
 
 		GameHost.Press("update");
 		Transform[] rows = GameObject.Find("Combo_UIGrid").transform.Cast<Transform>().ToArray();
