@@ -1,6 +1,9 @@
 /// <summary>
-/// A coupon the player has registered; the coupon list keeps them, and nothing reads one yet.
+/// A coupon event of the coupon list (Coupon_List_Req's reply): the type a code is registered
+/// under and the name the coupon popup shows.
 /// </summary>
 public class CouponData
 {
+	public int couponType;
+	public string eventName;
 }

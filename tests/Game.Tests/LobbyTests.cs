@@ -121,11 +121,14 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void OptionButtonsOpenTheCouponsAndTheSupportPageAndLogOut()
+	public void OptionButtonsRegisterACouponOpenTheSupportPageAndLogOut()
 	{
 		GameHost.Begin("LobbyOption", SCENE_INFO.OPTION);
 		QueryDataManager.optionScendData.SetData(true, true, "hunter01", true);
-		GameHost.Prefab("Prefabs/Pops/CouponPopup");
+		GameObject coupon = GameHost.Prefab("Prefabs/Pops/CouponPopup");
+		GameHost.Label("Coupon_Event", GameHost.Add<UIGrid>("Grid", coupon).gameObject);
+		GameHost.Add<UIInput>("Input_Coupon", coupon);
+		GameHost.Obj("BT_CouponRegist", coupon);
 		GameHost.YesNoPrefab();
 		Extensions.SaveUserData("google", "LzLopzt");
 		BuildOptions();
@@ -133,7 +136,15 @@ public class LobbyTests
 
 		GameHost.Click("BT_Coupon");
 		Assert.True(GameHost.Run(() => GameObject.Find("CouponPopup(Clone)") != null));
-		Assert.NotNull(GameHost.Request(HttpProtocol.Coupon_List_Req));
+		Assert.Equal(new[] { "Launch event", "Weekend event" }, QueryDataManager.couponList.Select(c => c.eventName));
+		Assert.Equal("Weekend event", GameHost.Text("Coupon_2"));
+		GameHost.Click("Coupon_2");
+		GameObject.Find("Input_Coupon").GetComponent<UIInput>().text = "1111";
+		GameHost.Click("BT_CouponRegist");
+		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Count > 0));
+		Assert.Equal("1111", (string)GameHost.Request(HttpProtocol.Coupon_Regist_Req).Data["couponidx"]);
+		Assert.Equal("2", (string)GameHost.Request(HttpProtocol.Coupon_Regist_Req).Data["coupontype"]);
+		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_COUPON_USED), GameHost.PopupTexts().Single());
 		GameHost.Click("BT_CSLink");
 		Assert.Contains(EngineHost.AndroidCalls, c => c.Contains("ShowCSCenter(rh,2,"));
 
