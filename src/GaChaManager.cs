@@ -209,7 +209,7 @@ public class GaChaManager : MonoBehaviour
             LeadBoardWithAchievements.Instance.UseFreeTicket();
             BtnSecenLoadManager SceneLoadMgr = FindObjectOfType(typeof(BtnSecenLoadManager)) as BtnSecenLoadManager;
             MoveSceneCtrl.Instance.ReqSceneMoveOutAni(SCENE_INFO.CRAFTING_ONE,
-                SceneLoadMgr.PlayListOutAnimation, null);
+                SceneLoadMgr.PlayListOutAnimation, null, text => ShowDrawRefusal(text, InfoText.LABEL_NOT_ENOUGH_TICKET));
         }
         else
         {
@@ -233,7 +233,7 @@ public class GaChaManager : MonoBehaviour
         DestroyObject(YesNoPop);
         BtnSecenLoadManager SceneLoadMgr = FindObjectOfType(typeof(BtnSecenLoadManager)) as BtnSecenLoadManager;
         MoveSceneCtrl.Instance.ReqSceneMoveOutAni(SCENE_INFO.CRAFTING_ONE,
-            SceneLoadMgr.PlayListOutAnimation, null);
+            SceneLoadMgr.PlayListOutAnimation, null, text => ShowDrawRefusal(text, InfoText.LABEL_NOT_ENOUGH_HUNTER_COIN));
     }
 
     void Gacha_No()
@@ -256,7 +256,7 @@ public class GaChaManager : MonoBehaviour
         DestroyObject(YesNoPop);
         BtnSecenLoadManager SceneLoadMgr = FindObjectOfType(typeof(BtnSecenLoadManager)) as BtnSecenLoadManager;
         MoveSceneCtrl.Instance.ReqSceneMoveOutAni(SCENE_INFO.CRAFTING_11,
-            SceneLoadMgr.PlayListOutAnimation, null);
+            SceneLoadMgr.PlayListOutAnimation, null, text => ShowDrawRefusal(text, InfoText.LABEL_NOT_ENOUGH_HUNTER_COIN));
 
 
     }
@@ -268,6 +268,15 @@ public class GaChaManager : MonoBehaviour
     {
         BtnSecenLoadManager SceneLoadMgr = FindObjectOfType(typeof(BtnSecenLoadManager)) as BtnSecenLoadManager;
         MoveSceneCtrl.Instance.ReqSceneMoveOutAni(SCENE_INFO.CRAFTING_STUFF,
-            SceneLoadMgr.PlayListOutAnimation, null);
+            SceneLoadMgr.PlayListOutAnimation, null, text => ShowDrawRefusal(text, InfoText.NOT_ENOUGH_STUFF_POINT));
+    }
+
+    /// <summary>
+    /// A draw the server refuses leaves the player in the gacha scene with what the draw lacked.
+    /// </summary>
+    void ShowDrawRefusal(string wwwText, InfoText lacking)
+    {
+        if (wwwText.GetJSJONData().GetRevStatus() != 100)
+            Extensions.SetPopToSetMessage(lacking, MSG_POP_TYPE.Warning);
     }
 }

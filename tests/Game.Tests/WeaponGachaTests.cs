@@ -86,14 +86,18 @@ public class WeaponGachaTests
 	}
 
 	[Fact]
-	public void AStuffDrawTheServerRefusesLeavesTheGachaScene()
+	public void ARefusedDrawSaysWhatItLacksAndStaysInTheGachaScene()
 	{
 		OpenGacha();
 		GameHost.Click("BT_PointGacha");
-		Assert.True(GameHost.Run(() => GameHost.Request(HttpProtocol.Gacha_Stuff_Req) != null));
-		EngineHost.RunFrames(5);
+		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Contains("Not enough stuff points.")));
+		GameHost.Click("BT_Ticket");
+		GameHost.AnswerYes();
+		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Contains("Not enough hunter coins.")));
+		Assert.NotNull(GameHost.Request(HttpProtocol.Gacha_One_Req));
 
 		Assert.DoesNotContain("CRAFTING_STUFF", EngineHost.LoadedScenes);
+		Assert.DoesNotContain("CRAFTING_ONE", EngineHost.LoadedScenes);
 		Assert.Equal(SCENE_INFO.GACHA, SceneManager.GetCurrentSceneInfo());
 		Assert.NotNull(GameObject.Find("GaChaManager"));
 	}
