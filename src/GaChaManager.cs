@@ -194,7 +194,7 @@ public class GaChaManager : MonoBehaviour
         GPlayer.TutorailGachaCount = 1;
         BtnSecenLoadManager SceneLoadMgr = FindObjectOfType(typeof(BtnSecenLoadManager)) as BtnSecenLoadManager;
         MoveSceneCtrl.Instance.ReqSceneMoveOutAniRetry(SCENE_INFO.CRAFTING__TUTORIAL_ONE,
-            SceneLoadMgr.PlayListOutAnimation, null, null, string.Empty);
+            SceneLoadMgr.PlayListOutAnimation, null, text => ShowDrawRefusal(text, InfoText.LABEL_TUTORIAL_GACHA_ERROR), string.Empty);
     }
 
 

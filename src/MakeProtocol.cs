@@ -73,6 +73,10 @@ public static class MakeProtocol
 			data.Add("countrycode", DeviceUtil.GetCountryCode());
 			data.Add("platform", platform);
 			break;
+		case HttpProtocol.Tutorial_Gacha_Req:
+			data.Add("loginkey", GPlayer.LoginKey);
+			data.Add("pickcount", GPlayer.TutorailGachaCount.ToString());
+			break;
 		case HttpProtocol.Recover_Account_Req:
 			data.Add("loginkey", GPlayer.LoginKey);
 			data.Add("platformuserid", GPlayer.getPlayerLoginID());

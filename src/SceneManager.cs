@@ -15,7 +15,8 @@ public static class SceneManager
 	public delegate void MoveDoneEventHandler();
 
 	/// <summary>
-	/// Raised once a move has loaded the new scene.
+	/// Raised once a move has loaded the new scene; a handler waits for one move, so the handlers
+	/// are dropped as they are called.
 	/// </summary>
 	public static event MoveDoneEventHandler onMoveDoneEvent;
 
@@ -87,6 +88,7 @@ public static class SceneManager
 		case SCENE_INFO.CRAFTING_ONE: ReadGachaResult(json, GachaType.Gacha_One); break;
 		case SCENE_INFO.CRAFTING_11: ReadGachaResult(json, GachaType.Gacha_11); break;
 		case SCENE_INFO.CRAFTING_STUFF: ReadGachaResult(json, GachaType.Gacha_Stuff); break;
+		case SCENE_INFO.CRAFTING__TUTORIAL_ONE: ReadGachaResult(json, GachaType.Gacha_One); break;
 		// ---- shops ----
 		case SCENE_INFO.ITEM_SHOP: ReadItemShop(json); break;
 		case SCENE_INFO.COIN_SHOP: ReadCoinShop(json); break;
@@ -136,6 +138,7 @@ public static class SceneManager
 		case SCENE_INFO.CRAFTING_ONE: return HttpProtocol.Gacha_One_Req;
 		case SCENE_INFO.CRAFTING_11: return HttpProtocol.Gacha_11_Req;
 		case SCENE_INFO.CRAFTING_STUFF: return HttpProtocol.Gacha_Stuff_Req;
+		case SCENE_INFO.CRAFTING__TUTORIAL_ONE: return HttpProtocol.Tutorial_Gacha_Req;
 		// ---- shops ----
 		case SCENE_INFO.ITEM_SHOP: return HttpProtocol.ItemShop_Info_Req;
 		case SCENE_INFO.COIN_SHOP: return HttpProtocol.HunterCoinShop_info_Req;
@@ -169,8 +172,10 @@ public static class SceneManager
 		Application.LoadLevel(info.ToString());
 		yield return null;
 
-		if (onMoveDoneEvent != null)
-			onMoveDoneEvent();
+		MoveDoneEventHandler moveDone = onMoveDoneEvent;
+		onMoveDoneEvent = null;
+		if (moveDone != null)
+			moveDone();
 	}
 
 	// ---- readers of the scenes' replies, by group ----

@@ -852,8 +852,7 @@ public class TutorialManager : MonoBehaviour
 
 	private void MoveScene(SCENE_INFO moveScene){
 		state = TutorialState.Connecting;
-		// This subscription is added on every move and never removed, so later scene moves call
-		// OnSceneMoveDone again and move the script on once more per subscription.
+		// The subscription lasts for this one move: the event drops its handlers once raised.
 		SceneManager.onMoveDoneEvent += OnSceneMoveDone;
 		switch(moveScene){
 			

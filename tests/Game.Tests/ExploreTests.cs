@@ -191,7 +191,7 @@ public class ExploreTests
 		GameHost.NoExceptions();
 	}
 
-	static ExploreManager BuildExplore()
+	internal static ExploreManager BuildExplore()
 	{
 		GameObject root = GameHost.SceneRoot("ExploreScene");
 		foreach (string name in new[] { "Explore_Label", "ExploreNum_Label", "Bnouse_Label", "EvtItem_Label", "EvtItemName_Label", "CurExploreRate", "EXP_Label" })
@@ -224,7 +224,7 @@ public class ExploreTests
 		return explore;
 	}
 
-	static ExploreListManager BuildExploreList()
+	internal static ExploreListManager BuildExploreList()
 	{
 		GameObject root = GameHost.SceneRoot("ExploreListScene");
 		for (int i = 1; i <= 5; i++)

@@ -1,11 +1,10 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The main lobby and what opens from it: the lobby data and buttons, the menu, the message
-/// popups, the options, the tutorial and the back key.
+/// popups, the options and the back key (the tutorial that starts in it: TutorialTests).
 /// </summary>
 public class LobbyTests
 {
@@ -13,7 +12,7 @@ public class LobbyTests
 	public void MoveIntoLobbyReadsTheReplyShowsItAndTheButtonsMoveOn()
 	{
 		BeginLobby(GameStartStep.Tutorial_Step_Done_2);
-		MoveIntoLobby(false);
+		MoveIntoLobby();
 
 		Assert.NotNull(GameHost.Request(HttpProtocol.LobbyScene_Req));
 		Assert.Equal(12345, GPlayer.Gold);
@@ -71,7 +70,7 @@ public class LobbyTests
 		BeginLobby(GameStartStep.Tutorial_Step_Done_2);
 		DataManager.MakeBadWordFilterList();
 		GameHost.EditMessagePrefab();
-		MoveIntoLobby(false);
+		MoveIntoLobby();
 
 		GameHost.Press("Btn_EditMessage");
 		Assert.Equal("FaceBook Message", GameHost.Text("Title"));
@@ -163,34 +162,6 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void TutorialStepsRunToTheRewardAndGameStepUpdates()
-	{
-		BeginLobby(GameStartStep.Prologue_Done);
-		GameObject box = GameHost.Prefab("Prefabs/Tutorial/tuto_textbox", typeof(TypewriterEffectExtend));
-		TypewriterEffectExtend typer = box.GetComponent<TypewriterEffectExtend>();
-		typer.mLabel = GameHost.Label("Text", box);
-		typer.mLabel.font = GameHost.Add<UIFont>("Font", box);
-		typer.mLabel.lineWidth = 400;
-		typer.mLabel.maxLineCount = 3;
-		typer.NextHand = GameHost.Obj("NextHand", box);
-		typer.Sp_Char_Left = GameHost.Obj("Sp_Char_Left", box);
-		GameHost.Obj("Btn_TextBoxNext", box);
-		MoveIntoLobby(true);
-
-		Assert.True(TapTextUntil(() => GPlayer.gameStarStep == GameStartStep.Tutorial_Step_Done_1));
-		Assert.Equal("3", (string)GameHost.Request(HttpProtocol.GameStepUpdate_Req).Data["gamestep"]);
-		Assert.True(GameHost.Run(() => GameObject.Find("TutoralBlocker") == null));
-
-		TutorialManager.Instance.CheckTutorial();
-		Assert.NotNull(GameObject.Find("TutoralBlocker"));
-		Assert.True(TapTextUntil(() => GPlayer.gameStarStep == GameStartStep.Tutorial_Step_Done_2));
-		Assert.Equal("1", (string)GameHost.Request(HttpProtocol.Tutorial_Reward_Req).Data["rewardtype"]);
-		Assert.Equal("4", (string)GameHost.Request(HttpProtocol.GameStepUpdate_Req).Data["gamestep"]);
-		Assert.True(GameHost.Run(() => GameObject.Find("TutoralBlocker") == null));
-		GameHost.NoExceptions();
-	}
-
-	[Fact]
 	public void BackKeyRunsThePopupsHandlerOrAsksToQuit()
 	{
 		GameHost.Begin("LobbyMain", SCENE_INFO.MAIN_LOBBY);
@@ -261,28 +232,14 @@ public class LobbyTests
 	/// <summary>
 	/// A move into the lobby, as from any scene; the host builds the lobby when it loads.
 	/// </summary>
-	static void MoveIntoLobby(bool withTutorial)
+	static void MoveIntoLobby()
 	{
 		MainLobby lobby = null;
-		EngineHost.SceneLoader = name => { if (name == "MAIN_LOBBY") lobby = BuildLobby(withTutorial); return name == "MAIN_LOBBY"; };
+		EngineHost.SceneLoader = name => { if (name == "MAIN_LOBBY") lobby = BuildLobby(); return name == "MAIN_LOBBY"; };
 		MoveSceneCtrl.Instance.ReqSceneMove(SCENE_INFO.MAIN_LOBBY);
 		Assert.True(GameHost.Run(() => lobby != null));
 		EngineHost.RunFrames(2);
 		GameHost.NoExceptions();
-	}
-
-	/// <summary>
-	/// Taps the tutorial text box's next button each frame until done (the player reading on).
-	/// </summary>
-	static bool TapTextUntil(Func<bool> done)
-	{
-		return GameHost.Run(() =>
-		{
-			GameObject next = GameObject.Find("Btn_TextBoxNext");
-			if (next != null && UIEventListener.Get(next).onPress != null)
-				UIEventListener.Get(next).onPress(next, true);
-			return done();
-		});
 	}
 
 	static void BackKey()
@@ -294,7 +251,7 @@ public class LobbyTests
 	/// <summary>
 	/// The lobby scene as Unity loads it: every object first (under an inactive root), then Awake.
 	/// </summary>
-	static MainLobby BuildLobby(bool withTutorial)
+	internal static MainLobby BuildLobby()
 	{
 		GameObject root = GameHost.SceneRoot("LobbyScene");
 		foreach (string name in new[] { "Level_Label", "Name_Label", "HunterCoinLabel", "GoldLabel", "FreeGachaTicketCount", "Label_ScreenshotMsg" })
@@ -321,13 +278,6 @@ public class LobbyTests
 			GameHost.Obj("Icon_Anchor_Slot_0" + i, root);
 		GameHost.Add<ChatingManager>("Anchor_Chating", root);
 		GameHost.Add<DirectItemBuy>("DirectItemBuy", root);
-
-		if (withTutorial)
-		{
-			foreach (string name in new[] { "Tu_PopUp_1", "Tu_PopUp_2", "Tu_PopUp_3", "TutorialBlockerAnchor" })
-				GameHost.Obj(name, root);
-			GameHost.Add<TutorialManager>("TutorialManager", root).InitAll();
-		}
 
 		GameObject go = GameHost.Obj("MainLobby", root);
 		go.AddComponent<WeaponSlot>().wep_viewer = GameHost.Add<WeaponViewer>("WeaponViewer", root);

@@ -13,6 +13,13 @@ public class WeaponGachaTests
 	static void OpenGacha()
 	{
 		WeaponHost.MoveInto("WeaponGacha", SCENE_INFO.MAIN_LOBBY, SCENE_INFO.GACHA);
+		BuildGacha();
+		EngineHost.Step();
+	}
+
+	/// <summary>The gacha scene's objects: its labels, draw buttons and managers.</summary>
+	internal static void BuildGacha()
+	{
 		GameHost.PopUps();
 		GameHost.YesNoPrefab();
 		foreach (string name in new[] { "Paid_Coin_Count", "Stuff_count", "Ticket_Count", "cur_wep_cnt", "max_wep_cnt", "1Gacha_name",
@@ -22,7 +29,6 @@ public class WeaponGachaTests
 			GameHost.Obj(name);
 		GameHost.Add<BtnSecenLoadManager>("BtnSecenLoadManager");
 		GameHost.Add<GaChaManager>("GaChaManager");
-		EngineHost.Step();
 	}
 
 	[Fact]
@@ -43,6 +49,31 @@ public class WeaponGachaTests
 		EngineHost.Step();
 
 		// The crafting level: the effect, the first weapon drawn, and (after skip) the reward view.
+		GaChaRewardManager reward = BuildCrafting();
+		CraftingEffCTRL effect = (CraftingEffCTRL)Object.FindObjectOfType(typeof(CraftingEffCTRL));
+		EngineHost.Step();
+		Assert.Equal(CraftGrade.Normal, effect.craftgrade);
+		Assert.True(GameObject.Find("new_Sprite").activeSelf);
+		Assert.Equal("SPlus", GameObject.Find("Anchor_Grade").GetComponentInChildren<UISprite>().spriteName);
+
+		GameHost.Press("BT_Skip");
+		Assert.Equal(GaChaRewardState.Reward_View, reward.state);
+		Assert.Equal(2, reward.GachaItem.Count);
+		Assert.Equal("Case_Gun", GameObject.Find("Wep_Icon_Sprite").GetComponent<UISprite>().spriteName);
+		Assert.Equal("4", GameHost.Text("Cost_Max"));
+		Assert.Equal("\"Weapon crafted! Auto-upgrades: 1\"", GameHost.Text("upgrade_text"));
+
+		GameHost.Press("BT_detial");
+		Assert.Equal("Flame Edge", GameHost.Text("Fire_SkillName"));
+		Assert.Equal("[6EE3F7][Musket][-]An old but strong gun.", GameObject.Find("ScrollWepaonExplain").GetComponentInChildren<UILabel>().text);
+	}
+
+	/// <summary>
+	/// The crafting level a draw moves to: the effect, the first weapon drawn, the weapon detail and
+	/// the reward view with its grid and skip button.
+	/// </summary>
+	internal static GaChaRewardManager BuildCrafting()
+	{
 		GameHost.PopUps();
 		CraftingEffCTRL effect = GameHost.Add<CraftingEffCTRL>("CraftingEff");
 		GameHost.Add<GachaMakingManager>("GachaMakingManager").crafting = effect;
@@ -68,21 +99,7 @@ public class WeaponGachaTests
 		reward.Viewer = GameHost.Obj("Viewer");
 		reward.Reward = GameHost.Obj("Reward");
 		reward.btSkip = GameHost.Obj("BT_Skip");
-		EngineHost.Step();
-		Assert.Equal(CraftGrade.Normal, effect.craftgrade);
-		Assert.True(GameObject.Find("new_Sprite").activeSelf);
-		Assert.Equal("SPlus", GameObject.Find("Anchor_Grade").GetComponentInChildren<UISprite>().spriteName);
-
-		GameHost.Press("BT_Skip");
-		Assert.Equal(GaChaRewardState.Reward_View, reward.state);
-		Assert.Equal(2, reward.GachaItem.Count);
-		Assert.Equal("Case_Gun", GameObject.Find("Wep_Icon_Sprite").GetComponent<UISprite>().spriteName);
-		Assert.Equal("4", GameHost.Text("Cost_Max"));
-		Assert.Equal("\"Weapon crafted! Auto-upgrades: 1\"", GameHost.Text("upgrade_text"));
-
-		GameHost.Press("BT_detial");
-		Assert.Equal("Flame Edge", GameHost.Text("Fire_SkillName"));
-		Assert.Equal("[6EE3F7][Musket][-]An old but strong gun.", GameObject.Find("ScrollWepaonExplain").GetComponentInChildren<UILabel>().text);
+		return reward;
 	}
 
 	[Fact]
@@ -95,9 +112,12 @@ public class WeaponGachaTests
 		GameHost.AnswerYes();
 		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Contains("Not enough hunter coins.")));
 		Assert.NotNull(GameHost.Request(HttpProtocol.Gacha_One_Req));
+		((GaChaManager)Object.FindObjectOfType(typeof(GaChaManager))).ConnectingOnTutorialGacha();
+		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Contains("The tutorial draw failed.")));
 
 		Assert.DoesNotContain("CRAFTING_STUFF", EngineHost.LoadedScenes);
 		Assert.DoesNotContain("CRAFTING_ONE", EngineHost.LoadedScenes);
+		Assert.DoesNotContain("CRAFTING__TUTORIAL_ONE", EngineHost.LoadedScenes);
 		Assert.Equal(SCENE_INFO.GACHA, SceneManager.GetCurrentSceneInfo());
 		Assert.NotNull(GameObject.Find("GaChaManager"));
 	}

@@ -18,7 +18,15 @@ public class WeaponInventoryTests
 		GPlayer.CharTypeIdx = 20000;
 		GPlayer.CurrentMaxSoul = 5;
 		DataManager.MakeCharInfo();
+		InventoryEditManager editor = BuildInventoryEdit();
+		EngineHost.Step();
+		GameHost.NoExceptions();
+		return editor;
+	}
 
+	/// <summary>The set edit scene's objects, then its Awake.</summary>
+	internal static InventoryEditManager BuildInventoryEdit()
+	{
 		GameObject root = GameHost.Obj("UIInventoryEdit");
 		root.SetActive(false);
 		GameHost.PopUps(root);
@@ -59,8 +67,6 @@ public class WeaponInventoryTests
 		selecterSprite.gameObject.AddComponent<TweenAlpha>();
 
 		root.SetActive(true);
-		EngineHost.Step();
-		GameHost.NoExceptions();
 		return editor;
 	}
 
@@ -148,6 +154,26 @@ static class WeaponHost
 			GameHost.Label(name, icon);
 		GameHost.Prefab("Prefabs/UI/wep_info_limit", typeof(UILabel));
 		GameHost.Prefab("Prefabs/UI/Scroll_Label_base_inventroy", typeof(UILabel));
+	}
+
+	/// <summary>
+	/// NGUI's tap on a card of the sliding grid: a press and release on the grid at the card's
+	/// collider, seen from the UI camera.
+	/// </summary>
+	public static void Tap(RideGridManager grid, WeaponCard card)
+	{
+		TouchAt(card.CardIcon);
+		grid.SendMessage("OnPress", true);
+		grid.SendMessage("OnPress", false);
+		EngineHost.Step();
+	}
+
+	/// <summary>The next touch is at the middle of the box collider of icon.</summary>
+	public static void TouchAt(GameObject icon)
+	{
+		BoxCollider box = icon.GetComponent<BoxCollider>();
+		Vector3 at = box.transform.TransformPoint(box.center);
+		UICamera.lastTouchPosition = new Vector2(at.x, at.y);
 	}
 
 	/// <summary>The sliding card grid (RideGridManager) with its panel, drag panel, grid, title and scroll bar.</summary>

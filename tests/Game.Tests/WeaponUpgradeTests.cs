@@ -154,19 +154,9 @@ public class WeaponUpgradeTests
 		Assert.Equal("Event", effect.text);
 	}
 
-	/// <summary>
-	/// NGUI's tap on a card of the sliding grid: a press and release on the grid at the card's
-	/// collider, seen from the UI camera.
-	/// </summary>
 	static void Tap(RideGridManager grid, int wepKey)
 	{
-		WeaponCard card = GameObject.FindWithTag("UI_Base_Select_Grid").GetComponentsInChildren<WeaponCard>().First(c => c.wepKey == wepKey);
-		BoxCollider box = card.CardIcon.GetComponent<BoxCollider>();
-		Vector3 at = box.transform.TransformPoint(box.center);
-		UICamera.lastTouchPosition = new Vector2(at.x, at.y);
-		grid.SendMessage("OnPress", true);
-		grid.SendMessage("OnPress", false);
-		EngineHost.Step();
+		WeaponHost.Tap(grid, GameObject.FindWithTag("UI_Base_Select_Grid").GetComponentsInChildren<WeaponCard>().First(c => c.wepKey == wepKey));
 	}
 
 	/// <summary>
