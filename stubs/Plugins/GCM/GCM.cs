@@ -6,15 +6,13 @@ using UnityEngine;
 
 /// <summary>
 /// Registration fails at once with GCM's "SERVICE_NOT_AVAILABLE" error through the error callback;
-/// the other callbacks the game sets are kept, and the host hands a push payload to the message one.
+/// the message callback is kept for the host to hand it a push payload. Registered, unregistered
+/// and deleted-messages events never happen here, so their callbacks are not kept.
 /// </summary>
 public class GCM
 {
 	static Action<string> onError;
 	static Action<Dictionary<string, object>> onMessage;
-	static Action<string> onRegistered;
-	static Action<string> onUnregistered;
-	static Action<int> onDeleteMessages;
 
 	public static void Initialize()
 	{
@@ -32,17 +30,14 @@ public class GCM
 
 	public static void SetRegisteredCallback(Action<string> callback)
 	{
-		onRegistered = callback;
 	}
 
 	public static void SetUnregisteredCallback(Action<string> callback)
 	{
-		onUnregistered = callback;
 	}
 
 	public static void SetDeleteMessagesCallback(Action<int> callback)
 	{
-		onDeleteMessages = callback;
 	}
 
 	/// <summary>Host side: a push message's payload, as the push service sends it, goes to the
