@@ -53,9 +53,15 @@ public class ClearPop : MonoBehaviour
                 isScenario = true;
             }
 
-            // Find returns null when the local list has no area with this index, and both branches
-            // below then throw on next_Dungeon.
+            // Find returns null when the local list has no area with this index, and the not-found
+            // warning is shown instead.
             next_Dungeon = ExploreDataManager.ExploreList.Find(obj => obj.unique_idx == nextDungeonIdx);
+
+            if (next_Dungeon == null)
+            {
+                Extensions.SetPopToSetMessage(InfoText.NOT_FIND_NEXT_DUNGEON, MSG_POP_TYPE.Warning);
+                return;
+            }
 
             if(isScenario)
             {

@@ -130,7 +130,8 @@ public class ExploreTests
 
 	/// <summary>
 	/// A step refused for want of stamina opens the stamina popup; a step that clears the area opens
-	/// the clear popup, whose next level asks the server for the next area and enters it.
+	/// the clear popup, whose next level asks the server for the next area and enters it (an area
+	/// this client does not know is refused with a warning).
 	/// </summary>
 	[Fact]
 	public void StepWithoutStaminaRefusesAndAClearingStepLeadsToTheNextArea()
@@ -156,6 +157,10 @@ public class ExploreTests
 		Assert.Equal("Clear 3", GameHost.Text("Completed_Clear_Label"));
 		Assert.Equal("Dark Forest", GameHost.Text("Completed_Area_Label"));
 
+		GameHost.SwitchReplies("ExploreNextUnknown");
+		GameHost.Press("BT_NextLevel");
+		Assert.True(GameHost.Run(() => GameHost.PopupTexts().Contains("There is no next area.")), ExploreHost.Logs());
+		GameHost.SwitchReplies("ExploreCleared");
 		GameHost.Press("BT_NextLevel");
 		Assert.True(GameHost.Run(() => EngineHost.LoadedScenes.Count == 2), ExploreHost.Logs());
 		Assert.Equal("1001", (string)GameHost.Request(HttpProtocol.Explore_Next_Dungeon_Info_Req).Data["exploreareaidx"]);
