@@ -634,7 +634,7 @@ public static class DataManager
             itemTemp.parent_Idx = System.Convert.ToInt32(oneLineArray[index++]);
             itemTemp.Explain = oneLineArray[index++];
             int isShop = System.Convert.ToInt32(oneLineArray[index++]);
-            itemTemp.isShopSell = isShop > 1 ? true : false;
+            itemTemp.isShopSell = isShop > 0 ? true : false;
             itemTemp.UnitCount = System.Convert.ToInt32(oneLineArray[index++]);
             int temp_int = System.Convert.ToInt32(oneLineArray[index++]);
             itemTemp.isShowHaveCount = temp_int > 0 ? true : false;
