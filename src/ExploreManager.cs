@@ -1397,9 +1397,11 @@ public class ExploreManager : MonoBehaviour {
 				WaitTimeAndCallFunction  next = Base_item.AddComponent<WaitTimeAndCallFunction>();
 				next.autoDestory = true;
 				next.WaitTime = 2.5f;
-				// Chosen at popup time, so a clear or scenario flag from this step ends the run
+				// Chosen at popup time, so a level-up, clear or scenario flag from this step ends the run
 				// instead of going on.
-				if(CheckingClearWithScenario()){
+				if(QueryDataManager.exploreRunData.isLevelUP){
+					next.OnExit += StartLevelProc;
+				}else if(CheckingClearWithScenario()){
 					next.OnExit += CheckingExploreClearWithScenario;
 				}else{
 					next.OnExit += ExploreRun;
@@ -1548,7 +1550,7 @@ public class ExploreManager : MonoBehaviour {
 		GameObject.DestroyObject(Explore_ChrText);
 		
 		// The next step starts after the popup closes, without waiting for a press.
-		if(isExploreContinueRun){
+		if(isExploreContinueRun && BtExploreRun.isEnabled){
 			ExploreRun();
 		}	
 

@@ -129,6 +129,29 @@ public class ExploreTests
 	}
 
 	/// <summary>
+	/// Continuous exploring: a step that finds an item shows its reward, and when the reward closes
+	/// by itself the next step is asked for once.
+	/// </summary>
+	[Fact]
+	public void ContinuousExploringAsksForOneStepAfterEachItemReward()
+	{
+		ExploreHost.Begin("ExploreRun", SCENE_INFO.EXPLORE_LIST, "EXPLORE", () => BuildExplore());
+		GameHost.Label("Center_label", GameHost.Prefab("Prefabs/Pops/RewardPopUpB", typeof(MsgPop)));
+		GPlayer.CurrentLevel = 10;
+		MoveSceneCtrl.Instance.ReqSceneMove(SCENE_INFO.EXPLORE, null, MakeProtocol.MakeData(HttpProtocol.Explore_Scene_Req), "1001");
+		ExploreHost.RunUntilLoaded("EXPLORE");
+
+		GameHost.SwitchReplies("ExploreRunItem");
+		GameHost.Press("BT_Explore_ContinueRunStart");
+		Assert.True(GameHost.Run(() => GameObject.Find("RewardPopUpB(Clone)") != null), ExploreHost.Logs());
+		Assert.Equal("Soul Potion x 1", GameHost.Text("Center_label"));
+		Assert.True(GameHost.Run(() => GameObject.Find("RewardPopUpB(Clone)") == null), ExploreHost.Logs());
+		Assert.True(GameHost.Run(() => GameObject.Find("RewardPopUpB(Clone)") != null), ExploreHost.Logs());
+		Assert.Equal(2, GameHost.Requests.Count(r => r.Cmd == (int)HttpProtocol.Explore_Next_Req));
+		GameHost.NoExceptions();
+	}
+
+	/// <summary>
 	/// A step refused for want of stamina opens the stamina popup; a step that clears the area opens
 	/// the clear popup, whose next level asks the server for the next area and enters it (an area
 	/// this client does not know is refused with a warning).
