@@ -260,7 +260,7 @@ public class GCMMannager : MonoBehaviour
 			{
                 //기본 일반 로컬 푸쉬
 				//알림 메세지
-                string _msg = tt[1];
+                string _msg = tt.Length > 1 ? tt[1] : tt[0];
 				GameObject.Find ("PushPopup_Normal_Label").GetComponent<UILabel> ().text = _msg;
 			}
         }

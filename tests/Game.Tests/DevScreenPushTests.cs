@@ -25,7 +25,7 @@ public class DevScreenPushTests
 	}
 
 	[Fact]
-	public void GcmRegistersAndACheerUpPushShowsTheSenderAndFace()
+	public void GcmRegistersAndACheerUpPushShowsTheSenderAndFaceAndAPlainPushItsText()
 	{
 		GameHost.BeginWithTexts("DevScreenPush", SCENE_INFO.MAIN_LOBBY);
 		PushPopup();
@@ -45,6 +45,9 @@ public class DevScreenPushTests
 		Assert.Equal("Kim", GameHost.Text("PushPopup_IDLabel"));
 		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_PUSH_MSG_FIX_CHEERUP), GameHost.Text("PushPopup_Cheerup_Label"));
 		Assert.Equal("chr_02", GameObject.Find("PushPopup_FaceAnchor").GetComponentInChildren<UISprite>().spriteName);
+
+		GCM.Deliver(new Dictionary<string, object> { { "content_text", "Welcome back!" } });
+		Assert.Equal("Welcome back!", GameHost.Text("PushPopup_Normal_Label"));
 	}
 
 	[Fact]
