@@ -423,6 +423,7 @@ public class GreatBattleEgg : MonoBehaviour
             else
             {
                 standyObj.SetActive(false);
+                infoObj.SetActive(true);
                 if (charSprite!=null)
                 {
                     if (curCharTypeIdx != waitInfo.firstClassType)
