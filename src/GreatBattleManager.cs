@@ -513,20 +513,19 @@ public class GreatBattleManager : MonoBehaviour
 
         UIElementDic ["GB_RANK"].SetActive(true);
 
-        // The label and the count-up below use gbMyRank even in the wait phase, while the other
-        // fields come from ruserInfo.
-        UIElementDic ["Level"].GetComponent<UILabel>().text = QueryDataManager.gbMyRank.rank.ToString();
+        // The label and the count-up below use ruserInfo, like the other fields.
+        UIElementDic ["Level"].GetComponent<UILabel>().text = ruserInfo.rank.ToString();
         // Ranks under 10 show at once. Larger ranks count up from 1 in steps of 5% of the rank,
         // e.g. rank 200 rises by 10 per step, about 20 steps.
-        if(QueryDataManager.gbMyRank.rank < 10)
+        if(ruserInfo.rank < 10)
         {
-            fMixRank = QueryDataManager.gbMyRank.rank;
-            UIElementDic ["Level"].GetComponent<UILabel>().text = QueryDataManager.gbMyRank.rank.ToString();
+            fMixRank = ruserInfo.rank;
+            UIElementDic ["Level"].GetComponent<UILabel>().text = ruserInfo.rank.ToString();
         }
         else
         {
             fMixRank = 1;
-            fMixGap = QueryDataManager.gbMyRank.rank * 0.05f;
+            fMixGap = ruserInfo.rank * 0.05f;
         }
 
         if(ruserInfo.name != UIElementDic ["RankName"].GetComponent<UILabel>().text)
