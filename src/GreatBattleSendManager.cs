@@ -34,12 +34,15 @@ public class GreatBattleSendManager
     }
 
     /// <summary>
-    /// Empties the queue but leaves bSending as is, so a reply still in flight is dequeued on
-    /// arrival.
+    /// Empties the queue but keeps the head entry while its reply is still in flight, so that
+    /// reply is dequeued on arrival.
     /// </summary>
     public void AllClear()
     {
+        GreatBattleSendData inFlight = (bSending && gbSendQueue.Count != 0) ? gbSendQueue.Peek() : null;
         gbSendQueue.Clear();
+        if(inFlight != null)
+            gbSendQueue.Enqueue(inFlight);
     }
 
     public void AddQueue(HttpProtocol msg, SimpleConnecter.EventHandler ee, WWWForm wwwData, bool isDestory)
@@ -78,8 +81,8 @@ public class GreatBattleSendManager
         // of being blocked.
         bSending = false;
 
-        // If AllClear emptied the queue while this reply was in flight, Dequeue throws on the
-        // empty queue.
+        // AllClear keeps the in-flight entry at the head, so this dequeues the request this reply
+        // belongs to.
         GreatBattleSendData sd = gbSendQueue.Dequeue();
         sd.ee(wwwText);
 
