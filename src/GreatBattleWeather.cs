@@ -106,13 +106,14 @@ public class GreatBattleWeather : MonoBehaviour
 
     public void UpdateWeather()
     {
-        // Outside the attack phase every weather object is hidden, but nWeather is left unchanged,
-        // so a later call with the same weather returns early and does not show it again.
+        // Outside the attack phase every weather object is hidden and nWeather is reset to 0,
+        // so a later call with the previous weather shows it again.
         if (QueryDataManager.gbBaseData.isAttackProcess == false)
         {
             fireObj.SetActive(false);
             windObj.SetActive(false);
             lightObj.SetActive(false);
+            nWeather = 0;
 
             return;
         }
