@@ -392,7 +392,7 @@ public class InventoryEditManager : MonoBehaviour
 		i = 0;
 		for (; i<DataManager.GreatBattleWepNameList.Count; i++) {
 			if ( nPercent >= nLastPercent &&
-			     nPercent < (i+1) * DataManager.GreatBattleWepNameList[i].percent ) {
+			     nPercent < nLastPercent + DataManager.GreatBattleWepNameList[i].percent ) {
 				break;  
 			}
 			
