@@ -281,10 +281,10 @@ public class ItemShopManager : MonoBehaviour
         UIElementDic[curSetObj].SetActive(true);
 
         // When curVip is 0 the VIP effect is hidden. GameObject.Find only finds active objects, so
-        // this runs once per load.
+        // a later pass finds none and leaves it hidden.
         if(curVip == 0){
             GameObject vipEff = GameObject.Find("Vip_Eff");
-            vipEff.SetActive(false);
+            if (vipEff != null) vipEff.SetActive(false);
         }
     }
 
