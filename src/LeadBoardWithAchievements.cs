@@ -113,6 +113,11 @@ public class LeadBoardWithAchievements : MonoBehaviour {
     static System.Action<string, string> xa;
     static System.Action<KeyValuePair<int, string>> xb;
 
+    static bool isUnlockEventHooked = false;
+    static bool isIncrementEventHooked = false;
+    static Dictionary<string, float> pendingUnlockProgress = new Dictionary<string, float>();
+    static Dictionary<string, Queue<int>> pendingIncrementSteps = new Dictionary<string, Queue<int>>();
+
     
     /// <summary>
     /// Runs once per process. isInitAchievement guards the Dictionary.Add calls, which would throw
@@ -305,18 +310,27 @@ public class LeadBoardWithAchievements : MonoBehaviour {
             return;
 
         string achienments_id = getAchievementKeyString(type);
+        if (achienments_id != null)
+            pendingUnlockProgress[achienments_id] = (float)progress;
+        if (!isUnlockEventHooked)
+        {
+            isUnlockEventHooked = true;
+            GPGManager.unlockAchievementSucceededEvent += (param, result) => {
+                string unlockedID = "" + param;
+                float unlockedProgress;
+                if (pendingUnlockProgress.TryGetValue(unlockedID, out unlockedProgress))
+                    UpDateMyAchievements (unlockedID, unlockedProgress);
+                if (DevSetting.isONDebug)
+                    Debug.Log(" UnlockSuccess Param :  "+ param +" result : " + result);
+            };
+
+            GPGManager.unlockAchievementFailedEvent += (param,result) => {
+                if (DevSetting.isONDebug)
+                    Debug.Log(" unlock Failed Param :  " + param + " result : " + result);
+            };
+        }
         // A null id is passed through as is when the type was never registered.
         PlayGameServices.unlockAchievement(achienments_id, true);
-		GPGManager.unlockAchievementSucceededEvent += (param, result) => {
-			UpDateMyAchievements (achienments_id, (float)progress);
-            if (DevSetting.isONDebug)
-                Debug.Log(" UnlockSuccess Param :  "+ param +" result : " + result);
-		};
-
-		GPGManager.unlockAchievementFailedEvent += (param,result) => {
-            if (DevSetting.isONDebug)
-                Debug.Log(" unlock Failed Param :  " + param + " result : " + result);
-		};
            
     }
 
@@ -784,21 +798,33 @@ public class LeadBoardWithAchievements : MonoBehaviour {
                     Debug.Log("new change progressCompleteds : " + sendProgressRate);
                 var success = false;
 
-                PlayGameServices.incrementAchievement(achievementID, sendProgressRate);
-                GPGManager.incrementAchievementSucceededEvent += (param, result) => { 
-                    success = true;
-                    // On success the cache gains the same steps, so later completion checks can
-                    // see the new tier state without a reload.
-                    UpDateMyAchievements(achievementID, sendProgressRate);
-                    if (DevSetting.isONDebug)
-                        Debug.Log("Successfully reported progress : " + achievementID + " param" + param);
-                };
-                GPGManager.incrementAchievementFailedEvent += (param, resultFail) => { 
-                    success = false;
-                    if (DevSetting.isONDebug)
-                        Debug.Log("Failed to report progress : " + achievementID + " param : " + param + " resultFail: " + resultFail);
+                if (achievementID != null)
+                {
+                    if (!pendingIncrementSteps.ContainsKey(achievementID))
+                        pendingIncrementSteps[achievementID] = new Queue<int>();
+                    pendingIncrementSteps[achievementID].Enqueue(sendProgressRate);
+                }
+                if (!isIncrementEventHooked)
+                {
+                    isIncrementEventHooked = true;
+                    GPGManager.incrementAchievementSucceededEvent += (param, result) => { 
+                        success = true;
+                        // On success the cache gains the same steps, so later completion checks can
+                        // see the new tier state without a reload.
+                        string reportedID = "" + param;
+                        UpDateMyAchievements(reportedID, TakePendingSteps(reportedID));
+                        if (DevSetting.isONDebug)
+                            Debug.Log("Successfully reported progress : " + reportedID + " param" + param);
+                    };
+                    GPGManager.incrementAchievementFailedEvent += (param, resultFail) => { 
+                        success = false;
+                        TakePendingSteps("" + param);
+                        if (DevSetting.isONDebug)
+                            Debug.Log("Failed to report progress : " + param + " resultFail: " + resultFail);
 
-                };
+                    };
+                }
+                PlayGameServices.incrementAchievement(achievementID, sendProgressRate);
                 return success;
             }
             else
@@ -813,6 +839,14 @@ public class LeadBoardWithAchievements : MonoBehaviour {
             return false;
         }
 	}
+
+    private static int TakePendingSteps(string achievementID)
+    {
+        Queue<int> steps;
+        if (achievementID == null || !pendingIncrementSteps.TryGetValue(achievementID, out steps) || steps.Count == 0)
+            return 0;
+        return steps.Dequeue();
+    }
 
     public void ResetAchievements()
     {
