@@ -83,7 +83,11 @@ public class LobbyNoticeText : MonoBehaviour
 							return obj.GroupIdx == ShowTextGroup[0];
 						});
 		
-		// An empty match list makes this zero and the index below throws.
+		if (LobbyNoticeList.Count == 0){
+			ShowTextGroup.RemoveRange(0,ShowTextGroup.Count);
+			return;
+		}
+		// The match list is non-empty here, so the index below is valid.
 		int text_rm = UnityEngine.Random.Range(0,LobbyNoticeList.Count);		
 		AniGameObject.GetComponent<Animation>().Play();
 		
