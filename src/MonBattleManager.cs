@@ -607,6 +607,8 @@ public class MonBattleManager : MonoBehaviour
 
                     ClearBattleText();
 
+                    CancelInvoke("SetBattleSequence");
+
                     // Forces the next player turn to reset the player HP bar to its startuserhp,
                     // because the skipped entries never updated it.
                     isinitPlayerHp = true;

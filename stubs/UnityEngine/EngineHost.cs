@@ -374,6 +374,11 @@ namespace UnityEngine
 			s_Invokes.Add(new InvokeCall { owner = owner, name = name, time = Time.time + time });
 		}
 
+		internal static void CancelInvoke (MonoBehaviour owner, string name)
+		{
+			s_Invokes.RemoveAll(i => i.owner == owner && i.name == name);
+		}
+
 		static void RunInvokes ()
 		{
 			foreach (InvokeCall i in s_Invokes.Where(i => i.time <= Time.time).OrderBy(i => i.time).ToList())

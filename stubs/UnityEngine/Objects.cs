@@ -309,6 +309,8 @@ namespace UnityEngine
 
 		public void Invoke (string methodName, float time) { EngineHost.AddInvoke(this, methodName, time); }
 
+		public void CancelInvoke (string methodName) { EngineHost.CancelInvoke(this, methodName); }
+
 		public Coroutine StartCoroutine (IEnumerator routine) { return EngineHost.StartCoroutine(this, routine); }
 	}
 
