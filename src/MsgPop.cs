@@ -160,7 +160,6 @@ public class MsgPop : MonoBehaviour {
 
 		if (msg != null)
 			transform.GetComponentInChildren<UILabel>().text = msg;
-		transform.GetComponentInChildren<UILabel>().text = msg;
 		run = true;
 		eventRun = true;
 		StartTime = 0f;
@@ -191,7 +190,6 @@ public class MsgPop : MonoBehaviour {
 
 		if (msg != null)
 			transform.GetComponentInChildren<UILabel>().text = msg;
-		transform.GetComponentInChildren<UILabel>().text = msg;
 		run = true;
 		eventRun = false;
 		StartTime = Time.time;
