@@ -564,12 +564,13 @@ public class CollectFrontSceneData
         // a NullReferenceException.
         collectInfo = DataManager.CollectSheetDataList.Find(obj => obj.unique_idx == _unique_idx);
 
-        // Marks each weapon entry of the shared lookup record as collected, so the flags persist
-        // on DataManager's entry and later calls only ever add to them; an entry already set to
-        // true is never reset here.
+        // Marks each weapon entry of the shared lookup record as collected; the flags live on
+        // DataManager's entry, so each call first clears them and then sets them again from the
+        // given list.
         collectInfo.WepList.ForEach(
             ( obj ) =>
             {
+                obj.isCollected = false ;
                 for(int i =0; i < _collectWepList.Count; i++)
 				{
 					// A match needs both the weapon index and the legendary flag to agree; the
