@@ -122,7 +122,7 @@ public class RankPopManager : MonoBehaviour {
         // page.
         int posIdx = curSelectIdx;
         int mid = showSortOrderCount / 2;
-        int max = ArrayItemDic.Count - showSortOrderCount;
+        int max = Mathf.Max(0, ArrayItemDic.Count - showSortOrderCount);
 
         if (posIdx > (max + 1))
         {
