@@ -926,7 +926,7 @@ public class RideGridManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The cards are copied into a list first, then each one is toggled as material until the
+	/// The cards are copied into a list first, then each unselected one is selected as material until the
 	/// material limit stops further selections.
 	/// </summary>
 	public void AutoSelectStuff()
@@ -941,7 +941,7 @@ public class RideGridManager : MonoBehaviour {
 
 		for (int k = 0; k < removeList.Count; k++)
 		{
-			if (StuffSelectProc(removeList[k]))
+			if (removeList[k].SelState != CardProperty.SELECT_CARD && StuffSelectProc(removeList[k]))
 			{
 				OnUISetReFlashSelect(gridScene, removeList[k]);
 			}
