@@ -870,14 +870,23 @@ public class ScenarioManager : MonoBehaviour {
 				
 			} else {
 				
-				// Popups exist only for one or two rewards. With any other count no popup is made,
-				// but the giftlist loop still reads that many entries.
+				// Popups exist only for one or two rewards.
 				RewardCount = jsonData ["data"] ["totalitemcnt"].AsInt;
 				
 				if(RewardCount == 1)
 					ScenarioPop = Extensions.AddChildToParentTypeNGUI ("Prefabs/Pops/ScenarioGiftPopOne", PopUpSeq.seq_2);
 				else if(RewardCount == 2)
 					ScenarioPop = Extensions.AddChildToParentTypeNGUI ("Prefabs/Pops/ScenarioGiftPopTwo", PopUpSeq.seq_2);
+				else {
+					// No popup fits this count: rewards go to the mail box, and with none playback resumes.
+					if(RewardCount > 0) {
+						OnClickMailBoxGetItem(null, true);
+					} else {
+						state = ScenarioState.TextPlay;
+						CurrentCommand = ScenarioTerm.Next;
+					}
+					return;
+				}
 				
 				
 				for (int RewardIdx = 0; RewardIdx < RewardCount; RewardIdx++) {
