@@ -110,10 +110,9 @@ public class SpritsEditController : MonoBehaviour
         // reader sees the selected spirit first.
         GPlayer.HaveSpiriteList.Sort(  (x,y)  =>  x.getOrder.CompareTo(y.getOrder)  );
         HaveSpirite select_back = GPlayer.HaveSpiriteList.Find(obj => obj.unique_idx == playerSpirite_Idx);
-		// If no owned spirit matches the index, Find returns null. With two or more entries,
-		// Remove does nothing and a null is inserted at the front, which the loop below then
-		// dereferences.
-		if(GPlayer.HaveSpiriteList.Count > 1){
+		// If no owned spirit matches the index, Find returns null and the list order is left
+		// as sorted.
+		if(select_back != null && GPlayer.HaveSpiriteList.Count > 1){
 			GPlayer.HaveSpiriteList.Remove(select_back);
 			GPlayer.HaveSpiriteList.Insert(0,select_back);
 		}
