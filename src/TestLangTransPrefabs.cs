@@ -39,6 +39,10 @@ public class TestLangTransPrefabs : MonoBehaviour {
             // This restores the page saved by LoadPrefabs on the last run; Convert.ToInt32 throws
             // on text that is not a number.
             cur_page = Convert.ToInt32(pageInfo);
+            if (cur_page >= max_page)
+            {
+                cur_page = 0;
+            }
         }
 
         LoadPrefabs();
