@@ -280,6 +280,9 @@ public class TutorialManager : MonoBehaviour
 				ScenarioTextTyper.isDoneText = true;
 				
 				ProcessCommand(DataList[RunCount]);
+				if(!ActionDone){
+					break;
+				}
 			}
 			
 			RunCount++;
@@ -570,8 +573,8 @@ public class TutorialManager : MonoBehaviour
 					state = TutorialState.Action_Wait;
 					DestroyObject(TargetPoint);
 					
-					// ProcessNext increments RunCount. The row after this Set_Point has already
-					// been counted once, so the next ScriptProc pass runs the row after it.
+					// ProcessNext increments RunCount, so the next ScriptProc pass runs the row
+					// after this Set_Point.
 					ProcessNext();
 					
 					
@@ -707,6 +710,7 @@ public class TutorialManager : MonoBehaviour
 	
 	private void OnCloseMissionPop(){
 		DestroyObject(MissionPop);
+		RunCount++;
 		
 		state = TutorialState.TextPlay;
 		ActionDone = true;
@@ -723,12 +727,12 @@ public class TutorialManager : MonoBehaviour
 			SetTutoTextBox(false);
 		SetTutoralBlocker(false);		
 		// A reply of 100 shows the reward popup, and the script resumes when it closes. A reply of
-		// 401 skips the popup. Any other code leaves the script waiting with the blocker removed.
+		// 401 or any other code skips the popup and resumes the script.
 		if(rev == 100){
 			RewardPop = "Prefabs/Pops/RewardPopUpB".AddChildToParentTypeNGUI(PopUpSeq.seq_2, true);
 			RewardPop.GetComponent<MsgPop>().MakeRewardPop(curcommandData.itemInfo, null, 1f, OnCloseItemRewardPop);
 		}
-		else if( rev == 401){
+		else{
 			OnCloseItemRewardPop();
 		}
 		
@@ -905,6 +909,8 @@ public class TutorialManager : MonoBehaviour
 		
 		SimpleJSON.JSONNode node = wwwText.GetJSJONData();
 		int rev= node.GetRevStatus();
+		if(rev != 100)
+			SetTutoralBlocker(false);
 		if(rev == 100){
 
 			state = TutorialState.Action_Wait;
@@ -995,6 +1001,11 @@ public class TutorialManager : MonoBehaviour
 			SoundPlay( parts.SoundID );
 			
 		}
+		else if( effType ==CommandList.Fade_Out_In ){
+			ScenarioTextTyper.SetRun(true);
+			CurrentCommand = NextTerm.Next;
+			CameraFade.StartAlphaFade( Color.black, true, 1.0f,0f, true );
+		}
 		else if( effType ==CommandList.Sound_Stop ){	//사운드 끊기
 			CurrentCommand = NextTerm.Next;
 			AudioController.StopAll();
@@ -1013,8 +1024,8 @@ public class TutorialManager : MonoBehaviour
 	void OnFinshFadeOut()
 	{
 		
-		// When the fade-out finishes, a Fade_Out_In command is run. ScreenEffectProc has no branch
-		// for it, so CurrentCommand stays EffectPlay.
+		// When the fade-out finishes, a Fade_Out_In command is run, which fades back in, resumes
+		// the typer and sets Next.
 		CommandData temp = new CommandData();
 
 		temp.command = CommandList.Fade_Out_In;
