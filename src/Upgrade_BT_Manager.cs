@@ -490,8 +490,8 @@ public class Upgrade_BT_Manager : MonoBehaviour {
 				bool islegend			=	Rootjson ["data"] ["islegend"].AsBool;
 				bool ismaxlevelover		=	Rootjson ["data"] ["ismaxlevelover"].AsBool;
 				
-				// The weapon index is passed in both of the first two positions.
-				QueryDataManager.AddReciveDataForUpgradeFinshItem(wepidx,wepidx,oldlv,oldmaxlv,curlv,curmaxlv,curatk,curhp,normaluprate,upatk,uphp,upremaincnt,ItemType.upgrade_finsh,islimitup,CardUpgradeState.Normal,curexp,maxexp,isnewwep,islegend, ismaxlevelover, adduprate, addEffects);	
+				// The weapon index and the upgraded base card's weapon key fill the first two positions.
+				QueryDataManager.AddReciveDataForUpgradeFinshItem(wepidx,upgradeMrg.BaseItemCard.wepKey,oldlv,oldmaxlv,curlv,curmaxlv,curatk,curhp,normaluprate,upatk,uphp,upremaincnt,ItemType.upgrade_finsh,islimitup,CardUpgradeState.Normal,curexp,maxexp,isnewwep,islegend, ismaxlevelover, adduprate, addEffects);	
 			}
 
 			

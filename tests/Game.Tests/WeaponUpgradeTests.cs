@@ -130,7 +130,7 @@ public class WeaponUpgradeTests
 		Assert.Equal(new[] { "11", "1001", "2" }, new[] { (string)sent["basewepkey"], (string)sent["basewepidx"], (string)sent["stuffwepcnt"] });
 		Assert.Equal(new[] { "13", "12" }, sent["stuffweplist"].AsArray().Select(s => (string)s["wepkey"]));
 		WeaponCard result = QueryDataManager.ReciveWeaponCardList.Single();
-		Assert.Equal((5, 7, 40, 9), (result.OldLevel, result.LV, result.Totalupgrade_rate, result.upgrade_atk));
+		Assert.Equal((11, 5, 7, 40, 9), (result.wepKey, result.OldLevel, result.LV, result.Totalupgrade_rate, result.upgrade_atk));
 		Assert.Equal(new[] { "Event" }, result.AddUpEffect);
 
 		// The upgrading level: the gauge fills to the rate, then on to the bonus rate with its
