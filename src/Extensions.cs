@@ -619,13 +619,12 @@ public static class Extensions
 
 	#region protocol helpers
 	/// <summary>
-	/// A server reply comes encrypted as requests go (MakeProtocol); it is decrypted, the cipher's
-	/// zero padding cut, and parsed.
+	/// A server reply comes encrypted as requests go (MakeProtocol); it is decrypted and parsed.
 	/// </summary>
 	public static JSONNode GetJSJONData(this string wwwText)
 	{
 		string plainText = WWWCryptography.DecryptString(wwwText, SimpleConnecter.GetSetting("passphrase"), SimpleConnecter.GetSetting("salt"));
-		return JSONNode.Parse(plainText.TrimEnd('\0'));
+		return JSONNode.Parse(plainText);
 	}
 
 	public static JSONNode GetJSJONData(this MonoBehaviour mono, string wwwText)

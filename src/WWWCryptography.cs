@@ -124,7 +124,7 @@ internal static class WWWCryptography
 					{
 						// Read the decrypted bytes from the decrypting stream
 						// and place them in a string.
-						plainText = srDecrypt.ReadToEnd();
+						plainText = srDecrypt.ReadToEnd().TrimEnd('\0');
 					}
 				}
 			}
