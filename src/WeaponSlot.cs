@@ -2105,7 +2105,7 @@ public class WeaponSlot : MonoBehaviour
         CardProperty toAceValue = CardProperty.NOT_ACE_CARD;
         //장착할곳이 첫번째이면 무조건 ACE카드가 된다 강제하진 않는다.
 
-        if (emptyList.Count >= GPlayer.playerBasicInfoValue.MaxSlotCount)
+        if (emptyList.Count >= SlotSetList[ShowSlotNum].Count)
         {
             toAceValue = CardProperty.ACE_CARD;
         }
