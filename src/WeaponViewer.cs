@@ -280,6 +280,7 @@ public class WeaponViewer : MonoBehaviour
         {
             return;
         }
+        this.clickCard = Wd;
 
         this.CenterAnchor = GameObject.Find("CenterAnchor");
 
@@ -357,8 +358,7 @@ public class WeaponViewer : MonoBehaviour
             this.ViewWeapon2 = obj;
         });
 
-        // clickCard is set only here, so setAce does nothing for cards opened through
-        // SetAceViewWeapon.
+        // clickCard is the card setAce acts on; SetAceViewWeapon sets it as well.
         this.clickCard = tempWeaponCard;
 
         InitWepScale();
