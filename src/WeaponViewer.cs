@@ -501,6 +501,7 @@ public class WeaponViewer : MonoBehaviour
         if (ViewWepAnim.animation.IsPlaying(iName) == true) // idle 동작중이면
         {
             this.isPlayingAniFinsh = true;
+            ViewWepAnim.animation["trans"].speed = 1;
             ViewWepAnim.animation.PlayQueued("trans", QueueMode.PlayNow);
             Invoke("InitWepTrans", ViewWepAnim.animation[iName].length * Mathf.Abs(ViewWepAnim.animation[iName].speed));
         }
@@ -520,6 +521,7 @@ public class WeaponViewer : MonoBehaviour
         }
         else if (playAniState == 0)  // transform 실행이 안되었다면...
         {
+            ViewWepAnim.animation["trans"].speed = 1;
             ViewWepAnim.animation.PlayQueued("trans", QueueMode.PlayNow);
             this.playAniState = 1;
             this.isPlayingAniFinsh = true;

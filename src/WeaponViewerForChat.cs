@@ -387,6 +387,7 @@ public class WeaponViewerForChat : MonoBehaviour
         if (animation.animation.IsPlaying(aniNameIndl))
         {
             isPlayingAniFinsh = true;
+            animation.animation[aniNameTrans].speed = 1.0f;
             animation.animation.PlayQueued(aniNameTrans, QueueMode.PlayNow);
             // The delay uses the idle clip's length, not the transform clip's.
             Invoke("InitWepTrans", animation.animation[aniNameIndl].length * Mathf.Abs(animation.animation[aniNameIndl].speed));
@@ -407,6 +408,7 @@ public class WeaponViewerForChat : MonoBehaviour
             // plays forward next, 1 plays in reverse next.
             if (playAniState == 0) // 재생해야함
             {
+                animation.animation[aniNameTrans].speed = 1.0f;
                 animation.animation.PlayQueued(aniNameTrans, QueueMode.PlayNow);
                 playAniState = 1;
                 isPlayingAniFinsh = true;

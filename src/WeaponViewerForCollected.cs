@@ -428,6 +428,7 @@ public class WeaponViewerForCollected : MonoBehaviour
         if (anim.animation.IsPlaying(idle) == true)
         {
             isPlayingAniFinsh = true;
+            anim.animation[trans].speed = 1;
             anim.animation.PlayQueued(trans, QueueMode.PlayNow);
             // The delay is clip length times the size of the speed; at speed 1 or -1 a 1.5 s clip
             // unlocks after 1.5 s.
@@ -454,6 +455,7 @@ public class WeaponViewerForCollected : MonoBehaviour
                 // tracked by playAniState.
                 if (playAniState == 0)
                 {
+                    anim.animation[trans].speed = 1;
                     anim.animation.PlayQueued(trans, QueueMode.PlayNow);
                     playAniState = 1;
                     isPlayingAniFinsh = true;
