@@ -23,9 +23,8 @@ public class tempItemCtrl : MonoBehaviour {
     void wepEffA(string obj)
     {
         GameObject eff = null;
-        // No trailing slash here, so obj is appended directly to "WepEffects"; wepEffB adds the
-        // slash.
-        string path = "DownLoadContent/WepEffects";
+        // Trailing slash here, so obj is loaded from inside "WepEffects", as in wepEffB.
+        string path = "DownLoadContent/WepEffects/";
 
         UnityEngine.Object ofab = Resources.Load(path + obj);
         if (ofab == null)
