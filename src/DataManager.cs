@@ -58,7 +58,7 @@ public static class DataManager
         // piece after Split. The first line is not skipped here, unlike the other sheets.
         for (int i = 0; i < linesOfCsv.Length-1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
@@ -88,7 +88,7 @@ public static class DataManager
         //첫라인 무시
         for (int i = 1; i < linesOfCsv.Length - 1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
@@ -141,7 +141,7 @@ public static class DataManager
         //첫라인 무시
         for (int i = 1; i < linesOfCsv.Length - 1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
@@ -185,7 +185,7 @@ public static class DataManager
         //첫라인 무시
         for (int i = 1; i < linesOfCsv.Length - 1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
@@ -230,7 +230,7 @@ public static class DataManager
         //첫라인 무시
         for (int i = 1; i < linesOfCsv.Length - 1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
@@ -264,7 +264,7 @@ public static class DataManager
         //첫라인 무시
         for (int i = 1; i < linesOfCsv.Length - 1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
@@ -299,7 +299,7 @@ public static class DataManager
         //첫라인 무시
         for (int i = 1; i < linesOfCsv.Length - 1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
@@ -370,7 +370,7 @@ public static class DataManager
 
         for (int i = 1; i < linesOfCsv.Length - 1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
@@ -405,7 +405,7 @@ public static class DataManager
         //첫 두 라인 무시
         for (int i = 2; i < linesOfCsv.Length - 1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
@@ -454,7 +454,7 @@ public static class DataManager
         //첫 두 라인 무시
         for (int i = 2; i < linesOfCsv.Length - 1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
@@ -490,7 +490,7 @@ public static class DataManager
         //첫라인 무시
         for (int i = 1; i < linesOfCsv.Length - 1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
@@ -555,7 +555,7 @@ public static class DataManager
         //첫라인 무시
         for (int i = 1; i < linesOfCsv.Length - 1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
@@ -620,7 +620,7 @@ public static class DataManager
         //첫 두 라인 무시
         for (int i = 2; i < linesOfCsv.Length - 1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
@@ -676,7 +676,7 @@ public static class DataManager
         //첫라인 무시
         for (int i = 1; i < linesOfCsv.Length - 1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
@@ -760,7 +760,7 @@ public static class DataManager
         //첫라인 무시
         for (int i = 1; i < linesOfCsv.Length - 1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
@@ -805,7 +805,7 @@ public static class DataManager
         //첫라인 무시
         for (int i = 1; i < linesOfCsv.Length - 1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
@@ -843,7 +843,7 @@ public static class DataManager
         //첫라인 무시
         for (int i = 1; i < linesOfCsv.Length - 1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
@@ -881,7 +881,7 @@ public static class DataManager
         //첫라인 무시
         for (int i = 1; i < linesOfCsv.Length - 1; i++)
         {
-            string[] OneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] OneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (OneLineArray[index].Equals(string.Empty) || OneLineArray[index].Equals("\r"))
                 break;                        
@@ -936,7 +936,7 @@ public static class DataManager
         //첫 두 라인 무시
         for (int i = 2; i < linesOfCsv.Length - 1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
@@ -966,7 +966,7 @@ public static class DataManager
         //첫라인 무시
         for (int i = 1; i < linesOfCsv.Length - 1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
@@ -1016,7 +1016,7 @@ public static class DataManager
         //첫라인 무시
         for (int i = 1; i < linesOfCsv.Length - 1; i++)
         {
-            string[] oneLineArray = (string[])linesOfCsv[i].Split('|');
+            string[] oneLineArray = linesOfCsv[i].Split('|');
             int index = 0;
             if (oneLineArray[index].Equals(string.Empty) || oneLineArray[index].Equals("\r"))
                 break;
