@@ -229,7 +229,7 @@ public class GaChaRewardManager : MonoBehaviour {
 			
 
 			basic_text = Extensions.AddChildToParentTypeNGUI(TextPath,Anchor_Grade);
-			UISprite basic_sprite = (UISprite)basic_text.GetComponent<UISprite>();
+			UISprite basic_sprite = basic_text.GetComponent<UISprite>();
 
 			if (data.WeaponBasicInfo.weaponGrade == WeaponGrade.NORMAL)
 				basic_sprite.SpriteChage("Normal");
@@ -266,10 +266,10 @@ public class GaChaRewardManager : MonoBehaviour {
 			}
 
 			plus_text = Extensions.AddChildToParentTypeNGUI(TextPath,Anchor_Grade);
-			UISprite plus_sprite = (UISprite)plus_text.GetComponent<UISprite>();
+			UISprite plus_sprite = plus_text.GetComponent<UISprite>();
 			plus_sprite.SpriteChage(plusImagePath);
 			basic_text = Extensions.AddChildToParentTypeNGUI(TextPath, Anchor_Grade);
-			UISprite basic_sprite = (UISprite)basic_text.GetComponent<UISprite>();
+			UISprite basic_sprite = basic_text.GetComponent<UISprite>();
 			basic_sprite.SpriteChage(basicImagePath);
 
 			// Two badges: the basic badge starts at -(basic + plus) / 2 and the plus badge follows
@@ -283,15 +283,15 @@ public class GaChaRewardManager : MonoBehaviour {
 		else if (data.WeaponBasicInfo.weaponGrade == WeaponGrade.SUPER_RARE_PLUS)
 		{
 			plus_text = Extensions.AddChildToParentTypeNGUI(TextPath, Anchor_Grade);
-			UISprite plus_sprite = (UISprite)plus_text.GetComponent<UISprite>();
+			UISprite plus_sprite = plus_text.GetComponent<UISprite>();
 			plus_sprite.SpriteChage("GPlus");
 
 			basic_text = Extensions.AddChildToParentTypeNGUI(TextPath, Anchor_Grade);
-			UISprite basic_sprite = (UISprite)basic_text.GetComponent<UISprite>();
+			UISprite basic_sprite = basic_text.GetComponent<UISprite>();
 			basic_sprite.SpriteChage("GRare");
 			
 			super_text = Extensions.AddChildToParentTypeNGUI(TextPath, Anchor_Grade);
-			UISprite super_sprite = (UISprite)super_text.GetComponent<UISprite>();
+			UISprite super_sprite = super_text.GetComponent<UISprite>();
 			super_sprite.SpriteChage("GSuper");
 
 			float superRange = super_sprite.transform.localScale.x / 2;
@@ -532,7 +532,7 @@ public class GaChaRewardManager : MonoBehaviour {
 			GameObject targetWeaponItem = RewardDic[obj];
 			
 			if(obj.Equals("Wep_Icon_Sprite")){
-				UISprite targetSprite = (UISprite)targetWeaponItem.GetComponent<UISprite>();
+				UISprite targetSprite = targetWeaponItem.GetComponent<UISprite>();
 				targetSprite.SpriteChage(WepType);
 			} else if (obj.Equals("Hp_Value")) {
 				targetWeaponItem.GetComponent<UILabel>().text = selCard.HP.ToString();
@@ -586,7 +586,7 @@ public class GaChaRewardManager : MonoBehaviour {
 
 		if (card.WeaponBasicInfo.weaponGrade == WeaponGrade.NORMAL || card.WeaponBasicInfo.weaponGrade == WeaponGrade.RARE){
 			basic_text = Extensions.AddChildToParentTypeNGUI(TextPath,Anchor_Grade);
-			UISprite basic_sprite = (UISprite)basic_text.GetComponent<UISprite>();
+			UISprite basic_sprite = basic_text.GetComponent<UISprite>();
 			if (card.WeaponBasicInfo.weaponGrade == WeaponGrade.NORMAL)
 				basic_sprite.SpriteChage("Normal");
 			else
@@ -621,13 +621,13 @@ public class GaChaRewardManager : MonoBehaviour {
 			}
 
 			plus_text = Extensions.AddChildToParentTypeNGUI(TextPath, Anchor_Grade);
-			UISprite plus_sprite = (UISprite)plus_text.GetComponent<UISprite>();
+			UISprite plus_sprite = plus_text.GetComponent<UISprite>();
 			plus_sprite.SpriteChage(plusImagePath);
 			
 
 			
 			basic_text = Extensions.AddChildToParentTypeNGUI(TextPath, Anchor_Grade);
-			UISprite basic_sprite = (UISprite)basic_text.GetComponent<UISprite>();
+			UISprite basic_sprite = basic_text.GetComponent<UISprite>();
 			basic_sprite.SpriteChage(basicImagePath);
 
 			basic_text.transform.localPosition = new Vector3(0, basic_text.transform.localPosition.y, basic_text.transform.localPosition.z);
@@ -638,15 +638,15 @@ public class GaChaRewardManager : MonoBehaviour {
 		else if (card.WeaponBasicInfo.weaponGrade == WeaponGrade.SUPER_RARE_PLUS)
 		{
 			plus_text = Extensions.AddChildToParentTypeNGUI(TextPath, Anchor_Grade);
-			UISprite plus_sprite = (UISprite)plus_text.GetComponent<UISprite>();
+			UISprite plus_sprite = plus_text.GetComponent<UISprite>();
 			plus_sprite.SpriteChage("GPlus");
 			
 			basic_text = Extensions.AddChildToParentTypeNGUI(TextPath, Anchor_Grade);
-			UISprite basic_sprite = (UISprite)basic_text.GetComponent<UISprite>();
+			UISprite basic_sprite = basic_text.GetComponent<UISprite>();
 			basic_sprite.SpriteChage("GRare");
 			
 			super_text = Extensions.AddChildToParentTypeNGUI(TextPath, Anchor_Grade);
-			UISprite super_sprite = (UISprite)super_text.GetComponent<UISprite>();
+			UISprite super_sprite = super_text.GetComponent<UISprite>();
 			super_sprite.SpriteChage("GSuper");
 			
 			float superRange = super_sprite.transform.localScale.x ;
