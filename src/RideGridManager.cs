@@ -148,7 +148,7 @@ public class RideGridManager : MonoBehaviour {
 	/// </summary>
 	public void DisAbleDragController()
 	{
-		((Collider)myGrid.GetComponent<BoxCollider>()).enabled = false;
+		myGrid.GetComponent<BoxCollider>().enabled = false;
 	}
 
 	public void SetGradItem(List<GameObject> objList)
@@ -173,8 +173,8 @@ public class RideGridManager : MonoBehaviour {
 			scrollbar.onDragFinishedEx = onDragFinished;
 			scrollbar.onPressForGround = onPressForGround;
 			scrollbar.onDrag = onScrollBarDrag;
-			GridStartFix = -((Component)this).transform.localPosition.x;
-			GridBoxCollider = ((Component)this).GetComponent<BoxCollider>();
+			GridStartFix = -transform.localPosition.x;
+			GridBoxCollider = GetComponent<BoxCollider>();
 		}
 	}
 

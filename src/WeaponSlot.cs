@@ -2020,18 +2020,18 @@ public class WeaponSlot : MonoBehaviour
         fromCard.Slot_In_idx = toCard.Slot_In_idx;
         toCard.Slot_In_idx = fromSlotIdx;
 
-        GameObject toCardParent = ((WeaponCard)toCard).transform.parent.gameObject;
-        GameObject fromCardParent = ((WeaponCard)fromCard).transform.parent.gameObject;
+        GameObject toCardParent = toCard.transform.parent.gameObject;
+        GameObject fromCardParent = fromCard.transform.parent.gameObject;
 
         //SlotBox_0_0 fromCard 일때
-        toCardParent.AttachChildFromParent(((WeaponCard)fromCard).gameObject);
+        toCardParent.AttachChildFromParent(fromCard.gameObject);
 
 
-        ((WeaponCard)fromCard).gameObject.name = string.Format("SlotBox_{0}_{1}", ShowSlotNum, fromCard.Slot_In_idx);
+        fromCard.gameObject.name = string.Format("SlotBox_{0}_{1}", ShowSlotNum, fromCard.Slot_In_idx);
 
-        fromCardParent.AttachChildFromParent(((WeaponCard)toCard).gameObject);
+        fromCardParent.AttachChildFromParent(toCard.gameObject);
 
-        ((WeaponCard)toCard).gameObject.name = string.Format("SlotBox_{0}_{1}", ShowSlotNum, toCard.Slot_In_idx);
+        toCard.gameObject.name = string.Format("SlotBox_{0}_{1}", ShowSlotNum, toCard.Slot_In_idx);
 
         setCurrentSetAce();
         // Sorting restores list order by Slot_In_idx, which ElementAt lookups depend on.

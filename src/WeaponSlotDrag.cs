@@ -51,7 +51,7 @@ public class WeaponSlotDrag : MonoBehaviour
 			rayHit = Physics.RaycastAll(_camStartPos, transform.forward, 100f);
 			
 			foreach(RaycastHit hi in rayHit) {
-				WeaponCard hitcard = ((Transform)hi.collider.transform.parent).GetComponent<WeaponCard>();
+				WeaponCard hitcard = hi.collider.transform.parent.GetComponent<WeaponCard>();
 				if(hitcard != null)
 				{
 					HitCardObject = hitcard.gameObject;
@@ -141,7 +141,7 @@ public class WeaponSlotDrag : MonoBehaviour
 				svResult = System.Convert.ToInt32(_holes[1]);
 			}else if(cName.Contains("icon"))
 			{
-				WeaponCard hitcard = ((Transform)hi.collider.transform.parent).GetComponent<WeaponCard>();
+				WeaponCard hitcard = hi.collider.transform.parent.GetComponent<WeaponCard>();
 				hitCards.Add(hitcard);
 			}
 		}
