@@ -349,23 +349,20 @@ public class LeadBoardWithAchievements : MonoBehaviour {
     /// </summary>
     public void Social_IncrementAchievement(AchienmentsType type, int step, AchienmentsType LeadingAchienmentsType)
     {
-        // The step is passed on as a raw step count, not a percentage, despite the variable name.
-        float percentageToAddValue = step;
-
         if (LeadingAchienmentsType == AchienmentsType.None)
         {
-            AddAchievementProgress(type, percentageToAddValue);
+            AddAchievementProgress(type, step);
         }
         else if ( IsAchievementComplete(LeadingAchienmentsType) )
         {
             if (DevSetting.isONDebug)
-                Debug.Log("AddAchievementProgress : " + type + "add Percent : " + percentageToAddValue);
-            AddAchievementProgress(type, percentageToAddValue);
+                Debug.Log("AddAchievementProgress : " + type + "add steps : " + step);
+            AddAchievementProgress(type, step);
         }
         else
         {
             if (DevSetting.isONDebug)
-                Debug.Log("Yet step achievement not done : " + type + "add Percent : " + percentageToAddValue);
+                Debug.Log("Yet step achievement not done : " + type + "add steps : " + step);
         }
     }
 
@@ -763,15 +760,15 @@ public class LeadBoardWithAchievements : MonoBehaviour {
 	/// Translates the type to its id. The float is handed on unchanged and treated as a step count
 	/// further down.
 	/// </summary>
-	public bool AddAchievementProgress(AchienmentsType type, float percentageToAdd)
+	public bool AddAchievementProgress(AchienmentsType type, float stepsToAdd)
 	{
         if (DevSetting.isUseFaceBookLogin)
             return false;
 
         var achievementID = getAchievementKeyString(type);
         if (DevSetting.isONDebug)
-            Debug.Log("AddAchievementProgress percentageToAddValue : " + percentageToAdd);
-        return ReportAchievementProgress(achievementID, percentageToAdd);
+            Debug.Log("AddAchievementProgress stepsToAdd : " + stepsToAdd);
+        return ReportAchievementProgress(achievementID, stepsToAdd);
     }
 
     //---------------------------------------------------------------------
