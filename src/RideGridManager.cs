@@ -926,24 +926,24 @@ public class RideGridManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The cards are copied into a list first, then each unselected one is selected as material until the
-	/// material limit stops further selections.
+	/// The cards are copied into a list first, then each unselected one is selected as material
+	/// until the material limit stops further selections.
 	/// </summary>
 	public void AutoSelectStuff()
 	{
-		var removeList = new List<WeaponCard>();
+		var cardList = new List<WeaponCard>();
 
 		for (int i = 0; i < ItemGameObjectList.Count; i++)
 		{
 			var card = ItemGameObjectList[i].GetComponent<WeaponCard>();
-			removeList.Add(card);
+			cardList.Add(card);
 		}
 
-		for (int k = 0; k < removeList.Count; k++)
+		for (int k = 0; k < cardList.Count; k++)
 		{
-			if (removeList[k].SelState != CardProperty.SELECT_CARD && StuffSelectProc(removeList[k]))
+			if (cardList[k].SelState != CardProperty.SELECT_CARD && StuffSelectProc(cardList[k]))
 			{
-				OnUISetReFlashSelect(gridScene, removeList[k]);
+				OnUISetReFlashSelect(gridScene, cardList[k]);
 			}
 		}
 
