@@ -793,7 +793,6 @@ public class LeadBoardWithAchievements : MonoBehaviour {
                     sendProgressRate = 100;
                 if (DevSetting.isONDebug)
                     Debug.Log("new change progressCompleteds : " + sendProgressRate);
-                var success = false;
 
                 if (achievementID != null)
                 {
@@ -805,7 +804,6 @@ public class LeadBoardWithAchievements : MonoBehaviour {
                 {
                     isIncrementEventHooked = true;
                     GPGManager.incrementAchievementSucceededEvent += (param, result) => { 
-                        success = true;
                         // On success the cache gains the same steps, so later completion checks can
                         // see the new tier state without a reload.
                         string reportedID = "" + param;
@@ -814,7 +812,6 @@ public class LeadBoardWithAchievements : MonoBehaviour {
                             Debug.Log("Successfully reported progress : " + reportedID + " param" + param);
                     };
                     GPGManager.incrementAchievementFailedEvent += (param, resultFail) => { 
-                        success = false;
                         TakePendingSteps("" + param);
                         if (DevSetting.isONDebug)
                             Debug.Log("Failed to report progress : " + param + " resultFail: " + resultFail);
@@ -822,7 +819,8 @@ public class LeadBoardWithAchievements : MonoBehaviour {
                     };
                 }
                 PlayGameServices.incrementAchievement(achievementID, sendProgressRate);
-                return success;
+                // The service answers later through the events above, so this call reports false.
+                return false;
             }
             else
             {
