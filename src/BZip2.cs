@@ -33,11 +33,11 @@ public static class BZip2
 		finally
 		{
 			inFile.Close();
-			// Compression and the overwrite run in finally, so the input handle is closed before
-			// the same path is reopened with FileMode.Create.
-			compData = CompressBytes( bytes );
-			FileWriteByte( outFilePath, compData );
 		}
+		// Compression and the overwrite run only after a whole read, once finally has closed the
+		// input handle, before the same path is reopened with FileMode.Create.
+		compData = CompressBytes( bytes );
+		FileWriteByte( outFilePath, compData );
 	}
 
 	public static void FileWriteByte(string fileName , byte[] writebyte )
