@@ -78,11 +78,13 @@ public static class QueryDataManager
     /// <summary>
     /// Clears the received card list, destroys the shared card container and resets the gacha play
     /// count. Destroying the container also destroys the cards held in wepSlotData.SlotItems,
-    /// because they are components on the same object. The next Add call creates a new container.
+    /// because they are components on the same object, so that list is cleared too. The next Add
+    /// call creates a new container.
     /// </summary>
     public static void DestoryData()
     {
         ReciveWeaponCardList.Clear();
+        wepSlotData.SlotItems.Clear();
         GameObject.DestroyImmediate(WeaponCardBox);
         GachaScenePlayCount = 0;
     }
@@ -431,12 +433,12 @@ public static class QueryDataManager
 
     /// <summary>
     /// Clears the slot list and destroys the shared container. The container also holds the
-    /// received cards, so ReciveWeaponCardList is left with references to destroyed components
-    /// until it is cleared.
+    /// received cards, so ReciveWeaponCardList is cleared too.
     /// </summary>
     public static void DestoryWeponSlotData()
     {
         wepSlotData.SlotItems.Clear();
+        ReciveWeaponCardList.Clear();
         GameObject.DestroyImmediate(WeaponCardBox);
     }
 

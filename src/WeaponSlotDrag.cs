@@ -199,11 +199,11 @@ public class WeaponSlotDrag : MonoBehaviour
 					weaponslot.SetWeaponReflash();
 				}
 			}
-			
-			// When the tutorial refused the drop this reset is skipped, so the dragged card
-			// reference is kept.
-			initValues();
 		}
+		
+		// The reset also runs when the tutorial refused the drop, so no dragged card reference is
+		// kept for the next press.
+		initValues();
 	}
 	void initValues()
 	{

@@ -48,7 +48,12 @@ public class TutorialTests
 		RideGridManager grid = (RideGridManager)UnityEngine.Object.FindObjectOfType(typeof(RideGridManager));
 		WeaponHost.Tap(grid, editor.InvenItem[1].GetComponent<WeaponCard>());
 		Assert.True(TapTextUntil(() => GameObject.Find("tuto_rightbottom_point(Clone)") != null));
-		DragOut(editor.myWeaponSlot.SlotSetList[0][0]);
+		// A drop onto a slot is refused, and a drag from empty space after it moves nothing.
+		GameHost.Add<BoxCollider>("SetSlot_1", GameHost.Obj("Slots")).transform.position = new Vector3(300, -900, 0);
+		DragOut(editor.myWeaponSlot.SlotSetList[0][0].CardIcon, new Vector2(300, -900));
+		DragOut(null, new Vector2(0, -900));
+		Assert.NotEqual(0, editor.myWeaponSlot.SlotSetList[0][0].wepKey);
+		DragOut(editor.myWeaponSlot.SlotSetList[0][0].CardIcon, new Vector2(0, -900));
 		Assert.Equal(0, editor.myWeaponSlot.SlotSetList[0][0].wepKey);
 		TapPointer();
 		Assert.True(GameHost.Run(() => SceneManager.GetCurrentSceneInfo() == SCENE_INFO.MAIN_LOBBY));
@@ -62,6 +67,7 @@ public class TutorialTests
 		Assert.True(GameHost.Run(() => GameObject.Find("GaChaRewardManager") != null));
 		Assert.Equal("1", (string)GameHost.Request(HttpProtocol.Tutorial_Gacha_Req).Data["pickcount"]);
 		Assert.Equal(1004, QueryDataManager.ReciveWeaponCardList[0].uniq_idx);
+		Assert.DoesNotContain(QueryDataManager.wepSlotData.SlotItems, c => !c);
 		EngineHost.RunFrames(3);
 		GameHost.Press("BT_Skip");
 		Assert.Equal("Case_Gun", GameObject.Find("Wep_Icon_Sprite").GetComponent<UISprite>().spriteName);
@@ -70,6 +76,7 @@ public class TutorialTests
 		TapPointer();
 		Assert.True(GameHost.Run(() => GameObject.Find("RewardPopUpB(Clone)") != null));
 		Assert.Equal("1", (string)GameHost.Request(HttpProtocol.Tutorial_Reward_Req).Data["rewardtype"]);
+		Assert.DoesNotContain(QueryDataManager.ReciveWeaponCardList, c => !c);
 		CloseMission("RewardPopUpB(Clone)");
 		Assert.True(GameHost.Run(() => GPlayer.gameStarStep == GameStartStep.Tutorial_Step_Done_1));
 		Assert.Equal("3", (string)GameHost.Request(HttpProtocol.GameStepUpdate_Req).Data["gamestep"]);
@@ -148,13 +155,16 @@ public class TutorialTests
 		return editor;
 	}
 
-	/// <summary>NGUI's drag of a card out of its slot to where nothing is, then the release.</summary>
-	static void DragOut(WeaponCard card)
+	/// <summary>NGUI's press on icon (or, with none, at to), a drag to to, then the release.</summary>
+	static void DragOut(GameObject icon, Vector2 to)
 	{
 		GameObject drag = GameObject.Find("WeaponSlotDrag");
-		WeaponHost.TouchAt(card.CardIcon);
+		if (icon != null)
+			WeaponHost.TouchAt(icon);
+		else
+			UICamera.lastTouchPosition = to;
 		drag.SendMessage("OnPress", true);
-		UICamera.lastTouchPosition = new Vector2(0, -900);
+		UICamera.lastTouchPosition = to;
 		drag.SendMessage("OnDrag", Vector2.zero);
 		drag.SendMessage("OnDrag", Vector2.zero);
 		drag.SendMessage("OnPress", false);
