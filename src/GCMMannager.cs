@@ -166,7 +166,7 @@ public class GCMMannager : MonoBehaviour
             }
             else
             {
-                type = System.Convert.ToInt32(tt[0]);
+                int.TryParse(tt[0], out type);
             }
 
 			// All labels are cleared first, so text from an earlier message type does not linger.

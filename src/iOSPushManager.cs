@@ -58,14 +58,14 @@ public class iOSPushManager : MonoBehaviour {
 			AppearTween.Reset();
 
 			if(DevSetting.isONDebug) Debug.Log("msg : " + msg);
-			// The first field is the message type only when there are at least two fields. A
-			// single-field message such as "hello" gets type 0 and is shown whole as plain text.
+			// The first field is the message type only when there are at least two fields and it is
+			// a number. Any other message such as "hello" gets type 0 and is shown as plain text.
 			string[] split = msg.Split(',');
 			int msgType = 0;
 			if(split.Length < 2)
 				msgType = 0;
 			else
-				msgType = System.Convert.ToInt32(split[0]);
+				int.TryParse(split[0], out msgType);
 
 			// All labels and the three monster-type sprites are cleared first, so only the layout
 			// chosen below shows anything.

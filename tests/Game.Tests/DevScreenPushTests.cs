@@ -51,7 +51,7 @@ public class DevScreenPushTests
 	}
 
 	[Fact]
-	public void IosMonsterFindPushLightsItsMonsterType()
+	public void IosMonsterFindPushLightsItsMonsterTypeAndAPlainPushWithACommaShowsItsText()
 	{
 		GameHost.Begin("DevScreenPush", SCENE_INFO.MAIN_LOBBY);
 		PushPopup();
@@ -62,6 +62,9 @@ public class DevScreenPushTests
 		Assert.Equal("Lee", GameHost.Text("PushPopup_IDLabel"));
 		Assert.Equal(EtcTextManager.GetEtcText(InfoText.LABEL_PUSH_MSG_FIX_FIND_MON), GameHost.Text("PushPopup_MonFind_Label"));
 		Assert.Equal(new[] { 0f, 1f, 0f }, Enumerable.Range(1, 3).Select(i => GameObject.Find("Alarm_Mon_type_" + i).GetComponent<UISprite>().alpha));
+
+		ios.OnMessage("Good hunting, Lee");
+		Assert.Equal("Good hunting", GameHost.Text("PushPopup_Normal_Label"));
 	}
 
 	[Fact]
