@@ -45,8 +45,7 @@ public class LoginMoudle : MonoBehaviour
     private static bool isMoudleInit = false; 
 
     /// <summary>
-    /// Once set to a non-null id, this is returned by getLoginModule_UserId. LogOut and a change of
-    /// provider never clear it.
+    /// Once set to a non-null id, this is returned by getLoginModule_UserId until LogOut clears it.
     /// </summary>
     private static string LoginUserId;
 
@@ -104,7 +103,7 @@ public class LoginMoudle : MonoBehaviour
                         }
 
                         if ( loginCallBack != null ) {   
-                            loginCallBack.Invoke(LoginStatus.SIGN_IN_SUCCESS);  
+                            loginCallBack.Invoke(signState);  
                         }
                     }); 
                 }else{
@@ -355,6 +354,7 @@ public class LoginMoudle : MonoBehaviour
 
     public void LogOut(){
          
+        LoginUserId = null;
         if ( curLoginMoudleType == LoginModuleType.FACE_BOOK ){
             FB.Logout();
         }else if ( curLoginMoudleType == LoginModuleType.GOOGLE_PLUS ){

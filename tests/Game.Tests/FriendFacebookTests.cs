@@ -51,6 +51,10 @@ public class FriendFacebookTests
 			EngineHost.Platform = RuntimePlatform.Android;
 			board.ShowAchievementsUI();
 			Assert.Equal(3, EngineHost.Logs.Count(l => l == "Need Login!!!"));
+			// The Game Center sign-in the iOS screens start reports its failure.
+			List<LoginStatus> statuses = new List<LoginStatus>();
+			LoginMoudle.Instance.LoginGameCenter(statuses.Add);
+			Assert.Equal(new[] { LoginStatus.SIGN_IN_FAIL }, statuses);
 		}
 		finally
 		{
