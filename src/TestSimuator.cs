@@ -686,8 +686,8 @@ public class TestSimuator : MonoBehaviour
 	public int CheckComboTermBy_WepSkillAllSame(ComboTermByTypes checkTerm,SpiritType currentAdjustSpiritType)
 	{
 		int ret=0;
-		// wepSkillType stays empty and is never reassigned, so the equality check below can only
-		// match when tempType is empty, and that case is excluded.
+		// The first equipped slot with a skill sets the reference type; equipped slots that share
+		// it are counted, including that first one.
 		SkillEffType wepSkillType=SkillEffType.empty;	
 			
 		TestWepSlotList.ForEach(tempCard=>{
@@ -705,6 +705,8 @@ public class TestSimuator : MonoBehaviour
 
 
 				
+				if(wepSkillType==SkillEffType.empty)
+					wepSkillType=tempType;
 				if(wepSkillType==tempType&&tempType!=SkillEffType.empty)
 				{	
 					ret++;
@@ -756,21 +758,20 @@ public class TestSimuator : MonoBehaviour
 					if (obj.Type == SpiritType.Fire) {
 						RateValue [0] += obj.Value;
 						
-						// Starting from 0, this replaces the stored value only when the new value
-						// is not greater, so it tracks values at or below zero, not a maximum.
-						if (RateMaxValue [0] >= obj.Value) {
+						// Keeps the largest single value of each type, for the tie-break below.
+						if (RateMaxValue [0] <= obj.Value) {
 							RateMaxValue [0] = obj.Value;
 						}
 					} else if (obj.Type == SpiritType.Sunder) {
 						RateValue [1] += obj.Value;
 						
-						if (RateMaxValue [1] >= obj.Value) {
+						if (RateMaxValue [1] <= obj.Value) {
 							RateMaxValue [1] = obj.Value;
 						}
 					} else if (obj.Type == SpiritType.Wind) {
 						RateValue [2] += obj.Value;
 						
-						if (RateMaxValue [2] >= obj.Value) {
+						if (RateMaxValue [2] <= obj.Value) {
 							RateMaxValue [2] = obj.Value;
 						}
 					}

@@ -188,7 +188,7 @@ public class WeaponSlot : MonoBehaviour
                     if (obj.Type == SpiritType.Fire)
                     {
                         RateValue[0] += obj.Value;
-                        if (RateMaxValue[0] >= obj.Value)
+                        if (RateMaxValue[0] <= obj.Value)
                         {
                             RateMaxValue[0] = obj.Value;
                         }
@@ -196,7 +196,7 @@ public class WeaponSlot : MonoBehaviour
                     else if (obj.Type == SpiritType.Sunder)
                     {
                         RateValue[1] += obj.Value;
-                        if (RateMaxValue[1] >= obj.Value)
+                        if (RateMaxValue[1] <= obj.Value)
                         {
                             RateMaxValue[1] = obj.Value;
                         }
@@ -204,7 +204,7 @@ public class WeaponSlot : MonoBehaviour
                     else if (obj.Type == SpiritType.Wind)
                     {
                         RateValue[2] += obj.Value;
-                        if (RateMaxValue[2] >= obj.Value)
+                        if (RateMaxValue[2] <= obj.Value)
                         {
                             RateMaxValue[2] = obj.Value;
                         }

@@ -34,7 +34,9 @@ public class LobbyTests
 		Assert.Null(GameObject.Find("BuddyNotice"));
 		Assert.NotNull(GameObject.Find("PostBoxNotice"));
 		Assert.NotNull(GameObject.Find("MenuNotice"));
-		Assert.Equal(501, QueryDataManager.wepSlotData.SlotItems.Single().wepKey);
+		Assert.Equal(new[] { 501, 502 }, QueryDataManager.wepSlotData.SlotItems.Select(c => c.wepKey));
+		// Fire and wind tie at 20; wind wins by its larger single value (20 to 10).
+		Assert.Equal("spr_salamander_wind", GameObject.Find("Anchor_Player_Sprit").GetComponentInChildren<UISprite>().spriteName);
 		Assert.True(GameObject.Find("Gacha_Point_02").activeSelf);
 		Assert.Null(GameObject.Find("Gacha_Point_03"));
 
