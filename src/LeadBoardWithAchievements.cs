@@ -919,8 +919,9 @@ public class LeadBoardWithAchievements : MonoBehaviour {
             if (obj.achievementId == achievementID)
             {
                 // Either the step target is reached or the progress is already 1, as set by
-                // UpDateMyAchievements or loaded from the service.
-                if (obj.completedSteps >= obj.numberOfSteps || obj.progress == 1.0)
+                // UpDateMyAchievements or loaded from the service. As there, an entry with zero
+                // steps is never done by its steps alone.
+                if ((obj.completedSteps >= obj.numberOfSteps && obj.numberOfSteps != 0) || obj.progress == 1.0)
                 {
                     bRet = true;
                 }
