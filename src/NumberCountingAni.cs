@@ -73,9 +73,6 @@ public class NumberCountingAni : MonoBehaviour {
 			// 타겟 실행하기전 시작 숫자로 바꿔놓는다.
 			TargetLabel.text = System.String.Format("{0:#,##0}", StartNumber );
 			
-			// This reads the label just reset to StartNumber, so EndNumber becomes equal to
-			// StartNumber here.
-			EndNumber = SetReplaceTextConvertInt( TargetLabel.text);
 			// 타겟 실행하기전 시작 숫자로 바꿔놓는다.
 			TargetLabel.text = System.String.Format("{0:#,##0}", StartNumber );
 			
