@@ -50,10 +50,10 @@ public class TutorialTests
 		Assert.True(TapTextUntil(() => GameObject.Find("tuto_rightbottom_point(Clone)") != null));
 		// A drop onto a slot is refused, and a drag from empty space after it moves nothing.
 		GameHost.Add<BoxCollider>("SetSlot_1", GameHost.Obj("Slots")).transform.position = new Vector3(300, -900, 0);
-		DragOut(editor.myWeaponSlot.SlotSetList[0][0].CardIcon, new Vector2(300, -900));
-		DragOut(null, new Vector2(0, -900));
+		DragTo(editor.myWeaponSlot.SlotSetList[0][0].CardIcon, new Vector2(300, -900));
+		DragTo(null, new Vector2(0, -900));
 		Assert.NotEqual(0, editor.myWeaponSlot.SlotSetList[0][0].wepKey);
-		DragOut(editor.myWeaponSlot.SlotSetList[0][0].CardIcon, new Vector2(0, -900));
+		DragTo(editor.myWeaponSlot.SlotSetList[0][0].CardIcon, new Vector2(0, -900));
 		Assert.Equal(0, editor.myWeaponSlot.SlotSetList[0][0].wepKey);
 		TapPointer();
 		Assert.True(GameHost.Run(() => SceneManager.GetCurrentSceneInfo() == SCENE_INFO.MAIN_LOBBY));
@@ -156,7 +156,7 @@ public class TutorialTests
 	}
 
 	/// <summary>NGUI's press on icon (or, with none, at to), a drag to to, then the release.</summary>
-	static void DragOut(GameObject icon, Vector2 to)
+	static void DragTo(GameObject icon, Vector2 to)
 	{
 		GameObject drag = GameObject.Find("WeaponSlotDrag");
 		if (icon != null)
